@@ -12,4 +12,4 @@ if [ ${#need[@]} -gt 0 ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" </dev/null
 fi
-if [ -x "$root/stubs/imap/start.sh" ]; then bash "$root/stubs/imap/start.sh"; fi
+bash "$root/stubs/imap/start.sh"
