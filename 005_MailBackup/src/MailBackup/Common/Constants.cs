@@ -103,6 +103,19 @@ namespace MailBackup.Common
             internal static string REDEWriter = "REDEMPTION";
         }
 
+        internal static string BACKSLASH = "\\";
+
+        /// <summary>
+        /// Reader result codes that the model compares; the values are those of the reader's
+        /// ErrorCode_Messages.
+        /// </summary>
+        internal enum ErrorCode
+        {
+            TaskCompleted = 2,
+            UserAbort = 5,
+            MailDownloadLimtExceeded = 6
+        }
+
         internal static string DocumentFolderName = "Documents";
         internal static string ContactFolderName = "Contacts";
         internal static string CalendarFolderName = "Calendar";

@@ -39,8 +39,8 @@ namespace MailBackup.Model
             try
             {
 
-                if (bq != null)
-                    bq(MailBackup.Common.Constants.DocumentFolderName);
+                if (OnCurrentFolder != null)
+                    OnCurrentFolder(MailBackup.Common.Constants.DocumentFolderName);
 
                 // The base path is joined with a backslash, so it should not already end in one,
                 // or the path will hold a double separator.
@@ -108,8 +108,8 @@ namespace MailBackup.Model
             {
                 // The closing callback is not raised while a pause is in effect, even when the run
                 // ended with an error.
-                if (br != null && Constants.IsPause == false)
-                    br();
+                if (OnAfterDownloadFolder != null && Constants.IsPause == false)
+                    OnAfterDownloadFolder();
             }
         }
 
@@ -166,13 +166,13 @@ namespace MailBackup.Model
             {
                 if (InternetConnectionCheck() == false)
                 {
-                    int f_connectivityFlag = 0;
+                    int f_connectivityFlag = 1;
                     bool f_connectivityCheckFlag = false;
                     Object lockThis = new Object();
 
                     while (f_connectivityCheckFlag == false)
                     {
-                        // Reports code 0 before each wait. Code 1 is reported once, when the
+                        // Reports code 1 before each wait. Code 0 is reported once, when the
                         // connection is back.
                         f_Reader2Obj_eveSetLastErrorCode(f_connectivityFlag);
                         Thread.Sleep(60000);
@@ -180,7 +180,7 @@ namespace MailBackup.Model
 
                         if (f_connectivityCheckFlag == true)
                         {
-                            f_connectivityFlag = 1;
+                            f_connectivityFlag = 0;
 
                             f_Reader2Obj_eveSetLastErrorCode(f_connectivityFlag);
                             break;

@@ -11,11 +11,9 @@ using System.Reflection;
 using System.Net;
 using System.Net.Http;
 using System.Security.Cryptography;
-using DevComponents.DotNetBar;
 using System.Xml;
 
 using TORTEZA.Reader;
-using TORTEZA.Reader2;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.SysMessagingItems;
 
@@ -158,7 +156,7 @@ namespace MailBackup.Model
 
                             m_DocumentIDList.Add(p_FileItem.Id);
                             DocumentCounter++;
-                            DocumentEntryFound(DocumentCounter, MailBackup.Common.DOWNLOAD_TYPE.DOCUMENT);
+                            DocumentEntryFound(DocumentCounter, DataSourceCommon.DOWNLOAD_TYPE.DOCUMENT);
 
                             // The ID is also added to m_ArrDocumentEntry, whose last element
                             // getSerializePath stores as the resume point.
@@ -399,7 +397,7 @@ namespace MailBackup.Model
 
                     // Progress is reported on both export paths, including after the chunked
                     // download, which reports for itself as well.
-                    DocumentEntryFound(DocumentCounter, MailBackup.Common.DOWNLOAD_TYPE.DOCUMENT);
+                    DocumentEntryFound(DocumentCounter, DataSourceCommon.DOWNLOAD_TYPE.DOCUMENT);
 
                 }
 
@@ -638,7 +636,7 @@ namespace MailBackup.Model
                 m_DocumentIDList.Add(p_FileItem.Id);
 
                 DocumentCounter++;
-                DocumentEntryFound(DocumentCounter, MailBackup.Common.DOWNLOAD_TYPE.DOCUMENT);
+                DocumentEntryFound(DocumentCounter, DataSourceCommon.DOWNLOAD_TYPE.DOCUMENT);
 
                 AddDocumentCountInDictionary(f_File_Desti_Path);
                 m_ArrDocumentEntry.Add(p_FileItem.Id);
@@ -695,14 +693,14 @@ namespace MailBackup.Model
         #region DocumentSaveEvent CallBack
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void DocumentEntryFound(int m_objiDocCount, MailBackup.Common.DOWNLOAD_TYPE p_DownloadType)
+        private void DocumentEntryFound(int m_objiDocCount, DataSourceCommon.DOWNLOAD_TYPE p_DownloadType)
         {
             try
             {
                 // No progress is sent when nothing is subscribed. Errors thrown by a subscriber
                 // are logged and not passed back to the download loop.
-                if (bn != null)
-                    bn(m_objiDocCount, p_DownloadType);
+                if (OnOtherItemFound != null)
+                    OnOtherItemFound(m_objiDocCount, p_DownloadType);
             }
             catch (Exception ex)
             {
@@ -786,7 +784,7 @@ namespace MailBackup.Model
 
                 if (InternetConnectionCheck())
                 {
-                    bj(Common.Common.DOWNLOAD_STARTED);
+                    OnStatus(Common.Common.DOWNLOAD_STARTED);
 
                 }
                 // MD5 calculation is turned on only in the demo build.

@@ -267,8 +267,8 @@ namespace MailBackup.Model
 
                 // The started state is reported before the scan call, since the call may block
                 // until the scan ends.
-                if (bj != null)
-                    bj(Common.Common.DOWNLOAD_STARTED);
+                if (OnStatus != null)
+                    OnStatus(Common.Common.DOWNLOAD_STARTED);
 
                 objReader.Scan(m_ObjDownloadParam);
             }
@@ -311,8 +311,8 @@ namespace MailBackup.Model
                 {
                     try
                     {
-                        if (bj != null && m_iErrorCode == 1)
-                            bj(Common.Common.DOWNLOAD_DISCONNECT);
+                        if (OnStatus != null && m_iErrorCode == 1)
+                            OnStatus(Common.Common.DOWNLOAD_DISCONNECT);
                     }
                     catch (Exception ex)
                     {
@@ -338,9 +338,9 @@ namespace MailBackup.Model
 
                     if (Constants.IsPause)
                     {
-                        if (bj != null && !m_bStopExplicitly)
+                        if (OnStatus != null && !m_bStopExplicitly)
                         {
-                            bj(Common.Common.DOWNLOAD_PAUSE);
+                            OnStatus(Common.Common.DOWNLOAD_PAUSE);
                         }
                         if (!m_bStopExplicitly)
                         {
@@ -349,11 +349,11 @@ namespace MailBackup.Model
                     }
                 }
 
-                // Code 4 is passed to bk with the user name; the check uses m_iErrorCode after any
+                // Code 4 is passed to OnLoginFailed with the user name; the check uses m_iErrorCode after any
                 // update from the reconnect path above.
                 if (m_iErrorCode == 4)
                 {
-                    bk(p_strUserName);
+                    OnLoginFailed(p_strUserName);
                 }
             }
             catch (Exception ex)
@@ -392,7 +392,7 @@ namespace MailBackup.Model
                     }
                     else if (!CheckForInternetConnection())
                     {
-                        bj(Common.Common.DOWNLOAD_DISCONNECT);
+                        OnStatus(Common.Common.DOWNLOAD_DISCONNECT);
                         SleepForInterval(val);
                     }
                     else
@@ -409,7 +409,7 @@ namespace MailBackup.Model
                             }
                         }
 
-                        bj(Common.Common.DOWNLOAD_STARTED);
+                        OnStatus(Common.Common.DOWNLOAD_STARTED);
                         break;
                     }
                 }
@@ -462,7 +462,7 @@ namespace MailBackup.Model
                     else
                     {
                         if (m_iErrorCode != 5)
-                            bj(Common.Common.DOWNLOAD_STARTED);
+                            OnStatus(Common.Common.DOWNLOAD_STARTED);
 
                         objCloudReader = GetReaderObject(p_UserName);
                         // The reset is skipped while paused, so a paused reader keeps its state
@@ -488,9 +488,9 @@ namespace MailBackup.Model
                         {
                             break;
                         }
-                        else if (bj != null && m_iErrorCode == 1)
+                        else if (OnStatus != null && m_iErrorCode == 1)
                         {
-                            bj(Common.Common.DOWNLOAD_DISCONNECT);
+                            OnStatus(Common.Common.DOWNLOAD_DISCONNECT);
 
                         }
                         // Both conditions hold here only on an explicit stop, so the inner check
@@ -498,8 +498,8 @@ namespace MailBackup.Model
                         // leaving the loop.
                         if (m_bStopExplicitly && m_iErrorCode == 5)
                         {
-                            if (bj != null && !m_bStopExplicitly)
-                                bj(Common.Common.DOWNLOAD_DISCONNECT);
+                            if (OnStatus != null && !m_bStopExplicitly)
+                                OnStatus(Common.Common.DOWNLOAD_DISCONNECT);
                             break;
                         }
                     }
@@ -599,15 +599,15 @@ namespace MailBackup.Model
 
 
         /// <summary>
-        /// Returns, through bt, the UIDs already downloaded for a folder; null when no handler is
+        /// Returns, through eGetDownloadedUIDListForFolder, the UIDs already downloaded for a folder; null when no handler is
         /// set.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Dictionary<string, List<string>> F_Reader2Obj_eGetDownloadedUIDListForFolder(string p_FolderPath)
         {
             Dictionary<string, List<string>> dList = null;
-            if (bt != null)
-                dList = bt(p_FolderPath);
+            if (eGetDownloadedUIDListForFolder != null)
+                dList = eGetDownloadedUIDListForFolder(p_FolderPath);
 
             return dList;
         }
@@ -620,12 +620,12 @@ namespace MailBackup.Model
         {
             try
             {
-                if (bj != null)
+                if (OnStatus != null)
                 {
                     if (p_ErrorCode == 1 || p_ErrorCode == 3)
-                        bj(Common.Common.DOWNLOAD_DISCONNECT);
+                        OnStatus(Common.Common.DOWNLOAD_DISCONNECT);
                     else
-                        bj(Common.Common.DOWNLOAD_STARTED);
+                        OnStatus(Common.Common.DOWNLOAD_STARTED);
                 }
             }
             catch (Exception ex)

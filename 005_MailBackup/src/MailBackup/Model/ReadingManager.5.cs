@@ -21,21 +21,16 @@ using CalendarNS = Google.Apis.Calendar.v3.Data;
 using Google.GData.Client;
 using Google.GData.Contacts;
 using Google.GData.Extensions;
-using Google.GData.Extensions.MediaRss;
 using Google.Apis.PeopleService.v1;
 using Google.Apis.PeopleService.v1.Data;
 using Google.Apis.Services;
 
 
-using log4net;
-using log4net.Appender;
-using log4net.Repository.Hierarchy;
 
 using MailBackup.Model;
 using MailBackup.Common;
-using MailBackup.Service;
+using DataSourceCommon;
 
-using SysCRULib;
 
 using TORTEZA.SysMessagingItems;
 using PrinoVex.Web.CustomerManagement.Client;
@@ -71,8 +66,8 @@ namespace MailBackup.Model
                         {
                             // The callback tells the caller which folder is being processed before
                             // any contact is read.
-                            if (bq != null)
-                                bq.Invoke(Constants.ContactFolderName);
+                            if (OnCurrentFolder != null)
+                                OnCurrentFolder.Invoke(Constants.ContactFolderName);
 
                             // The legacy GData request is built here. It is used only after the
                             // People API pass, to list contacts and groups.

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.IO;
 using System.Runtime.CompilerServices;
 
-using log4net;
 using DDay.iCal;
 using TORTEZA.Writer;
 using Aspose.Email;
@@ -26,10 +25,10 @@ using Google.Apis.Calendar.v3.Data;
 using TORTEZA.SysMessagingItems;
 using System.Text;
 using MailBackup.Common;
+using DataSourceCommon;
 using System.Windows.Forms;
 using static MailBackup.Common.MessageConst;
 using System.Runtime.InteropServices;
-using MailExaminerCommon;
 using System.Threading;
 #endregion Using Directives
 
@@ -587,9 +586,9 @@ namespace MailBackup.Model
                             m_ContactFolder.m_strMailboxName = "Contacts";
                             m_ContactFolder.m_objFolderID.m_objMailboxId = objSelectedFolder.m_objFolderID.m_objMailboxId;
                             m_ContactFolder.m_parentFolderID = objSelectedFolder.m_objFolderID.m_strFolderID;
-                            if (bo != null)
+                            if (OnUpdatePstFolders != null)
                             {
-                                bo(m_ContactFolder);
+                                OnUpdatePstFolders(m_ContactFolder);
                             }
                         }
                         // In archive or PDF mode the .vcf is only an intermediate file handed on
@@ -623,10 +622,10 @@ namespace MailBackup.Model
                                 objCreateParams.TempStorageFolderPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\Temp\";
                             }
 
-                            // When bp is null nothing is produced and creation_status stays false.
-                            if (bp != null)
+                            // When OnUpdatePstItems is null nothing is produced and creation_status stays false.
+                            if (OnUpdatePstItems != null)
                             {
-                               creation_status =  bp(objCreateParams, m_ContactFolder);
+                               creation_status =  OnUpdatePstItems(objCreateParams, m_ContactFolder);
                             }
                             // The intermediate .vcf is removed after hand-off; a failed delete is
                             // ignored so the result of the hand-off still decides the return
@@ -683,8 +682,8 @@ namespace MailBackup.Model
             // Errors raised while reporting the count are logged and not passed to the caller.
             try
             {
-                if (bn != null)
-                    bn(iCount, DOWNLOAD_TYPE.CONTACT);
+                if (OnOtherItemFound != null)
+                    OnOtherItemFound(iCount, DOWNLOAD_TYPE.CONTACT);
             }
             catch (Exception e)
             {

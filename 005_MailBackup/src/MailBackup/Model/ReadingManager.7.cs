@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using DevComponents.DotNetBar;
 using Google.Apis.Auth.OAuth2;
 using Google.Apis.Drive.v2;
 using Google.Apis.Services;
@@ -11,15 +10,11 @@ using Google.Apis.Util.Store;
 using Google.GData.Contacts;
 using GData = Google.GData;
 using MailBackup.Common;
-using MailBackup.Helper;
+using DataSourceCommon;
 using Google.Apis.Calendar.v3;
 using Google.Apis.Calendar.v3.Data;
 using DDay.iCal;
-using PstAnalyzerCommon;
-using MailBackup.Model.Utility;
 using TORTEZA.SysMessagingItems;
-using SysCRU.SDK.Subscription;
-using CliCloudReader;
 
 namespace MailBackup.Model
 {
@@ -389,8 +384,8 @@ namespace MailBackup.Model
             {
                 // Tells the listener which folder is being processed before any network work
                 // starts.
-                if (bq != null)
-                    bq(Constants.CalendarFolderName);
+                if (OnCurrentFolder != null)
+                    OnCurrentFolder(Constants.CalendarFolderName);
 
         // create service required to access Goggle Calendar
         
@@ -815,11 +810,11 @@ namespace MailBackup.Model
                         m_CalendarFolder.m_strMailboxName = "Calendar";
                         m_CalendarFolder.m_objFolderID.m_objMailboxId = BackupFolder.m_objFolderID.m_objMailboxId;
                         m_CalendarFolder.m_parentFolderID = BackupFolder.m_objFolderID.m_strFolderID;
-                        if (bo != null)
+                        if (OnUpdatePstFolders != null)
                         {
                             // Lets the listener register the new folder before any item is written
                             // into it.
-                            bo(m_CalendarFolder);
+                            OnUpdatePstFolders(m_CalendarFolder);
                         }
                     }
                     string strToDestAdd = destPath + "\\" + strFileName;
@@ -859,8 +854,8 @@ namespace MailBackup.Model
                             objCreatePst.TempStorageFolderPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Temp\\";
                         }
                         // Without a writer callback, the serialization result stands.
-                        if (bp != null)
-                            isSuccess = bp(objCreatePst, m_CalendarFolder);
+                        if (OnUpdatePstItems != null)
+                            isSuccess = OnUpdatePstItems(objCreatePst, m_CalendarFolder);
 
                         if (isSuccess)
                         {

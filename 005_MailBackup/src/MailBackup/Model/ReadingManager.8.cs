@@ -2,14 +2,17 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using TORTEZA.Reader.Reader2;
+using TORTEZA.Reader.Reader2.ICloudReader;
+using ICloudReader = TORTEZA.Reader.Reader2.ICloudReader;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 
 using MailBackup.Common;
+using DataSourceCommon;
 using PrinoVex.Web.CustomerManagement.Client.Models;
 using MailBackup.Presenter;
+using MailBackup.Controller.Helpers;
 
 namespace MailBackup.Model
 {
@@ -207,7 +210,7 @@ namespace MailBackup.Model
                                 {
                                     break;
                                 }
-                                if (bq != null) bq(lstitem.m_strFolderName);
+                                if (OnCurrentFolder != null) OnCurrentFolder(lstitem.m_strFolderName);
                                 l_ObjDataBase = SqlLiteDataBase.GetInstance();
 
                                 // Single quotes are doubled so the folder id can sit inside the
@@ -226,8 +229,8 @@ namespace MailBackup.Model
                                     ProcessAccErrorCode(m_iErrorCode, l_strUserName, m_ObjCloudGetParams, lstitem.m_objFolderID);
                                 // The after-folder callback is not raised on a user abort or when
                                 // the mail download limit is exceeded.
-                                if (br != null && !Constants.IsPause && m_iErrorCode != (int)Constants.ErrorCode.UserAbort && !(m_iErrorCode == (int)Constants.ErrorCode.MailDownloadLimtExceeded))
-                                    br();
+                                if (OnAfterDownloadFolder != null && !Constants.IsPause && m_iErrorCode != (int)Constants.ErrorCode.UserAbort && !(m_iErrorCode == (int)Constants.ErrorCode.MailDownloadLimtExceeded))
+                                    OnAfterDownloadFolder();
                             }
                             else
                             {
@@ -279,8 +282,8 @@ namespace MailBackup.Model
 
                 // The completion callback is withheld when the run is paused or stopped for lack
                 // of free space.
-                if (bs != null && !Constants.IsPause && !(LastErrorCode == ICloudReader.ErrorCode_Messages.ERR_NO_FREE_SPACE))
-                    bs();
+                if (OnDownloadCompleted != null && !Constants.IsPause && !(LastErrorCode == ICloudReader.ErrorCode_Messages.ERR_NO_FREE_SPACE))
+                    OnDownloadCompleted();
             }
             catch (Exception ex)
             {

@@ -114,8 +114,8 @@ namespace MailBackup.Model
                     // again.
                     if (check == false)
                     {
-                        View.SysFrmProgress.ECheckQouta -= new View.SysFrmProgress.CheckQouta(CheckedQouta);
-                        View.SysFrmProgress.ECheckQouta += new View.SysFrmProgress.CheckQouta(CheckedQouta);
+                        View.SysFrmBackupProgress.ECheckQouta -= new View.SysFrmBackupProgress.CheckQouta(CheckedQouta);
+                        View.SysFrmBackupProgress.ECheckQouta += new View.SysFrmBackupProgress.CheckQouta(CheckedQouta);
                         check = true;
                     }
                 }

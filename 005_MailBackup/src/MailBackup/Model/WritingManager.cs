@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Windows.Forms;
 using System.Xml;
 using MailBackup.Common;
 
@@ -1636,7 +1635,7 @@ namespace MailBackup.Model
                 {
                     if (p_strDestFileName.Length > exportfp.Length - 248)
                     {
-                        p_strDestFileName = p_strDestFileName.Substring(0, exportfp.Length - 240);
+                        p_strDestFileName = p_strDestFileName.Substring(0, p_strDestFileName.Length - (exportfp.Length - 248));
                         exportfp = p_strDestPath + "\\" + p_ObjMail.m_strFolderPath.Trim('\\') + "\\" + p_strDestFileName + ".eml";
                     }
                     else
@@ -1645,7 +1644,7 @@ namespace MailBackup.Model
                         {
                             ExportFileInfo objExportInfo = new ExportFileInfo();
                             objExportInfo.OriginalFileName = exportfp;
-                            exportfp = p_strDestPath;
+                            exportfp = p_strDestPath + "\\" + p_strDestFileName + ".eml";
                             objExportInfo.ChangedFileName = exportfp;
 
                             if (this.eFileNameChanged != null)
@@ -1653,7 +1652,7 @@ namespace MailBackup.Model
                         }
                         else
                         {
-                            exportfp = p_strDestPath;
+                            exportfp = p_strDestPath + "\\" + p_strDestFileName + ".eml";
                         }
                     }
                 }
@@ -1704,7 +1703,7 @@ namespace MailBackup.Model
                 try
                 {
                     //mailbox item
-                    objItemInfo.ReaderID = p_ObjMail.m_objMail_ID.m_objFolderID.m_objMailboxId.m_strReaderID;
+                    objItemInfo.ReaderID = p_ObjMail.m_objMailID.m_objFolderID.m_objMailboxId.m_strReaderID;
                     objItemInfo.ExportedEntryID = p_ObjMail.m_objMailID.GetUniqueID();
                 }
                 catch (Exception) { }
@@ -1728,7 +1727,7 @@ namespace MailBackup.Model
                 try
                 {
                     //mailbox item
-                    objItemInfo.ReaderID = p_ObjMail.m_objMail_ID.m_objFolderID.m_objMailboxId.m_strReaderID;
+                    objItemInfo.ReaderID = p_ObjMail.m_objMailID.m_objFolderID.m_objMailboxId.m_strReaderID;
                     objItemInfo.ExportedEntryID = p_ObjMail.m_objMailID.GetUniqueID();
                 }
                 catch (Exception) { }

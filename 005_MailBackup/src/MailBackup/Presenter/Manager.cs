@@ -9,6 +9,7 @@ using System.Threading;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 using MailBackup.Common;
+using DataSourceCommon;
 using MailBackup.Model;
 
 namespace MailBackup.Presenter
@@ -626,6 +627,14 @@ namespace MailBackup.Presenter
             {
                 Constants.IsPause = false;
                 Constants.IsExporting = true;
+                // The current record takes the user, destination and choices of the screens.
+                m_ObjViewDTO.m_ObjCurrentRecord.UserName = p_ObjViewDTO.m_ObjSysFrmLoginInfoDTO.m_strUserName;
+                m_ObjViewDTO.m_ObjCurrentRecord.DestinationPath = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_strDestPath;
+                m_ObjViewDTO.m_ObjCurrentRecord.IsEmailSelect = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisEmailSelect;
+                m_ObjViewDTO.m_ObjCurrentRecord.IsCalendarSelect = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisCalendarSelect;
+                m_ObjViewDTO.m_ObjCurrentRecord.IsContactSelect = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisContactSelect;
+                m_ObjViewDTO.m_ObjCurrentRecord.IsDocumentSelect = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisDocSelect;
+                m_ObjViewDTO.m_ObjCurrentRecord.IsDeleteAfterDownload = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bIsDeleteAfterDownload;
                 // m_ObjViewDTO is used here, not the p_ObjViewDTO argument, so ReadUserMailBox
                 // must have run first.
                 p_strUserName = m_ObjViewDTO.m_ObjCurrentRecord.UserName;
@@ -947,7 +956,7 @@ namespace MailBackup.Presenter
             Queue objQueue = null;
             try
             {
-                p_strUserName = m_ObjViewDTO.m_ObjCurrentRecord.UserName;
+                p_strUserName = m_ObjViewDTO.m_ObjSysFrmLoginInfoDTO.m_strUserName;
                 objQueue = new Queue();
                 m_ObjReaderMang = new ReadingManager(m_ObjViewDTO);
                 // Replaces the shared reader table, discarding entries from any earlier session.

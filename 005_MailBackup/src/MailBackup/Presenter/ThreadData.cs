@@ -1,4 +1,5 @@
     using MailBackup.Common;
+    using DataSourceCommon;
     using System;
 
 namespace MailBackup.Presenter

@@ -203,10 +203,10 @@ namespace MailBackup.View
 
                 m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_DtToDate = dateTimeTo.Value;
               var act = new Activate();
-                MailBackup.Presenter.ConfigConstant.ActivationCode = act.ReadJsonFile();
+                MailBackup.Controller.Helpers.ConfigConstant.ActivationCode = act.ReadJsonFile();
                // A missing or empty activation code read from the local file switches to demo mode
                // before validation runs. The Start path below depends on this flag.
-               if (string.IsNullOrEmpty(MailBackup.Presenter.ConfigConstant.ActivationCode))
+               if (string.IsNullOrEmpty(MailBackup.Controller.Helpers.ConfigConstant.ActivationCode))
                     Constants.IsDemoVersion = true;
                 else
                     Constants.IsDemoVersion = false;
@@ -230,7 +230,7 @@ namespace MailBackup.View
                         // state. The cast throws, and the outer catch only logs, if the Tag was
                         // never set.
                         Constants.IsIncremental = (bool)btn_IncreBackup.Tag;
-                        act.CheckActivationKey(MailBackup.Presenter.ConfigConstant.ActivationCode);
+                        act.CheckActivationKey(MailBackup.Controller.Helpers.ConfigConstant.ActivationCode);
                         // Only when the quota check passes does the user get activated against the
                         // current user name. Activation decides between full and demo mode for
                         // this run.
@@ -271,7 +271,7 @@ namespace MailBackup.View
                         // exception from it is swallowed.
                         try
                         {
-                            callPopUp?.Invoke();
+                            EStartBtnClick?.Invoke();
                         }
                         catch(Exception)
                         { }
@@ -281,7 +281,7 @@ namespace MailBackup.View
                         m_ObjBackupOptionPresenter.LoadBackupProgressView();
                         m_ObjBackupOptionPresenter.InsertFolderIdInDataBase();
                         progessper = m_ObjBackupOptionPresenter.CalculatePercentage();
-                        callToCalculateOldProcess?.Invoke(progessper);
+                        OnUpdatePerc?.Invoke(progessper);
 
                     }
                 }

@@ -2,6 +2,7 @@ using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using LicenseModule.Classes;
 using MailBackup.Common;
+using MailBackup.Controller.Helpers;
 using MailBackup.Presenter;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using DevComponents.DotNetBar.Rendering;
 using MailBackup.Common;
-using MailBackup.DataService;
 using System;
 using System.Windows.Forms;
 

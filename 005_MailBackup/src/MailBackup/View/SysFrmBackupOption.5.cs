@@ -1,13 +1,10 @@
 using MailBackup.Common;
-using MailBackup.Controller.BackupFactory;
 using MailBackup.Controller.Helpers;
 using MailBackup.View.SysControls;
-using Reader;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using static MailBackup.Common.Constants;
-using static MailBackup.Controller.Helpers.PublicVariables;
 
 namespace MailBackup.View
 {
@@ -17,10 +14,6 @@ namespace MailBackup.View
         /// Signature for passing a progress value as a float to a handler.
         /// </summary>
         internal delegate void UpdatePerc(float p_fPerc);
-
-        internal delegate void AddFoldersListView(Hashtable p_Folders);
-
-        internal delegate void FolderList(Hashtable p_ObjHTFolderList);
 
         /// <summary>
         /// The point is passed by ref, so the handler can move the button position and the caller

@@ -2,7 +2,7 @@ using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using log4net;
 using MailBackup.Common;
-using MailBackup.SysControls;
+using MailBackup.View.SysControls;
 using MailBackup.Presenter;
 using MailBackup.Properties;
 using System;
@@ -12,8 +12,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using TORTEZA.SysMessagingItems;
-using TORTEZA.SYSLocalLibrary;
-using TORTEZA.PrinoVex.Web.CustomerManagement.Client;
 using TORTEZA.Reader;
 
 namespace MailBackup.View
@@ -75,8 +73,8 @@ namespace MailBackup.View
         private System.Windows.Forms.Panel pnlMainFilters;
         private System.Windows.Forms.Panel pnlSelectCategory;
         private System.Windows.Forms.Label lblNoteSelectCategory;
-        internal MailBackup.SysControls.SysButton btnBrowse;
-        internal MailBackup.SysControls.SysButton btnStart;
+        internal MailBackup.View.SysControls.SysButton btnBrowse;
+        internal MailBackup.View.SysControls.SysButton btnStart;
         private System.Windows.Forms.Panel pnlFilters;
         private System.Windows.Forms.Panel pnlFolder;
         private DevComponents.DotNetBar.Controls.CircularProgress Processing;

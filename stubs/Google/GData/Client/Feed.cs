@@ -1,0 +1,16 @@
+// Stand-in for Google.GData.Client.Feed<T>: the entries of a GData feed (all of them, in one piece).
+using System.Collections.Generic;
+
+namespace Google.GData.Client
+{
+    public class Feed<T>
+    {
+        internal Feed(IList<T> p_Entries)
+        {
+            Entries = p_Entries;
+        }
+
+        public bool AutoPaging { get; set; }
+        public IEnumerable<T> Entries { get; private set; }
+    }
+}
