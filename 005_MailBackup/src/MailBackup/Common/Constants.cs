@@ -45,7 +45,7 @@ namespace MailBackup.Common
         /// Uses the executable's folder rather than the assembly's, so the database path follows
         /// the launched program even if this class lives in a separate library.
         /// </summary>
-        internal static string DatabasePath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\SqlDataBase.db";
+        internal static string DatabasePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\SqlDataBase.db";
 
         #region Year
         /// <summary>

@@ -40,7 +40,7 @@ namespace MailBackup.Common
             string strKey = null;
             try
             {
-                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Windows.Forms.Application.ExecutablePath);
+                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 ConfigurationSection configSection = config.GetSection("ApplicationSetting");
                 // The cache is filled by the static constructor; if that failed and left it empty,
                 // nothing is read.
@@ -78,7 +78,7 @@ namespace MailBackup.Common
             // return null.
             try
             {
-                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Windows.Forms.Application.ExecutablePath);
+                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 ConfigurationSection configSection = config.GetSection(p_strSectName);
                 if (!configSection.SectionInformation.IsProtected)
                 {
@@ -110,7 +110,7 @@ namespace MailBackup.Common
             string strKeyValue = null;
             try
             {
-                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Windows.Forms.Application.ExecutablePath);
+                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 GmailBackup.Data.Configuration.ApplicationSetting appSettingSet = (GmailBackup.Data.Configuration.ApplicationSetting)config.GetSection("ApplicationSetting");
                 // Writes are ignored entirely when the cache is empty, so a value set before the
                 // cache loads is lost silently.
@@ -164,7 +164,7 @@ namespace MailBackup.Common
         {
             try
             {
-                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Windows.Forms.Application.ExecutablePath);
+                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 GmailBackup.Data.Configuration.ApplicationSetting settings = (GmailBackup.Data.Configuration.ApplicationSetting)config.GetSection(p_strSectName);
                 // Cache is seeded only while the section is still plain text; once it is protected
                 // on disk this loop is skipped.
@@ -208,7 +208,7 @@ namespace MailBackup.Common
             try
             {
 
-                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Windows.Forms.Application.ExecutablePath);
+                Configuration config = ConfigurationManager.OpenExeConfiguration(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 ConfigurationSection configSection = config.GetSection(p_strSectName);
                 // Decrypts in memory only so the element values can be read; the file is not
                 // saved, so it stays protected.

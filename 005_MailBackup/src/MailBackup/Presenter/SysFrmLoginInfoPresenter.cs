@@ -900,7 +900,7 @@ namespace MailBackup.Presenter
             try
             {
                 m_SqlLiteDataBase = SqlLiteDataBase.GetInstance();
-                string startupath = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\SqlDataBase.db";
+                string startupath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\SqlDataBase.db";
                 bool flag = false;
                 if (File.Exists(startupath))
                 {
