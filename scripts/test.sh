@@ -6,6 +6,7 @@ cd "$root"
 bash scripts/setup.sh
 dotnet build MailBackupSuite.sln -nologo -v q
 export MONO_IOMAP=all
+export GOOGLE_ACCOUNT_ROOT="${GOOGLE_ACCOUNT_ROOT:-$root/stubs/Google/accounts}"
 set +e
 xvfb-run -a dotnet test tests/UnitTests/UnitTests.csproj -nologo 2>&1 | tee /tmp/mailbackup-test.log
 rc=${PIPESTATUS[0]}

@@ -11,7 +11,7 @@ using System.Runtime.CompilerServices;
 
 using TORTEZA.SysMessagingItems;
 using TORTEZA.MailExaminerCommon;
-using TORTEZA.MessagingHelper;
+using ICloudReader = TORTEZA.Reader.Reader2.ICloudReader;
 using TORTEZA.Reader;
 using Chilkat;
 using TORTEZA.Reader.Reader2;
@@ -21,7 +21,7 @@ namespace TORTEZA.WebMailReader
 /// <summary>
 /// this dll is used only for download the mails in reader 
 /// </summary>
-internal class EmailEngine2
+internal partial class EmailEngine2
 {
     #region Delegates
 
@@ -1502,7 +1502,7 @@ internal class EmailEngine2
         {
             // The DNS lookup stands in for a check of the internet connection. Any failure of the
             // lookup counts as offline.
-            System.Net.IPHostEntry network = System.Net.Dns.GetHostEntry("www.google.com");
+            System.Net.IPHostEntry network = System.Net.Dns.GetHostEntry(String.IsNullOrEmpty(System.Configuration.ConfigurationManager.AppSettings["ConnectionCheckHost"]) ? "www.google.com" : System.Configuration.ConfigurationManager.AppSettings["ConnectionCheckHost"]);
 
             return true;
         }

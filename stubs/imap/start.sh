@@ -271,7 +271,8 @@ fi
 
 layout_scratch
 log "starting dovecot -c ${SCRATCH}/dovecot.conf"
-dovecot -c "${SCRATCH}/dovecot.conf" || {
+MAILBACKUP_IMAP_AUTHFAIL="[AUTHENTICATIONFAILED] Invalid credentials (Failure)" \
+    dovecot -c "${SCRATCH}/dovecot.conf" || {
     tail -n 20 "${SCRATCH}/dovecot.log" 2>/dev/null >&2 || true
     die "dovecot did not start"
 }

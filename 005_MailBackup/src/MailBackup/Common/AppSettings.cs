@@ -1,3 +1,5 @@
+using System.Configuration;
+
 namespace MailBackup.Common
 {
     /// <summary>
@@ -20,5 +22,7 @@ namespace MailBackup.Common
         public static string ImapServerName;
         /// <summary>IMAP port ("Port" setting), as text.</summary>
         public static string PortNumber;
+        /// <summary>Host whose name lookup tells that the network is up ("ConnectionCheckHost" in appSettings).</summary>
+        public static string ConnectionCheckHost => ConfigurationManager.AppSettings["ConnectionCheckHost"] ?? "www.google.com";
     }
 }

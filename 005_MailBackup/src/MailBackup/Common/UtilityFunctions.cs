@@ -14,7 +14,7 @@ namespace MailBackup.Common
             {
                 // Treats a successful DNS lookup as being online; a cached or local resolver
                 // answer can report true without a working route.
-                IPHostEntry objHostEntry = Dns.GetHostEntry("www.google.com");
+                IPHostEntry objHostEntry = Dns.GetHostEntry(AppSettings.ConnectionCheckHost);
                 return true;
             }
             catch (Exception Exception)

@@ -204,7 +204,7 @@ namespace MailBackup.Model
             {
                 // Connectivity here means only that DNS can resolve the host. Any exception, of
                 // whatever cause, is read as offline.
-                System.Net.IPHostEntry f_ObjIPhostEntry = System.Net.Dns.GetHostEntry("www.google.com");
+                System.Net.IPHostEntry f_ObjIPhostEntry = System.Net.Dns.GetHostEntry(AppSettings.ConnectionCheckHost);
                 return true;
             }
             catch (Exception ex)

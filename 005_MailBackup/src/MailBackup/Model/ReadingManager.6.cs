@@ -755,7 +755,7 @@ namespace MailBackup.Model
                 ClientSecrets _clientSecrets = new ClientSecrets();
                 _clientSecrets.ClientId = GoogleAccountCredentials.ClientID;
                 _clientSecrets.ClientSecret = GoogleAccountCredentials.ClientSecret;
-                _strFilePath = Application.StartupPath + "\\GoogleApiAuth\\" + p_strUserName.Substring(0, p_strUserName.LastIndexOf('@'));
+                _strFilePath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\GoogleApiAuth\\" + p_strUserName.Substring(0, p_strUserName.LastIndexOf('@'));
                 // The true flag makes _strFilePath a full path rather than one under the user's
                 // application data folder. Stored tokens there let later runs sign in without
                 // asking again.

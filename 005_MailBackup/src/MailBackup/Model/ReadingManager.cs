@@ -304,7 +304,7 @@ namespace MailBackup.Model
                             int acSleepTime = diff * iTimeInterval;
                             int acLoopCount = iTimeInterval != 0 ? iTimeSpan / iTimeInterval : 0;
 
-                            System.Net.Dns.GetHostEntry("www.google.com");
+                            System.Net.Dns.GetHostEntry(AppSettings.ConnectionCheckHost);
                             xChkState = true;
                         }
                         catch (Exception ex)

@@ -623,7 +623,7 @@ namespace MailBackup.Presenter
         {
             try
             {
-                var host = Dns.GetHostEntry("www.google.com");
+                var host = Dns.GetHostEntry(AppSettings.ConnectionCheckHost);
                 return true;
             }
             catch (Exception p_Exception)
@@ -703,7 +703,7 @@ namespace MailBackup.Presenter
                     ClientSecret = GoogleAccountCredentials.ClientSecret
 
                 };
-                m_TokenResponsePath = Application.StartupPath + "\\GoogleApiAuth\\" + Username.Substring(0, Username.LastIndexOf('@'));
+                m_TokenResponsePath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\GoogleApiAuth\\" + Username.Substring(0, Username.LastIndexOf('@'));
 
                 if (!File.Exists(m_TokenResponsePath + "\\Google.Apis.Auth.OAuth2.Responses.TokenResponse-" + Username))
                 {
