@@ -272,7 +272,7 @@ fi
 layout_scratch
 log "starting dovecot -c ${SCRATCH}/dovecot.conf"
 MAILBACKUP_IMAP_AUTHFAIL="[AUTHENTICATIONFAILED] Invalid credentials (Failure)" \
-    dovecot -c "${SCRATCH}/dovecot.conf" || {
+    dovecot -c "${SCRATCH}/dovecot.conf" </dev/null >>"${SCRATCH}/dovecot.log" 2>&1 || {
     tail -n 20 "${SCRATCH}/dovecot.log" 2>/dev/null >&2 || true
     die "dovecot did not start"
 }

@@ -799,7 +799,7 @@ namespace MailBackup.Presenter
                 while ((Answer = Reader.ReadLine()) != null)
                 {
                     l_Responce.Append(Answer);
-                    l_Responce.AppendLine();
+                    l_Responce.Append("\r\n");
                     if (Command.Contains("LOGIN") && ChkForSuccessfulResponse(Answer))
                     {
                         break;
