@@ -213,8 +213,8 @@ namespace MailBackup.View
                 if (m_ObjBackupOptionPresenter.ValidateAllFields(out f_strErrMsg, ref f_bIsEmlSelected))
                 {
                     // These global flags are set before the progress view is loaded. Other screens
-                    // read them to know that an export is running and that this is not a logout.
-                    Constants.IsExporting = true;
+                    // read them to know that this is not a logout; IsExporting is set once the
+                    // backup really starts below.
                     Constants.IsComplete = false;
                     Constants.IsLogOut = false;
                     // In demo mode the license server is not contacted. The user only sees the
@@ -263,10 +263,10 @@ namespace MailBackup.View
                     }
 
                     // The backup starts in demo mode, or when the quota check passed. A full
-                    // license whose quota check fails does not start a backup and shows no message
-                    // here.
+                    // license whose quota check fails does not start a backup and says so.
                     if (Constants.IsDemoVersion | isValidated)
                     {
+                        Constants.IsExporting = true;
                         // A failing pop-up callback must not stop the backup from starting, so any
                         // exception from it is swallowed.
                         try
@@ -284,6 +284,8 @@ namespace MailBackup.View
                         OnUpdatePerc?.Invoke(progessper);
 
                     }
+                    else
+                        Common.Messages.ShowAlert(AppSettings.ProductTitle, "License Quota Full.", Common.Messages.Choice.OK, Common.Messages.IconType.WARNING);
                 }
                 else
                 {
