@@ -17,7 +17,8 @@ namespace MailBackup.Model
         #region Private Member(s)
 
         private IWriter m_objWriter;
-        private Common.ExportType m_ExportType;
+        // EML has no writer to initialise, so it is the type until CreateBackupFile sets another.
+        private Common.ExportType m_ExportType = Common.ExportType.EML;
         private List<Folder> m_LstFolders;
         public bool m_isResume;
         #endregion

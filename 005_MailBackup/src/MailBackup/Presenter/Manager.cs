@@ -744,7 +744,8 @@ namespace MailBackup.Presenter
             {
                 // Sets the in-memory AppSettings value only; nothing here saves it to the config
                 // file.
-                ConfigurationManager.AppSettings["MailCount"] = Constants.m_MailCount.ToString();
+                // The settings are read-only at run time (it throws), which must not stop completion.
+                try { ConfigurationManager.AppSettings["MailCount"] = Constants.m_MailCount.ToString(); } catch (Exception) { }
                 if (OnDownloadCompleted != null && Constants.IsPause != true)
                 {
                     if (Constants.IsComplete != true)
@@ -1273,12 +1274,18 @@ namespace MailBackup.Presenter
                         lock (m_HTUserIdNQue)
                         {
                             if (f_ObjQue.Count > 0)
-                                f_ItemObj = (object)f_ObjQue.Dequeue();
+                                f_ItemObj = (object)f_ObjQue.Peek();
                         }
                         if (Constants.IsLogOut)
                             break;
+                        // Taken off the queue once written, so the drain waits see it empty only
+                        // when every item is written and counted.
                         if (f_ItemObj != null)
+                        {
                             m_ObjWriterMang.AddItem(f_ItemObj, f_strDestPathUser);
+                            lock (m_HTUserIdNQue)
+                                f_ObjQue.Dequeue();
+                        }
                         // Leaving only on an empty queue makes pause and completion wait until
                         // every queued item has been written. A paused loop exits here, and
                         // PauseDownlodProcess starts a new writer thread on resume.

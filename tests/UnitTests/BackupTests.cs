@@ -1,0 +1,119 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using MailBackup;
+using MailBackup.Common;
+using MailBackup.Presenter;
+using MailBackup.View;
+using TORTEZA.SysMessagingItems;
+using Xunit;
+
+namespace UnitTests
+{
+    /// <summary>
+    /// The backup job of MailBackup: the seeded IMAP account's folders saved as EML through Manager.
+    /// </summary>
+    public class BackupTests : IDisposable
+    {
+        private readonly string m_Dest = Path.Combine(Path.GetTempPath(), "mbtest-" + Guid.NewGuid().ToString("N"));
+        private readonly ViewDTO m_ViewDTO = new ViewDTO();
+        private readonly Manager m_Manager = new Manager();
+        private readonly Hashtable m_Folders;
+
+        public BackupTests()
+        {
+            new SysfrmMainView().Dispose();
+            // The test host runs a shadow copy of the program: its reader table and plug-in go beside it.
+            string l_ProgramDir = Path.GetDirectoryName(typeof(Manager).Assembly.Location);
+            Directory.CreateDirectory(Path.Combine(l_ProgramDir, "XML"));
+            foreach (string l_File in new[] { Path.Combine("XML", "SYSReaderDLLPaths.xml"), "WebMailReader.dll" })
+                if (!File.Exists(Path.Combine(l_ProgramDir, l_File)))
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File), Path.Combine(l_ProgramDir, l_File));
+            Navigator l_Navigator = new Navigator();
+            SysFrmLoginInfo l_View = new SysFrmLoginInfo(l_Navigator, m_ViewDTO, m_Manager);
+            SysFrmLoginInfoPresenter l_Presenter = new SysFrmLoginInfoPresenter(l_Navigator, m_Manager, l_View, m_ViewDTO);
+            l_Presenter.GetUserNamePass();
+            // Login as the view's worker does; the folder list arrives when the reader's scan ends.
+            ManualResetEvent l_Listed = new ManualResetEvent(false);
+            Hashtable l_Folders = null;
+            l_Presenter.OnFolderList += p => { l_Folders = p; l_Listed.Set(); };
+            BackgroundWorker l_Worker = new BackgroundWorker { WorkerReportsProgress = true };
+            l_Worker.ProgressChanged += (s, e) => { l_Presenter.m_Proceed = true; l_Presenter.m_ManResetEve.Set(); };
+            object l_ObjWorker = l_Worker;
+            m_ViewDTO.m_ObjSysFrmLoginInfoDTO.m_strPassword = "Passw0rd1";
+            Assert.True(Task.Run(() => l_Presenter.ValidateUser("testuser@gmail.com", "Passw0rd1", false, ref l_ObjWorker)).Result);
+            Assert.True(l_Listed.WaitOne(60000));
+            m_Folders = l_Folders;
+        }
+
+        public void Dispose()
+        {
+            Constants.IsExporting = false;
+            try { Directory.Delete(m_Dest, true); } catch (Exception) { }
+        }
+
+        /// <summary>Fills the options as the screen does (EML, subject naming, mails only) and runs Start's worker.</summary>
+        private string Backup(Action<ViewDTO.SysFrmBackupOptionDTO> p_Options, params string[] p_FolderNames)
+        {
+            ViewDTO.SysFrmBackupOptionDTO l_Options = m_ViewDTO.m_ObjSysFrmBackupOptionDTO;
+            l_Options.m_LstSelectedFolders = m_Folders.Values.Cast<Folder>().Where(f => p_FolderNames.Contains(f.m_folderPath.Trim('\\'))).ToList();
+            Assert.Equal(p_FolderNames.Length, l_Options.m_LstSelectedFolders.Count);
+            l_Options.m_bisEmailSelect = true;
+            l_Options.m_bisRBEML = true;
+            l_Options.m_strDestPath = m_Dest;
+            l_Options.m_DtToDate = DateTime.Now;
+            l_Options.m_DtStartDownloadTime = DateTime.Now;
+            MailBackup.Common.Common.Naming_Convention = 0;
+            p_Options?.Invoke(l_Options);
+            Directory.CreateDirectory(m_Dest);
+            new SysFrmBackupOptionPresenter(null, null, m_ViewDTO, m_Manager).InsertFolderIdInDataBase();
+            // Start in demo mode (no activation): the flags the Start button sets.
+            Constants.IsDemoVersion = true;
+            Constants.IsComplete = false;
+            Constants.IsLogOut = false;
+            Constants.IsExporting = true;
+            ManualResetEvent l_Done = new ManualResetEvent(false);
+            m_Manager.OnDownloadCompleted += () => l_Done.Set();
+            Task l_Start = Task.Run(() => m_Manager.ScanFolderList(l_Options.m_LstSelectedFolders, m_ViewDTO));
+            Assert.True(l_Done.WaitOne(120000), "backup did not complete");
+            // The reports are written after the completion event.
+            Assert.True(l_Start.Wait(30000));
+            return Path.Combine(m_Dest, "testuser@gmail.com");
+        }
+
+        [Fact]
+        public void Backup_ToEml_SavesTheCheckedFoldersMails_AndReportsThem()
+        {
+            string l_User = Backup(null, "INBOX", "Projects\\2019");
+            string[] l_Inbox = Directory.GetFiles(Path.Combine(l_User, "INBOX"), "*.eml");
+            string[] l_2019 = Directory.GetFiles(Path.Combine(l_User, "Projects", "2019"), "*.eml");
+            Assert.Equal(5, l_Inbox.Length);
+            Assert.Equal(2, l_2019.Length);
+            // Only the checked folders are written.
+            Assert.Equal(new[] { "INBOX", "Projects" }, Directory.GetDirectories(l_User).Select(Path.GetFileName).OrderBy(n => n));
+            // Named by the subject (default naming convention), the mail itself inside.
+            Assert.Contains("Subject: Plan for 2019", File.ReadAllText(Path.Combine(l_User, "Projects", "2019", "Plan for 2019.eml")));
+            Assert.Contains("Subject: Welcome to the team", File.ReadAllText(Path.Combine(l_User, "INBOX", "Welcome to the team.eml")));
+            string l_Report = File.ReadAllText(Path.Combine(l_User, "ExportReport.csv"));
+            Assert.Contains("INBOX\\,5,0", l_Report);
+            Assert.Contains("Projects\\2019\\,2,0", l_Report);
+        }
+
+        [Fact]
+        public void Backup_WithTheFiltersDateRange_SavesOnlyTheMailsSentInIt()
+        {
+            string l_User = Backup(o =>
+            {
+                o.m_bIsApplyFilter = o.m_bIsTimeIntervals = true;
+                o.m_DtFromDate = new DateTime(2020, 6, 1);
+                o.m_DtToDate = new DateTime(2023, 12, 31);
+            }, "INBOX");
+            Assert.Equal(new[] { "Lunch on Friday?.eml", "Meeting notes with attachment.eml" },
+                Directory.GetFiles(Path.Combine(l_User, "INBOX")).Select(Path.GetFileName).OrderBy(n => n));
+        }
+    }
+}
