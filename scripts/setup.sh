@@ -1,6 +1,5 @@
 #!/usr/bin/env bash
-# Installs what builds and runs need on a new Debian machine (Mono, Windows Forms, Xvfb, xdg-open
-# for the links the programs open),
+# Installs what builds and runs need on a new Debian machine (Mono, Windows Forms, Xvfb),
 # then starts the local servers that runs and tests use.
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
@@ -8,7 +7,6 @@ need=()
 command -v mono >/dev/null || need+=(mono-devel)
 [ -e /usr/lib/mono/4.5/System.Windows.Forms.dll ] || need+=(libmono-system-windows-forms4.0-cil)
 command -v xvfb-run >/dev/null || need+=(xvfb xauth)
-command -v xdg-open >/dev/null || need+=(xdg-utils)
 [ -e /usr/lib/x86_64-linux-gnu/libsqlite3.so.0 ] || need+=(libsqlite3-0)
 if [ ${#need[@]} -gt 0 ]; then
   apt-get update -qq

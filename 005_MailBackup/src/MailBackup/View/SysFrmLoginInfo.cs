@@ -69,9 +69,10 @@ namespace MailBackup.View
         {
             try
             {
-                if (lblError.InvokeRequired)
+                // Through the view: the hidden label has no window of its own to invoke on.
+                if (InvokeRequired)
                 {
-                    lblError.Invoke(new ShowError(ShowLoginError), new object[] { p_strError });
+                    Invoke(new ShowError(ShowLoginError), new object[] { p_strError });
                     return;
                 }
                 lblError.Text = p_strError;
