@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -9,6 +10,7 @@ using MailBackup;
 using MailBackup.Common;
 using MailBackup.Presenter;
 using MailBackup.View;
+using MimeKit;
 using TORTEZA.SysMessagingItems;
 using Xunit;
 
@@ -27,12 +29,13 @@ namespace UnitTests
         public BackupTests()
         {
             new SysfrmMainView().Dispose();
-            // The test host runs a shadow copy of the program: its reader table and plug-in go beside it.
+            // The test host runs a shadow copy of the program: its tables and plug-ins go beside it.
             string l_ProgramDir = Path.GetDirectoryName(typeof(Manager).Assembly.Location);
             Directory.CreateDirectory(Path.Combine(l_ProgramDir, "XML"));
-            foreach (string l_File in new[] { Path.Combine("XML", "SYSReaderDLLPaths.xml"), "WebMailReader.dll" })
-                if (!File.Exists(Path.Combine(l_ProgramDir, l_File)))
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File), Path.Combine(l_ProgramDir, l_File));
+            string[] l_PlugIns = { "WebMailReader.dll", "TORTEZA.MboxWriter.dll", "MSGWriter.dll", "PSTWriter.dll", "PDFWriter.dll" };
+            foreach (string l_File in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XML")).Concat(l_PlugIns))
+                if (!File.Exists(Path.Combine(l_ProgramDir, "XML", Path.GetFileName(l_File))) && File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File)))
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File), Path.Combine(l_ProgramDir, l_File.EndsWith(".xml") ? Path.Combine("XML", Path.GetFileName(l_File)) : l_File), true);
             Navigator l_Navigator = new Navigator();
             SysFrmLoginInfo l_View = new SysFrmLoginInfo(l_Navigator, m_ViewDTO, m_Manager);
             SysFrmLoginInfoPresenter l_Presenter = new SysFrmLoginInfoPresenter(l_Navigator, m_Manager, l_View, m_ViewDTO);
@@ -85,6 +88,16 @@ namespace UnitTests
             return Path.Combine(m_Dest, "testuser@gmail.com");
         }
 
+        /// <summary>The writer thread closes its file once it sees the completion.</summary>
+        private static void WaitForRelease(string p_Path)
+        {
+            Assert.True(SpinWait.SpinUntil(() =>
+            {
+                try { using (FileStream l_Stream = File.Open(p_Path, FileMode.Open, FileAccess.Read, FileShare.None)) return l_Stream.Length > 0; }
+                catch (IOException) { return false; }
+            }, 10000), p_Path);
+        }
+
         [Fact]
         public void Backup_ToEml_SavesTheCheckedFoldersMails_AndReportsThem()
         {
@@ -114,6 +127,42 @@ namespace UnitTests
             }, "INBOX");
             Assert.Equal(new[] { "Lunch on Friday?.eml", "Meeting notes with attachment.eml" },
                 Directory.GetFiles(Path.Combine(l_User, "INBOX")).Select(Path.GetFileName).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void Backup_ToMbox_AppendsEveryMailToTheUsersMboxFile()
+        {
+            string l_User = Backup(o => o.m_bisRBMBOX = true, "INBOX", "Projects\\2019");
+            List<MimeMessage> l_Mails = new List<MimeMessage>();
+            WaitForRelease(Path.Combine(l_User, "testuser@gmail.com.mbox"));
+            using (FileStream l_Stream = File.OpenRead(Path.Combine(l_User, "testuser@gmail.com.mbox")))
+            {
+                MimeParser l_Parser = new MimeParser(l_Stream, MimeFormat.Mbox);
+                while (!l_Parser.IsEndOfStream)
+                    l_Mails.Add(l_Parser.ParseMessage());
+            }
+            Assert.Equal(7, l_Mails.Count);
+            MimeMessage l_Plan = l_Mails.Single(m => m.Subject == "Plan for 2019");
+            Assert.Contains("Milestones: March, June, October.", l_Plan.TextBody);
+            Assert.Equal(new DateTimeOffset(2019, 2, 11, 9, 30, 0, TimeSpan.Zero), l_Plan.Date);
+            Assert.Contains(l_Mails, m => m.Subject == "Meeting notes with attachment" && m.Attachments.Any());
+            Assert.Contains("INBOX\\,5,0", File.ReadAllText(Path.Combine(l_User, "ExportReport.csv")));
+        }
+
+        [Fact]
+        public void Backup_ToPdf_WritesEveryMailIntoTheUsersPdf()
+        {
+            string l_User = Backup(o => o.m_bisRBPDF = true, "INBOX", "Projects\\2019");
+            string l_Pdf = Path.Combine(l_User, "testuser@gmail.com.pdf");
+            WaitForRelease(l_Pdf);
+            string l_Text;
+            using (UglyToad.PdfPig.PdfDocument l_Document = UglyToad.PdfPig.PdfDocument.Open(l_Pdf))
+                l_Text = string.Join("\n", l_Document.GetPages().Select(p => p.Text));
+            Assert.Contains("Milestones: March, June, October.", l_Text);
+            foreach (string l_Subject in new[] { "Plan for 2019", "Welcome to the team", "Lunch on Friday?", "Meeting notes with attachment" })
+                Assert.Contains(l_Subject, l_Text);
+            // Each written mail is reported by the host and by the writer; the report halves it.
+            Assert.Contains("INBOX\\,5,0", File.ReadAllText(Path.Combine(l_User, "ExportReport.csv")));
         }
     }
 }

@@ -678,18 +678,6 @@ namespace MailBackup.Model
                     }
                 }
 
-                objMail.ReceivedDateTime = objMail.ReceivedDateTime.AddHours(-5);
-                objMail.ReceivedDateTime = objMail.ReceivedDateTime.AddMinutes(-30);
-
-                objMail.LastModificationTime = objMail.LastModificationTime.AddHours(-5);
-                objMail.LastModificationTime = objMail.LastModificationTime.AddMinutes(-30);
-
-                objMail.CreationTime = objMail.CreationTime.AddHours(-5);
-                objMail.CreationTime = objMail.CreationTime.AddMinutes(-30);
-
-                objMail.SentOn = objMail.SentOn.AddHours(-5);
-                objMail.SentOn = objMail.SentOn.AddMinutes(-30);
-
                 
                 CreateParams objCreateParam = null;
                 switch (this.m_ExportType)
@@ -759,7 +747,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = sub + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Year.ToString();
                             }
@@ -771,7 +759,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SenderEmailAddress + "_" + sub + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString();
                             }
@@ -783,7 +771,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Year.ToString() + objMail.SenderEmailAddress + "_" + sub;
                             }
@@ -795,7 +783,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + objMail.SenderEmailAddress + "_" + sub;
                             }
@@ -807,7 +795,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Year.ToString() + "_" + sub + "_" + objMail.SenderEmailAddress;
                             }
@@ -819,7 +807,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + sub;
                             }
@@ -831,7 +819,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = sub + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString();
@@ -844,7 +832,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SenderEmailAddress + "_" + sub + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString();
                             }
@@ -856,7 +844,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString() + "_" + objMail.SenderEmailAddress + "_" + sub;
@@ -870,7 +858,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString() + "_" + objMail.SenderEmailAddress + "_" + sub;
@@ -883,7 +871,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString() + "_" + sub + "_" + objMail.SenderEmailAddress;
@@ -896,7 +884,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + strDestPath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".msg";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString() + "_" + sub;
                             }
@@ -980,7 +968,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = sub + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Year.ToString();
@@ -993,7 +981,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SenderEmailAddress + "_" + sub + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString();
                             }
@@ -1005,7 +993,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Year.ToString() + objMail.SenderEmailAddress + "_" + sub;
@@ -1018,7 +1006,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + objMail.SenderEmailAddress + "_" + sub;
@@ -1031,7 +1019,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Year.ToString() + "_" + sub + "_" + objMail.SenderEmailAddress;
@@ -1045,7 +1033,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + sub;
@@ -1058,7 +1046,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = sub + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString();
@@ -1071,7 +1059,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SenderEmailAddress + "_" + sub + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString();
@@ -1084,7 +1072,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString() + "_" + objMail.SenderEmailAddress + "_" + sub;
@@ -1097,7 +1085,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString() + "_" + objMail.SenderEmailAddress + "_" + sub;
@@ -1110,7 +1098,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
 
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString() + "_" + sub + "_" + objMail.SenderEmailAddress;
@@ -1123,7 +1111,7 @@ namespace MailBackup.Model
                             string pathUpdated = p_strDestPathWithUser + "\\" + fpath.TrimStart('\\') + "\\" + objCreateParam.DestinationFileNameWithoutExtension + ".pdf";
                             if (pathUpdated.Length >= 245)
                             {
-                                string sub = objMail.Subject.Substring(0, 8);
+                                string sub = objMail.Subject.Substring(0, Math.Min(8, objMail.Subject.Length));
                                 sub = sub + "...";
                                 objCreateParam.DestinationFileNameWithoutExtension = objMail.SentOn.Year.ToString() + "_" + objMail.SentOn.Month.ToString() + "_" + objMail.SentOn.Day.ToString() + "_" + objMail.SentOn.Hour.ToString() + "_" + objMail.SentOn.Minute.ToString() + "_" + objMail.SentOn.Second.ToString() + "_" + sub;
                             }
@@ -1428,7 +1416,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
                         p_strDestFileName = sub + "_" + p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Year.ToString();
                     }
@@ -1441,7 +1429,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
                         p_strDestFileName = p_ObjMail.SenderEmailAddress + "_" + sub + "_" + p_ObjMail.SentOn.Year.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Day.ToString();
                     }
@@ -1454,7 +1442,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
                         p_strDestFileName = p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Year.ToString() + p_ObjMail.SenderEmailAddress + "_" + sub;
                     }
@@ -1468,7 +1456,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
                         p_strDestFileName = p_ObjMail.SentOn.Year.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Day.ToString() + p_ObjMail.SenderEmailAddress + "_" + sub;
                     }
@@ -1482,7 +1470,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
                         p_strDestFileName = p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Year.ToString() + "_" + sub + "_" + p_ObjMail.SenderEmailAddress;
                     }
@@ -1495,7 +1483,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
                         p_strDestFileName = p_ObjMail.SentOn.Year.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Day.ToString() + "_" + sub;
                     }
@@ -1509,7 +1497,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
                         p_strDestFileName = sub + "_" + p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Year.ToString() + "_" + p_ObjMail.SentOn.Hour.ToString() + "_" + p_ObjMail.SentOn.Minute.ToString() + "_" + p_ObjMail.SentOn.Second.ToString();
                     }
@@ -1523,7 +1511,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
                         p_strDestFileName = p_ObjMail.SenderEmailAddress + "_" + sub + "_" + p_ObjMail.SentOn.Year.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Hour.ToString() + "_" + p_ObjMail.SentOn.Minute.ToString() + "_" + p_ObjMail.SentOn.Second.ToString(); ;
                     }
@@ -1537,7 +1525,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
 
                         p_strDestFileName = p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Year.ToString() + "_" + p_ObjMail.SentOn.Hour.ToString() + "_" + p_ObjMail.SentOn.Minute.ToString() + "_" + p_ObjMail.SentOn.Second.ToString() + "_" + p_ObjMail.SenderEmailAddress + "_" + sub;
@@ -1553,7 +1541,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
 
                         p_strDestFileName = p_ObjMail.SentOn.Year.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Hour.ToString() + "_" + p_ObjMail.SentOn.Minute.ToString() + "_" + p_ObjMail.SentOn.Second.ToString() + "_" + p_ObjMail.SenderEmailAddress + "_" + sub;
@@ -1567,7 +1555,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
 
                         p_strDestFileName = p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Year.ToString() + "_" + p_ObjMail.SentOn.Hour.ToString() + "_" + p_ObjMail.SentOn.Minute.ToString() + "_" + p_ObjMail.SentOn.Second.ToString() + "_" + sub + "_" + p_ObjMail.SenderEmailAddress;
@@ -1581,7 +1569,7 @@ namespace MailBackup.Model
                     string pathUpdated = exportfp + "\\" + p_strDestFileName + ".eml";
                     if (pathUpdated.Length > 248)
                     {
-                        string sub = p_ObjMail.Subject.Substring(0, 8);
+                        string sub = p_ObjMail.Subject.Substring(0, Math.Min(8, p_ObjMail.Subject.Length));
                         sub = sub + "...";
 
                         p_strDestFileName = p_ObjMail.SentOn.Year.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Hour.ToString() + "_" + p_ObjMail.SentOn.Minute.ToString() + "_" + p_ObjMail.SentOn.Second.ToString() + "_" + sub;
