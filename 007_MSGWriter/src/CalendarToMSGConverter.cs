@@ -210,7 +210,7 @@ namespace MSGWriter
                 {
                     // 6. Convert temporary eml file to MSG.
                     var isParameterValidated1 = objMethods.ValidateParameters(ObjParams.DestinationFolderPath, ObjParams.DestinationFileNameWithoutExtension, ObjParams.objGenericMsgItem);
-                    if (!isParameterValidated)
+                    if (!isParameterValidated1)
                         return isSuccess;
                     ObjParams.DestinationFileNameWithoutExtension = objMethods.RemoveInvalidCharsFromFileName(ObjParams.DestinationFileNameWithoutExtension);
                     isConverted = false;

@@ -16,6 +16,8 @@ namespace TORTEZA.Writer
         public string ShortFolderPath;
         public string TempStorageFolderPath;
         public PDFSettings pdfPageDetails;
+        /// <summary>Style sheet (.css) for the HTML a writer makes of an item; none when empty.</summary>
+        public string CssStyleSheetFilePath;
     }
 
     public enum ItemType

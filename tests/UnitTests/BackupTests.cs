@@ -164,5 +164,37 @@ namespace UnitTests
             // Each written mail is reported by the host and by the writer; the report halves it.
             Assert.Contains("INBOX\\,5,0", File.ReadAllText(Path.Combine(l_User, "ExportReport.csv")));
         }
+
+        [Fact]
+        public void Backup_ToMsg_WritesOneMsgPerMailInAFolderPerMailFolder()
+        {
+            string l_User = Backup(o => o.m_bisRBMSG = true, "INBOX", "Projects\\2019");
+            Assert.Equal(5, Directory.GetFiles(Path.Combine(l_User, "INBOX"), "*.msg").Length);
+            using (MsgReader.Outlook.Storage.Message l_Msg = new MsgReader.Outlook.Storage.Message(Path.Combine(l_User, "Projects", "2019", "Plan for 2019.msg")))
+            {
+                Assert.Equal("Plan for 2019", l_Msg.Subject);
+                Assert.Equal("bob@example.net", l_Msg.Sender.Email);
+                Assert.Contains("Milestones: March, June, October.", l_Msg.BodyText);
+            }
+            using (MsgReader.Outlook.Storage.Message l_Msg = new MsgReader.Outlook.Storage.Message(Path.Combine(l_User, "INBOX", "Meeting notes with attachment.msg")))
+                Assert.NotEmpty(l_Msg.Attachments);
+            Assert.Contains("Projects\\2019\\,2,0", File.ReadAllText(Path.Combine(l_User, "ExportReport.csv")));
+        }
+
+        [Fact]
+        public void Backup_ToPst_KeepsTheFoldersAndMailsInTheUsersPst()
+        {
+            string l_User = Backup(o => o.m_bisRBPST = true, "INBOX", "Projects\\2019");
+            Redemption.RDOSession l_Session = new Redemption.RDOSession();
+            Redemption.RDOFolder l_Root = l_Session.LogonPstStore(Path.Combine(l_User, "testuser@gmail.com.pst")).IPMRootFolder;
+            Redemption.RDOFolder l_Inbox = l_Root.Folders.Cast<Redemption.RDOFolder>().Single(f => f.Name == "INBOX");
+            Assert.Equal(5, l_Inbox.Items.Count);
+            Redemption.RDOFolder l_2019 = l_Root.Folders.Cast<Redemption.RDOFolder>().Single(f => f.Name == "Projects").Folders.Cast<Redemption.RDOFolder>().Single();
+            Redemption.RDOMail l_Plan = l_2019.Items.Cast<Redemption.RDOMail>().Single(m => m.Subject == "Plan for 2019");
+            Assert.Equal("bob@example.net", l_Plan.SenderEmailAddress);
+            Assert.Contains("Milestones: March, June, October.", l_Plan.Body);
+            Assert.Contains(l_Inbox.Items.Cast<Redemption.RDOMail>(), m => m.Subject == "Meeting notes with attachment" && m.Attachments.Count > 0);
+            l_Session.Logoff();
+        }
     }
 }

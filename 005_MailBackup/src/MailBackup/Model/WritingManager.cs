@@ -88,7 +88,9 @@ namespace MailBackup.Model
                         XmlNode node = null;
                         try
                         {
-                            Type officeType = Type.GetTypeFromProgID("Outlook.Application");
+                            // Without COM (Mono) the probe throws: there is no Outlook then.
+                            Type officeType = null;
+                            try { officeType = Type.GetTypeFromProgID("Outlook.Application"); } catch (NotImplementedException) { }
                             doc = new XmlDocument();
                             doc.Load(Constants.OutlookMustXMLFilePath);
                             node = doc.SelectSingleNode("//OutlookMustValue");
