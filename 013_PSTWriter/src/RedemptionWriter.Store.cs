@@ -18,6 +18,8 @@ namespace PSTWriter
         #region Members
         private RDOSession m_objSession;
         private RDOPstStore m_objStore;
+        /// <summary>Mails come from the writer thread while contacts come from the reader's.</summary>
+        private readonly object m_objLock = new object();
         #endregion
 
         public RedemptionWriter(CreateWriterParams p_objCreateWriterParams)
@@ -46,7 +48,8 @@ namespace PSTWriter
             try
             {
                 string strClass = p_objFolder.m_FolderType == FolderType.Contact ? "IPM.Contact" : "IPM.Note";
-                GetFolder(GetFolderPath(null, p_objFolder, string.Empty), strClass);
+                lock (m_objLock)
+                    GetFolder(GetFolderPath(null, p_objFolder, string.Empty), strClass);
             }
             catch (Exception ex)
             {
@@ -62,6 +65,7 @@ namespace PSTWriter
         {
             GenericMessageItem objItem = p_objCreateParams == null ? null : p_objCreateParams.objGenericMsgItem;
             string strFolderPath = string.Empty;
+            lock (m_objLock)
             try
             {
                 if (objItem is ContactItem)

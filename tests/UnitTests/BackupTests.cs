@@ -184,7 +184,8 @@ namespace UnitTests
         [Fact]
         public void Backup_ToPst_KeepsTheFoldersAndMailsInTheUsersPst()
         {
-            string l_User = Backup(o => o.m_bisRBPST = true, "INBOX", "Projects\\2019");
+            // Contacts come from the reader's thread while the writer thread adds the mails.
+            string l_User = Backup(o => o.m_bisRBPST = o.m_bisContactSelect = true, "INBOX", "Projects\\2019");
             Redemption.RDOSession l_Session = new Redemption.RDOSession();
             Redemption.RDOFolder l_Root = l_Session.LogonPstStore(Path.Combine(l_User, "testuser@gmail.com.pst")).IPMRootFolder;
             Redemption.RDOFolder l_Inbox = l_Root.Folders.Cast<Redemption.RDOFolder>().Single(f => f.Name == "INBOX");
@@ -194,6 +195,7 @@ namespace UnitTests
             Assert.Equal("bob@example.net", l_Plan.SenderEmailAddress);
             Assert.Contains("Milestones: March, June, October.", l_Plan.Body);
             Assert.Contains(l_Inbox.Items.Cast<Redemption.RDOMail>(), m => m.Subject == "Meeting notes with attachment" && m.Attachments.Count > 0);
+            Assert.Equal(new[] { "Alice Example", "Bob Sample" }, l_Root.Folders.Cast<Redemption.RDOFolder>().Single(f => f.Name == "Contacts").Items.Cast<Redemption.RDOMail>().Select(m => m.Subject).OrderBy(n => n));
             l_Session.Logoff();
         }
     }
