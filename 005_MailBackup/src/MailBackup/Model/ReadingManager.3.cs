@@ -528,7 +528,9 @@ namespace MailBackup.Model
                             break;
                         }
 
-                        m_Request = (HttpWebRequest)WebRequest.Create(new Uri(p_FileItem.DownloadUrl));
+                        // Mended: the requests went to p_FileItem.DownloadUrl, which is null for a
+                        // Google-native file; downloadlink is its export link (or the DownloadUrl).
+                        m_Request = (HttpWebRequest)WebRequest.Create(new Uri(downloadlink));
                         // A fresh HttpWebRequest is built for every chunk, so the bearer header
                         // comes from the token captured once before the loop.
                         m_Request.Headers.Add("Authorization", localTokenResponse.TokenType + " " + localTokenResponse.AccessToken);

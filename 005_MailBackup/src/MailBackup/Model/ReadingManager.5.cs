@@ -221,14 +221,16 @@ namespace MailBackup.Model
                                                         string ss = "";
                                                         if (conness.EmailAddresses != null)
                                                         {
+                                                            // Mended: "E-mail Address" (the vCard's EMAIL;PREF) was
+                                                            // never filled; it takes the first address, the one
+                                                            // People lists first as the primary.
+                                                            if (conness.EmailAddresses.Count > 0) Insert_Contact_Dr["E-mail Address"] = conness.EmailAddresses[0].Value;
                                                             for (int i = 0; i < conness.EmailAddresses.Count; i++)
                                                             {
                                                                 // Each address is compared with the row's "E-mail
-                                                                // Address" column. Nothing in this method fills that
-                                                                // column, so the comparison is against the row's
-                                                                // default value. Matching values are left out, and
-                                                                // the rest are joined with ";". For example,
-                                                                // addresses a@x and b@y give "a@x;b@y".
+                                                                // Address" column, so the primary address is left
+                                                                // out, and the rest are joined with ";". For example,
+                                                                // a@x (primary), b@y and c@z give "b@y;c@z".
                                                                 if (conness.EmailAddresses[i].Value != Insert_Contact_Dr["E-mail Address"].ToString())
                                                                 {
                                                                     if (ss == "")
@@ -247,7 +249,10 @@ namespace MailBackup.Model
                                                             {
                                                                 // An IM entry without a formatted protocol is
                                                                 // skipped, since every match below compares that
-                                                                // label.
+                                                                // label. Mended: nothing filled "IM Address", the IM
+                                                                // column that the vCard writer reads (X-MS-IMADDRESS);
+                                                                // the first IM account's user name goes there.
+                                                                if (Insert_Contact_Dr["IM Address"].ToString() == "") Insert_Contact_Dr["IM Address"] = imtype.Username;
                                                                 if (imtype.FormattedProtocol != null)
                                                                 {
                                                                     try
@@ -258,7 +263,8 @@ namespace MailBackup.Model
                                                                         // for the others, while the ContactItem always gets
                                                                         // the user name. Unknown protocols are ignored.
                                                                         if (imtype.FormattedProtocol == "Google Talk")
-                                                                        { Insert_Contact_Dr["Google Talk"] = imtype.Protocol; objContactItem.GoogleTalk = imtype.Username; }
+                                                                        // Mended: the table's column is "GoogleTalk"; "Google Talk" threw.
+                                                                        { Insert_Contact_Dr["GoogleTalk"] = imtype.Protocol; objContactItem.GoogleTalk = imtype.Username; }
                                                                         else if (imtype.FormattedProtocol == "AIM")
                                                                         { Insert_Contact_Dr["AIM"] = imtype.FormattedProtocol; objContactItem.AIM = imtype.Username; }
                                                                         else if (imtype.FormattedProtocol == "Yahoo")
@@ -387,7 +393,10 @@ namespace MailBackup.Model
                                                                     // any Google Talk IM user name set above.
                                                                     if (phones.FormattedType.ToLower() == "google voice")
                                                                     {
-                                                                        Insert_Contact_Dr["Google Voice"] = phones.Value;
+                                                                        // Mended: the table has no "Google Voice" column (the
+                                                                        // write threw, so the number was lost); it is kept as
+                                                                        // the other phone, which the vCard writes (TEL;VOICE).
+                                                                        Insert_Contact_Dr["Other Phone"] = phones.Value;
                                                                         objContactItem.GoogleTalk = phones.Value;
                                                                     }
                                                                 }

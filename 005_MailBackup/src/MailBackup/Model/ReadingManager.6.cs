@@ -571,7 +571,7 @@ namespace MailBackup.Model
                         if (m_ContactFolder == null)
                         {
                             Folder objSelectedFolder = null;
-                            if (m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_LstSelectedFolders.Count > 0)
+                            if (m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_LstSelectedFolders?.Count > 0)
                             {
                                 objSelectedFolder = m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_LstSelectedFolders[0];
                             }
@@ -584,8 +584,10 @@ namespace MailBackup.Model
                             // Each contact folder gets a fresh GUID as its folder ID.
                             m_ContactFolder.m_objFolderID.m_strFolderID = System.Guid.NewGuid().ToString();
                             m_ContactFolder.m_strMailboxName = "Contacts";
-                            m_ContactFolder.m_objFolderID.m_objMailboxId = objSelectedFolder.m_objFolderID.m_objMailboxId;
-                            m_ContactFolder.m_parentFolderID = objSelectedFolder.m_objFolderID.m_strFolderID;
+                            // Mended: with no mail folder ticked there is no first folder to take these from,
+                            // and these threw; the folder then has no mailbox or parent.
+                            m_ContactFolder.m_objFolderID.m_objMailboxId = objSelectedFolder?.m_objFolderID.m_objMailboxId;
+                            m_ContactFolder.m_parentFolderID = objSelectedFolder?.m_objFolderID.m_strFolderID;
                             if (OnUpdatePstFolders != null)
                             {
                                 OnUpdatePstFolders(m_ContactFolder);

@@ -279,7 +279,8 @@ namespace MailBackup.Model
                                         // Hours, minutes or seconds that are not digits make
                                         // Convert.ToInt32 throw, and this rule is then skipped.
                                         DateTime untilTime = new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day), Convert.ToInt32(hour), Convert.ToInt32(minute), Convert.ToInt32(second));
-                                        objAppointmentItem.RecurrenceObject.RecurrenceStartDate = untilTime;
+                                        // Dropped: the end date was stored as the appointment's
+                                        // RecurrenceStartDate (AppointmentRecurrence has no end date).
                                         iRecurrencePattern.Until = untilTime;
                                     }
                                 }
@@ -318,10 +319,8 @@ namespace MailBackup.Model
                 {
                     IList<EventReminder> ReminderList = calreminders.Overrides;
 
-                    // One alarm instance is created per event and filled in by every override in
-                    // turn. Each pass adds that same instance again, so every entry reflects the
-                    // last override's action and trigger.
-                    IAlarm objAlarm = new Alarm();
+                    // Mended: one alarm instance was made per event and added again for every
+                    // override, so all came out as the last; each override now gets its own.
 
                     if (ReminderList != null && ReminderList.Count > 0)
                     {
@@ -329,6 +328,7 @@ namespace MailBackup.Model
                         {
                             try
                             {
+                                IAlarm objAlarm = new Alarm();
                                 string strMethod = "";
                                 strMethod = iObjEventReminder.Method;
                                 // Method values other than "popup" or "email" leave the action
@@ -341,10 +341,9 @@ namespace MailBackup.Model
                                 {
                                     int nWhenMinute = Convert.ToInt32(nAlarmHour);
 
-                                    // The trigger is a positive span of the override's minutes,
-                                    // for example 10 minutes gives 00:10:00. A null Minutes leaves
-                                    // any trigger set by an earlier override in place.
-                                    ITrigger calAlarm = new Trigger(new TimeSpan(0, nWhenMinute, 0));
+                                    // A reminder comes the override's minutes before the start,
+                                    // for example 10 minutes gives -00:10:00.
+                                    ITrigger calAlarm = new Trigger(new TimeSpan(0, -nWhenMinute, 0));
                                     objAlarm.Trigger = calAlarm;
                                 }
                                 iCalEvent.Alarms.Add(objAlarm);
@@ -790,12 +789,11 @@ namespace MailBackup.Model
                 if (p_objWriteCalenderEntry.m_IsPst || p_objWriteCalenderEntry.m_IsPDF)
                 {
                     // The Calendar target folder is created once and reused for every later
-                    // calendar. At least one folder must be selected to take the mailbox and
-                    // parent IDs from.
+                    // calendar. Its mailbox and parent IDs come from the first selected folder.
                     if (m_CalendarFolder == null)
                     {
                         Folder BackupFolder = null;
-                        if (m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_LstSelectedFolders.Count > 0)
+                        if (m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_LstSelectedFolders?.Count > 0)
                         {
                             BackupFolder = m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_LstSelectedFolders[0];
                         }
@@ -808,8 +806,10 @@ namespace MailBackup.Model
 
                         m_CalendarFolder.m_objFolderID.m_strFolderID = Guid.NewGuid().ToString();
                         m_CalendarFolder.m_strMailboxName = "Calendar";
-                        m_CalendarFolder.m_objFolderID.m_objMailboxId = BackupFolder.m_objFolderID.m_objMailboxId;
-                        m_CalendarFolder.m_parentFolderID = BackupFolder.m_objFolderID.m_strFolderID;
+                        // Mended: with no mail folder ticked there is no first folder to take these from,
+                        // and these threw; the folder then has no mailbox or parent.
+                        m_CalendarFolder.m_objFolderID.m_objMailboxId = BackupFolder?.m_objFolderID.m_objMailboxId;
+                        m_CalendarFolder.m_parentFolderID = BackupFolder?.m_objFolderID.m_strFolderID;
                         if (OnUpdatePstFolders != null)
                         {
                             // Lets the listener register the new folder before any item is written

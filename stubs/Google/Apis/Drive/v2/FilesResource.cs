@@ -1,6 +1,11 @@
 // Stand-in for Google.Apis.Drive.v2.FilesResource: lists and gets the files and folders under the
 // account's drive folder. A file's id is its path relative to that folder ('/' separated); the
-// drive folder itself is "root" ("My Drive"). DownloadUrl is the file's file: address.
+// drive folder itself is "root" ("My Drive"). DownloadUrl (an export link) is the file's file: address.
+// A folder whose name starts with '.' is no Drive folder: its files lie in the folder around it (Drive
+// allows two files of one title in a folder). "<name>.gdoc", ".gsheet", ".gslides", ".gdraw", ".gscript"
+// is a Google-native file titled <name>; what its exports hand back lies beside it as "<name>.gdoc.docx"
+// and so on (its ExportLinks, by the MIME type of the extension; its FileSize the largest of them).
+// "<name>.generated" holds the size of a file <name> made at run time (see LocalServer), served over http:.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,7 +53,8 @@ namespace Google.Apis.Drive.v2
                 string strRoot = DriveFolder(m_Service);
                 List<string> lstPaths = new List<string>();
                 if (Directory.Exists(strRoot))
-                    lstPaths.AddRange(Directory.GetFileSystemEntries(strRoot, "*", SearchOption.AllDirectories));
+                    lstPaths.AddRange(Directory.GetFileSystemEntries(strRoot, "*", SearchOption.AllDirectories).Where(p => !IsExport(p) &&
+                        !(Directory.Exists(p) && Path.GetFileName(p).StartsWith("."))));
                 lstPaths.Sort(StringComparer.Ordinal);
                 int iStart = string.IsNullOrEmpty(PageToken) ? 0 : int.Parse(PageToken);
                 int iCount = MaxResults ?? 100;
@@ -93,13 +99,58 @@ namespace Google.Apis.Drive.v2
             return p_Path.Substring(p_Root.Length).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '/');
         }
 
+        private static readonly Dictionary<string, string> s_Types = new Dictionary<string, string>
+        {
+            { ".gdoc", "application/vnd.google-apps.document" }, { ".gsheet", "application/vnd.google-apps.spreadsheet" },
+            { ".gslides", "application/vnd.google-apps.presentation" }, { ".gdraw", "application/vnd.google-apps.drawing" },
+            { ".gscript", "application/vnd.google-apps.script" }, { ".txt", "text/plain" }, { ".pdf", "application/pdf" },
+            { ".csv", "text/csv" }, { ".jpg", "image/jpeg" }, { ".png", "image/png" },
+            { ".odt", "application/vnd.oasis.opendocument.text" },
+            { ".docx", "application/vnd.openxmlformats-officedocument.wordprocessingml.document" },
+            { ".xlsx", "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" },
+            { ".pptx", "application/vnd.openxmlformats-officedocument.presentationml.presentation" }
+        };
+
+        /// <summary>The path without ".generated" (the file an entry stands for).</summary>
+        private static string Made(string p_Path)
+        {
+            return p_Path.EndsWith(LocalServer.Generated) ? p_Path.Substring(0, p_Path.Length - LocalServer.Generated.Length) : p_Path;
+        }
+
+        private static bool IsNative(string p_Path)
+        {
+            string strType;
+            return s_Types.TryGetValue(Path.GetExtension(p_Path), out strType) && strType.StartsWith("application/vnd.google-apps.");
+        }
+
+        /// <summary>An export beside its native file ("x.gdoc.docx" beside "x.gdoc") is no Drive file.</summary>
+        private static bool IsExport(string p_Path)
+        {
+            string strNative = Path.Combine(Path.GetDirectoryName(p_Path), Path.GetFileNameWithoutExtension(Made(p_Path)));
+            return IsNative(strNative) && System.IO.File.Exists(strNative);
+        }
+
+        private static long SizeOf(string p_Path)
+        {
+            return p_Path.EndsWith(LocalServer.Generated) ? LocalServer.SizeOf(p_Path) : new FileInfo(p_Path).Length;
+        }
+
+        private static string LinkOf(string p_Root, string p_Path)
+        {
+            return p_Path.EndsWith(LocalServer.Generated) ? LocalServer.DriveUrl(IdOf(p_Root, Made(p_Path))) : new Uri(p_Path).AbsoluteUri;
+        }
+
         private static DriveFile Describe(string p_Root, string p_Path)
         {
-            string strParent = IdOf(p_Root, Path.GetDirectoryName(p_Path));
+            string strPath = Made(p_Path);
+            string strParentPath = Path.GetDirectoryName(strPath);
+            while (Path.GetFileName(strParentPath).StartsWith("."))
+                strParentPath = Path.GetDirectoryName(strParentPath);
+            string strParent = IdOf(p_Root, strParentPath);
             DriveFile objFile = new DriveFile
             {
-                Id = IdOf(p_Root, p_Path),
-                Title = Path.GetFileName(p_Path),
+                Id = IdOf(p_Root, strPath),
+                Title = Path.GetFileName(strPath),
                 Parents = new List<ParentReference> { new ParentReference { Id = strParent == "" ? "root" : strParent, IsRoot = strParent == "" } }
             };
             if (Directory.Exists(p_Path))
@@ -107,11 +158,20 @@ namespace Google.Apis.Drive.v2
                 objFile.MimeType = FolderMimeType;
                 return objFile;
             }
-            string strExtension = Path.GetExtension(p_Path).TrimStart('.').ToLowerInvariant();
-            objFile.FileExtension = strExtension;
-            objFile.FileSize = new FileInfo(p_Path).Length;
-            objFile.MimeType = strExtension == "txt" ? "text/plain" : strExtension == "pdf" ? "application/pdf" : "application/octet-stream";
-            objFile.DownloadUrl = new Uri(p_Path).AbsoluteUri;
+            string strType;
+            objFile.MimeType = s_Types.TryGetValue(Path.GetExtension(strPath).ToLowerInvariant(), out strType) ? strType : "application/octet-stream";
+            if (IsNative(strPath))
+            {
+                string[] arrExports = Directory.GetFiles(Path.GetDirectoryName(strPath), Path.GetFileName(strPath) + ".*").Where(e => e != strPath).ToArray();
+                objFile.Title = Path.GetFileNameWithoutExtension(strPath);
+                objFile.ExportLinks = arrExports.Where(e => s_Types.ContainsKey(Path.GetExtension(Made(e))))
+                    .ToDictionary(e => s_Types[Path.GetExtension(Made(e))], e => LinkOf(p_Root, e));
+                objFile.FileSize = arrExports.Select(e => (long?)SizeOf(e)).Max();
+                return objFile;
+            }
+            objFile.FileExtension = Path.GetExtension(strPath).TrimStart('.').ToLowerInvariant();
+            objFile.FileSize = SizeOf(p_Path);
+            objFile.DownloadUrl = LinkOf(p_Root, p_Path);
             return objFile;
         }
     }

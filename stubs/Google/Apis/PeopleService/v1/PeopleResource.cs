@@ -1,5 +1,6 @@
 // Stand-in for Google.Apis.PeopleService.v1.PeopleResource (and its ConnectionsResource): the account's
-// contacts, one Person per vCard of its contacts folder.
+// contacts, one Person per vCard of its contacts folder. IM accounts are X-GOOGLE-TALK, X-AIM, X-SKYPE...
+// lines, a Google Voice number a TEL of TYPE=X-GOOGLE-VOICE; a PHOTO (base64) is served over http: (LocalServer).
 using System.Collections.Generic;
 using System.Linq;
 using Google.Apis.PeopleService.v1.Data;
@@ -45,13 +46,21 @@ namespace Google.Apis.PeopleService.v1
                 /// <summary>The first page of the contacts (all fields the stand-in knows, whatever PersonFields asks).</summary>
                 public ListConnectionsResponse Execute()
                 {
-                    List<Person> lstPeople = VCards.Read(m_Service.AccountFolder(AccessToken)).Select(c => ToPerson(c.Key, c.Value)).ToList();
+                    string strFolder = m_Service.AccountFolder(AccessToken);
+                    List<Person> lstPeople = VCards.Read(strFolder).Select(c => ToPerson(strFolder, c.Key, c.Value)).ToList();
                     return new ListConnectionsResponse { Connections = lstPeople.Take(PageSize ?? 100).ToList() };
                 }
             }
         }
 
-        private static Person ToPerson(string p_Id, List<VCards.Property> p_Card)
+        private static readonly Dictionary<string, string[]> s_ImProtocols = new Dictionary<string, string[]>
+        {
+            { "X-GOOGLE-TALK", new[] { "googleTalk", "Google Talk" } }, { "X-AIM", new[] { "aim", "AIM" } },
+            { "X-YAHOO", new[] { "yahoo", "Yahoo" } }, { "X-SKYPE", new[] { "skype", "Skype" } }, { "X-QQ", new[] { "qq", "QQ" } },
+            { "X-ICQ", new[] { "icq", "ICQ" } }, { "X-MSN", new[] { "msn", "MSN" } }, { "X-JABBER", new[] { "jabber", "Jabber" } }
+        };
+
+        private static Person ToPerson(string p_Folder, string p_Id, List<VCards.Property> p_Card)
         {
             Person objPerson = new Person { Metadata = new PersonMetadata { Sources = new List<Source> { new Source { Id = p_Id } } } };
             foreach (VCards.Property objProperty in p_Card)
@@ -104,6 +113,15 @@ namespace Google.Apis.PeopleService.v1
                     case "URL":
                         objPerson.Urls = Add(objPerson.Urls, new Url { Value = strText, Type = strType });
                         break;
+                    case "PHOTO":
+                        string strUrl = objProperty.Value.StartsWith("http") ? objProperty.Value : LocalServer.PhotoUrl(System.IO.Path.GetFileName(p_Folder), p_Id);
+                        objPerson.Photos = Add(objPerson.Photos, new Photo { Url = strUrl });
+                        break;
+                    default:
+                        string[] arrIm;
+                        if (s_ImProtocols.TryGetValue(objProperty.Name, out arrIm))
+                            objPerson.ImClients = Add(objPerson.ImClients, new ImClient { Protocol = arrIm[0], FormattedProtocol = arrIm[1], Username = strText });
+                        break;
                 }
             }
             return objPerson;
@@ -112,6 +130,7 @@ namespace Google.Apis.PeopleService.v1
         private static string PhoneType(VCards.Property p_Property)
         {
             if (p_Property.Is("CELL")) return "Mobile";
+            if (p_Property.Is("X-GOOGLE-VOICE")) return "Google Voice";
             if (p_Property.Is("PAGER")) return "Pager";
             if (p_Property.Is("FAX")) return p_Property.Is("HOME") ? "Home Fax" : p_Property.Is("WORK") ? "Work Fax" : "Other Fax";
             return p_Property.Is("HOME") ? "Home" : p_Property.Is("WORK") ? "Work" : "Other";
