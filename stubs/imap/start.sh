@@ -94,7 +94,7 @@ print_accounts() {
         printf '  %-26s %s\n' "$user" "${pass#\{PLAIN\}}"
     done < "${HERE}/users"
     echo "Folders: INBOX, [Gmail]/All Mail, [Gmail]/Drafts, [Gmail]/Important, [Gmail]/Sent Mail,"
-    echo "         [Gmail]/Spam, [Gmail]/Starred, [Gmail]/Trash, Projects, Projects/2019"
+    echo "         [Gmail]/Spam, [Gmail]/Starred, [Gmail]/Trash, Projects, Projects/2019, Archive (120 mails)"
     echo "Mail: ${SCRATCH}/mail/<user>/Maildir   log: ${SCRATCH}/dovecot.log   stop: ${HERE}/stop.sh"
 }
 
@@ -222,6 +222,16 @@ seed_account() {
                     deliver "$f" "$(folder_dir "$root" "[Gmail]/Important")" "$account" "$extra" ;;
             esac
         done < <(find "$set" -name '*.eml' -print0 | sort -z)
+    done
+
+    # Archive: more mails than the demo version saves (120), made here rather than kept in seed/
+    folders+=("Archive")
+    make_folder "${root}/Archive"
+    local i
+    for i in $(seq 1 120); do
+        printf 'From: Archive Bot <archive@example.net>\r\nTo: %s\r\nSubject: Archived message %03d\r\nDate: %s\r\nMessage-ID: <seed-archive-%03d@example.net>\r\n\r\nArchived message number %d.\r\n' \
+            "$account" "$i" "$(date -u -R -d "2015-01-01 + ${i} days")" "$i" "$i" \
+            > "${root}/Archive/cur/$((1420070400 + i * 86400)).M${i}P$$.mailbackup-seed:2,S"
     done
 
     # subscribe every folder, so LSUB lists them as LIST does

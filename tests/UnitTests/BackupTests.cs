@@ -130,6 +130,13 @@ namespace UnitTests
         }
 
         [Fact]
+        public void Backup_InDemoMode_SavesOnlyTheFirst100Mails()
+        {
+            string l_User = Backup(null, "Archive");
+            Assert.Equal(100, Directory.GetFiles(Path.Combine(l_User, "Archive"), "*.eml").Length);
+        }
+
+        [Fact]
         public void Backup_ToMbox_AppendsEveryMailToTheUsersMboxFile()
         {
             string l_User = Backup(o => o.m_bisRBMBOX = true, "INBOX", "Projects\\2019");

@@ -65,7 +65,7 @@ namespace MailBackup.Presenter
             {
                 SetGmailProductWebsite();
             }
-            else if (Constants.ProductName == Product.GmailBackup)
+            else if (Constants.ProductName == Product.SingleUserGoogleApps)
             {
                 SetSingleUserGAppsProductWebsite();
             }

@@ -243,7 +243,11 @@ namespace MailBackup
             try
             {
                 if (!string.IsNullOrEmpty(p_strLink))
-                    Process.Start(p_strLink);
+                {
+                    try { Process.Start(p_strLink); }
+                    // Mono 6.8 finds the desktop opener for an address but does not start it.
+                    catch (System.ComponentModel.Win32Exception) when (Type.GetType("Mono.Runtime") != null) { Process.Start("xdg-open", "\"" + p_strLink + "\""); }
+                }
             }
             catch (Exception ex)
             {
