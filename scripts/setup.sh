@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Installs what builds and runs need on a new Debian machine (Mono, Windows Forms, Xvfb),
-# then starts the local servers that runs and tests use.
+# then starts the local servers that runs and tests use (IMAP, MariaDB).
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 need=()
@@ -15,3 +15,4 @@ if [ ${#need[@]} -gt 0 ]; then
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" </dev/null
 fi
 bash "$root/stubs/imap/start.sh"
+bash "$root/stubs/mariadb/start.sh"

@@ -103,7 +103,7 @@ namespace MidaTix
         private Filter[] getPrimaryKeyFilter()
         {
             Filter PKFilter = new Filter();
-            PKFilter.Operator = Operator.AND;
+            PKFilter.Operator = Operator.Equal;
             PKFilter.FieldName = "ACTIVATION_CODE_ID";
             PKFilter.Value = m_ActivationCodeVO.ActivationCodeID;
 
@@ -197,7 +197,7 @@ namespace MidaTix
             {
                 Filter fltrActivationCode = new Filter();
                 fltrActivationCode.FieldName = "ACTIVATION_CODE";
-                fltrActivationCode.Operator = Operator.AND;
+                fltrActivationCode.Operator = Operator.Equal;
                 fltrActivationCode.Value = ActivationCode;
 
                 Filter[] Filters = null;
@@ -281,12 +281,12 @@ namespace MidaTix
             {
                 Filter FilterActivationCode = new Filter();
                 FilterActivationCode.FieldName = "ACTIVATION_CODE";
-                FilterActivationCode.Operator = Operator.AND;
+                FilterActivationCode.Operator = Operator.Equal;
                 FilterActivationCode.Value = m_ActivationCodeVO.ActivationCode;
 
                 Filter FilterOrderId = new Filter();
                 FilterOrderId.FieldName = "ORDER_ID";
-                FilterOrderId.Operator = Operator.AND;
+                FilterOrderId.Operator = Operator.Equal;
                 FilterOrderId.Value = m_ActivationCodeVO.OrderID;
 
                 Filter[] fieldValueList = { FilterActivationCode, FilterOrderId };
@@ -325,7 +325,7 @@ namespace MidaTix
         {
             Filter FilterDownloadCode = new Filter();
             FilterDownloadCode.FieldName = "ACTIVATION_CODE";
-            FilterDownloadCode.Operator = Operator.AND;
+            FilterDownloadCode.Operator = Operator.Equal;
             FilterDownloadCode.Value = m_ActivationCodeVO.ActivationCode;
 
             Filter[] ObjFilters = { FilterDownloadCode };
@@ -351,7 +351,7 @@ namespace MidaTix
             ListDictionary tableFieldTypes = objDataAccessLayer.getDataTypes("tbl_activation_code");
             string whereClause = objDataAccessLayer.prepareFilter(Filters, tableFieldTypes);
             string strlimit = null;
-            if (Message.DBType == DataAccessLayer.StoreType.MYSQL)
+            if (Message.DBType == DataAccessLayer.StoreType.MySQL)
             {
                 if (maximumRows != 0)
                 {

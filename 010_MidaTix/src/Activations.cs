@@ -145,14 +145,14 @@ namespace MidaTix
             ListDictionary FieldTable = dal.getDataTypes("tbl_activation");
             string Filterstr = dal.prepareFilter(Filters, FieldTable);
             string limitStr = null;
-            if (Message.DBType == DataAccessLayer.StoreType.MYSQL)
+            if (Message.DBType == DataAccessLayer.StoreType.MySQL)
             {
                 if(maximumRows!=0)
                     limitStr = "Limit " + startRowIndex + ", " + maximumRows + " ";//ignore the first startRowIndex rows and return maximumRows rows
             }
                
 
-            ds = dal.ReadRecord("tbl_activation", fields, Filterstr, null, DataAccessLayer.Order.Asc, limitStr);
+            ds = dal.ReadRecord("tbl_activation", fields, Filterstr, null, DataAccessLayer.Order.Ascending, limitStr);
 
             dt = ds.Tables[0];
             return dt;
@@ -294,7 +294,7 @@ namespace MidaTix
                 Filter Filterpkg2 = new Filter();
                 Filterpkg2.FieldName = "ACTIVATED";
                 Filterpkg2.Operator = Operator.Equal;
-                Filterpkg2.Value = m_ActivationVO.Activated;
+                Filterpkg2.Value = m_ActivationVO.IsActivated;
 
                 Filter Filterpkg3 = new Filter();
                 Filterpkg3.FieldName = "ORDER_ID";
@@ -387,7 +387,7 @@ namespace MidaTix
                 Filter[] PkeyFilter = getPrimaryKeyFilter();
                 string Filterstr = m_ObjDataAccessLayer.prepareFilter(PkeyFilter, m_TableFieldTypes);
                 
-                dst = m_ObjDataAccessLayer.ReadRecord("tbl_activation", strFields, Filterstr, null, DataAccessLayer.Order.Asc);
+                dst = m_ObjDataAccessLayer.ReadRecord("tbl_activation", strFields, Filterstr, null, DataAccessLayer.Order.Ascending);
 
                 DataTable dt = dst.Tables[0];
 

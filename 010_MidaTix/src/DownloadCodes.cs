@@ -191,12 +191,12 @@ namespace MidaTix
                             }
                             else
                             {
-                                ErrorMsg = ErrorMsg + "Order is expired.";
+                                ErrorMsg = ErrorMsg + "Registeration code is expired.";
                             }
                         }
                         else
                         {
-                            ErrorMsg = ErrorMsg + "Registeration code is expired.";
+                            ErrorMsg = ErrorMsg + "Invalid Download Code.";
                         }
                     }
                     else
@@ -260,7 +260,7 @@ namespace MidaTix
             string sFooter = null;
             // The paging footer is built only for MySQL. For any other store type, maximumRows and
             // startRowIndex are ignored and all matching rows are returned.
-            if (Message.DBType == DataAccessLayer.StoreType.MYSQL)
+            if (Message.DBType == DataAccessLayer.StoreType.MySQL)
             {
                 if (maximumRows != 0)
                 {
@@ -270,7 +270,7 @@ namespace MidaTix
                 } // end : if
             } // end : if
 
-            oDataSet = oDataAccessLayer.ReadRecord("tbl_order_download_code", fields, filter, null, DataAccessLayer.Order.NONE, sFooter);
+            oDataSet = oDataAccessLayer.ReadRecord("tbl_order_download_code", fields, filter, null, DataAccessLayer.Order.None, sFooter);
             // Unlike the instance methods, this static method has no catch, so errors from the
             // data layer propagate to the caller.
             oDataTable = (DataTable)oDataSet.Tables[0];
@@ -295,7 +295,7 @@ namespace MidaTix
             {
                 Filter fltOrderID = new Filter();
                 fltOrderID.FieldName = "ORDER_ID";
-                fltOrderID.Operator = Operator.Equals;
+                fltOrderID.Operator = Operator.Equal;
                 fltOrderID.Value = OrderID;
 
                 Filter[] Filters = null;
@@ -352,7 +352,7 @@ namespace MidaTix
             {
                 Filter fltDownloadCode = new Filter();
                 fltDownloadCode.FieldName = "DOWNLOAD_CODE";
-                fltDownloadCode.Operator = Operator.Equals;
+                fltDownloadCode.Operator = Operator.Equal;
                 fltDownloadCode.Value = DownloadCode;
 
                 Filter[] Filters = null;
@@ -404,7 +404,7 @@ namespace MidaTix
             bool saveStatus = false;
             bool createStatus = false;
             Filter[] fltrFieldValues;
-            UInt64 DownloadKeyID;
+            UInt64 DownloadKeyID = 0;
 
             try
             {
@@ -417,7 +417,7 @@ namespace MidaTix
                 if (!saveStatus)
                 {
                     // To create a record
-                    createStatus = m_ObjDataAccessLayer.CreateRecord("tbl_order_download_code", fltrFieldValues, m_TableFieldTypes , out DownloadKeyID);
+                    createStatus = m_ObjDataAccessLayer.CreateRecord("tbl_order_download_code", fltrFieldValues, m_TableFieldTypes , ref DownloadKeyID);
                     // The generated key is written back into the value object only after an insert
                     // is attempted, so later Update and Delete calls on this instance target the
                     // new row.
@@ -545,27 +545,27 @@ namespace MidaTix
             {
                 Filter fltrDOWNLOAD_CODE = new Filter();
                 fltrDOWNLOAD_CODE.FieldName = "DOWNLOAD_CODE";
-                fltrDOWNLOAD_CODE.Operator = Operator.Equals;
+                fltrDOWNLOAD_CODE.Operator = Operator.Equal;
                 fltrDOWNLOAD_CODE.Value = this.m_DownloadCodeVO.DownloadCode;
                 Filter fltrSENT_ON = new Filter();
                 fltrSENT_ON.FieldName = "SENT_ON";
-                fltrSENT_ON.Operator = Operator.Equals;
+                fltrSENT_ON.Operator = Operator.Equal;
                 fltrSENT_ON.Value = this.m_DownloadCodeVO.SentOn;
                 Filter fltrCODE_VALID_TILL = new Filter();
                 fltrCODE_VALID_TILL.FieldName = "CODE_VALID_TILL";
-                fltrCODE_VALID_TILL.Operator = Operator.Equals;
+                fltrCODE_VALID_TILL.Operator = Operator.Equal;
                 fltrCODE_VALID_TILL.Value = this.m_DownloadCodeVO.CodeValidTill;
                 Filter fltrREASON = new Filter();
                 fltrREASON.FieldName = "REASON";
-                fltrREASON.Operator = Operator.Equals;
+                fltrREASON.Operator = Operator.Equal;
                 fltrREASON.Value = this.m_DownloadCodeVO.Reason;
                 Filter fltrORDER_ID = new Filter();
                 fltrORDER_ID.FieldName = "ORDER_ID";
-                fltrORDER_ID.Operator = Operator.Equals;
+                fltrORDER_ID.Operator = Operator.Equal;
                 fltrORDER_ID.Value = this.m_DownloadCodeVO.OrderID;
                 Filter fltrUSER_ID = new Filter();
                 fltrUSER_ID.FieldName = "USER_ID";
-                fltrUSER_ID.Operator = Operator.Equals;
+                fltrUSER_ID.Operator = Operator.Equal;
                 fltrUSER_ID.Value = this.m_DownloadCodeVO.UserID;
 
                 Filter[] fltrFieldValues;
@@ -624,7 +624,7 @@ namespace MidaTix
         {
             Filter fltrDOWNLOAD_CODE = new Filter();
             fltrDOWNLOAD_CODE.FieldName = "DOWNLOAD_CODE";
-            fltrDOWNLOAD_CODE.Operator = Operator.Equals;
+            fltrDOWNLOAD_CODE.Operator = Operator.Equal;
             fltrDOWNLOAD_CODE.Value = this.m_DownloadCodeVO.DownloadCode;
             Filter[] fltrUniqueKey;
             fltrUniqueKey = new Filter[1];
@@ -675,7 +675,7 @@ namespace MidaTix
                 Filter[] fltrKeyFields = getPrimaryKeyFilter();
                 string filter = m_ObjDataAccessLayer.prepareFilter(fltrKeyFields, m_TableFieldTypes);
 
-                oDataSet = m_ObjDataAccessLayer.ReadRecord("tbl_order_download_code", fields, filter, null, DataAccessLayer.Order.NONE);
+                oDataSet = m_ObjDataAccessLayer.ReadRecord("tbl_order_download_code", fields, filter, null, DataAccessLayer.Order.None);
                 DataTable dt = (DataTable)oDataSet.Tables[0];
                 assignValuesToProperties(dt);
             }
@@ -697,7 +697,7 @@ namespace MidaTix
         private Filter[] getPrimaryKeyFilter()
         {
             Filter fltrDOWNLOAD_CODE_ID = new Filter();
-            fltrDOWNLOAD_CODE_ID.Operator = Operator.Equals;
+            fltrDOWNLOAD_CODE_ID.Operator = Operator.Equal;
             fltrDOWNLOAD_CODE_ID.FieldName = "DOWNLOAD_CODE_ID";
             fltrDOWNLOAD_CODE_ID.Value = this.m_DownloadCodeVO.DownloadCodeID;
             Filter[] fltrUpdate;

@@ -179,7 +179,7 @@ namespace MidaTix
 
             // Paging is applied only on MySql. Every other store type returns all matching rows
             // whatever maximumRows and startRowIndex are.
-            if (Message.DBType == DataAccessLayer.StoreType.MySql)
+            if (Message.DBType == DataAccessLayer.StoreType.MySQL)
             {
                 if (maximumRows != 0)
                 {
@@ -189,7 +189,7 @@ namespace MidaTix
                 }
             }
 
-            ds = m_ObjDataAccessLayer.ReadRecord(Message.DownloadTable, fields, filterStr, null, DataAccessLayer.Order.ASC, otherClauses);
+            ds = m_ObjDataAccessLayer.ReadRecord(Message.DownloadTable, fields, filterStr, null, DataAccessLayer.Order.Ascending, otherClauses);
 
 
             // Only the first table of the result set is returned.
@@ -440,7 +440,7 @@ namespace MidaTix
                 Filter[] pkFilter = getPrimaryKeyFilter();
                 string filterStr = m_ObjDataAccessLayer.prepareFilter(pkFilter, m_TableFieldTypes);
                 // Sorts ascending. Only the first row is used afterwards.
-                ds = m_ObjDataAccessLayer.ReadRecord(Message.DownloadTable, fields, filterStr, null, DataAccessLayer.Order.ASC);
+                ds = m_ObjDataAccessLayer.ReadRecord(Message.DownloadTable, fields, filterStr, null, DataAccessLayer.Order.Ascending);
 
                 DataTable dtbl = ds.Tables[0];
 

@@ -234,11 +234,11 @@ namespace MidaTix
             {
                 Filter fltrYR = new Filter();
                 fltrYR.FieldName = "YR";
-                fltrYR.Operator = Operator.Equals;
+                fltrYR.Operator = Operator.Equal;
                 fltrYR.Value = this.m_InvoiceNextNoVO.Yr;
                 Filter fltrNEXT_INVOICE_NUMBER = new Filter();
                 fltrNEXT_INVOICE_NUMBER.FieldName = "NEXT_INVOICE_NUMBER";
-                fltrNEXT_INVOICE_NUMBER.Operator = Operator.Equals;
+                fltrNEXT_INVOICE_NUMBER.Operator = Operator.Equal;
                 fltrNEXT_INVOICE_NUMBER.Value = this.m_InvoiceNextNoVO.NextInvoiceNum;
 
                 Filter[] fltrFieldValues;
@@ -295,7 +295,7 @@ namespace MidaTix
             // unique key and the primary key are the same column.
             Filter fltrYR = new Filter();
             fltrYR.FieldName = "YR";
-            fltrYR.Operator = Operator.Equals;
+            fltrYR.Operator = Operator.Equal;
             fltrYR.Value = this.m_InvoiceNextNoVO.Yr;
             Filter[] fltrUniqueKey;
             fltrUniqueKey = new Filter[1];
@@ -343,7 +343,7 @@ namespace MidaTix
                 // ReadRecord is expected to return a DataSet whose first table holds the matching
                 // rows. An empty result makes Rows[0] throw in assignValuesToProperties, where the
                 // exception is logged.
-                oDataSet = m_ObjDataAccessLayer.ReadRecord("tbl_next_invoice_number", fields, filter, null, DataAccessLayer.Order.NONE);
+                oDataSet = m_ObjDataAccessLayer.ReadRecord("tbl_next_invoice_number", fields, filter, null, DataAccessLayer.Order.None);
                 DataTable dt = (DataTable)oDataSet.Tables[0];
                 assignValuesToProperties(dt);
             }
@@ -366,7 +366,7 @@ namespace MidaTix
         {
             Filter fltrYR = new Filter();
             fltrYR.FieldName = "YR";
-            fltrYR.Operator = Operator.Equals;
+            fltrYR.Operator = Operator.Equal;
             fltrYR.Value = this.m_InvoiceNextNoVO.Yr;
             Filter[] fltrUpdate;
             fltrUpdate = new Filter[1];

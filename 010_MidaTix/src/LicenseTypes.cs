@@ -124,7 +124,7 @@ namespace MidaTix
                 }
             }
 
-            ds = objDataAccessLayer.ReadRecord("tbl_license_types", fields, filterquery, null, DataAccessLayer.Order.ASC, query);
+            ds = objDataAccessLayer.ReadRecord("tbl_license_types", fields, filterquery, null, DataAccessLayer.Order.Ascending, query);
             // Unlike most methods here this one has no try/catch, so a failed read or a missing
             // table propagates to the caller.
             returnDataTable = ds.Tables[0];
@@ -227,7 +227,7 @@ namespace MidaTix
                 string filterquery = objDataAccessLayer.prepareFilter(Filters, tableFieldTypes);
                 DataSet ds = new DataSet();
 
-                ds = objDataAccessLayer.ReadRecord("tbl_license_types", fields, filterquery, null, DataAccessLayer.Order.ASC);
+                ds = objDataAccessLayer.ReadRecord("tbl_license_types", fields, filterquery, null, DataAccessLayer.Order.Ascending);
 
                 // Only the first row's first column is used; if several rows share the name, which
                 // one wins depends on the query order.
@@ -507,7 +507,7 @@ namespace MidaTix
                 Filter[] filters = this.getPrimaryKeyFilter();
                 string filterquery = m_ObjDataAccessLayer.prepareFilter(filters, m_TableFieldTypes);
 
-                ds = m_ObjDataAccessLayer.ReadRecord("tbl_license_types", fields, filterquery, null, DataAccessLayer.Order.ASC);
+                ds = m_ObjDataAccessLayer.ReadRecord("tbl_license_types", fields, filterquery, null, DataAccessLayer.Order.Ascending);
 
                 DataTable dt = ds.Tables[0];
                 assignValuesToProperties(dt);

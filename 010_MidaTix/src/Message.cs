@@ -53,16 +53,16 @@ namespace MidaTix
                     case "SQLITE":
                     case "SQLLITE":
                     case "SQL LITE":
-                        ConType = DataAccessLayer.StoreType.SqlLite;
+                        ConType = DataAccessLayer.StoreType.SQLite;
                         break;
                     case "ACCESS":
                     case "MSACCESS":
                     case "MS ACCESS":
-                        ConType = DataAccessLayer.StoreType.Access;
+                        ConType = DataAccessLayer.StoreType.MSAccess;
                         break;
                     case "MY SQL":
                     case "MYSQL":
-                        ConType = DataAccessLayer.StoreType.MySql;
+                        ConType = DataAccessLayer.StoreType.MySQL;
                         break;
                     case "ORACLE":
                         ConType = DataAccessLayer.StoreType.Oracle;

@@ -144,11 +144,11 @@ namespace MidaTix
             {
                 Filter Fltr_YR = new Filter();
                 Fltr_YR.FieldName = "YR";
-                Fltr_YR.Operator = Operator.None;
+                Fltr_YR.Operator = Operator.Equal;
                 Fltr_YR.Value = m_OrderNextNoVO.Yr;
                 Filter Fltr_NEXT_ORDER_NUMBER = new Filter();
                 Fltr_NEXT_ORDER_NUMBER.FieldName = "NEXT_ORDER_NUMBER";
-                Fltr_NEXT_ORDER_NUMBER.Operator = Operator.None;
+                Fltr_NEXT_ORDER_NUMBER.Operator = Operator.Equal;
                 Fltr_NEXT_ORDER_NUMBER.Value = m_OrderNextNoVO.NextOrderNum;
 
                 keyValuePair = new Filter[] { Fltr_YR, Fltr_NEXT_ORDER_NUMBER };
@@ -191,7 +191,7 @@ namespace MidaTix
         {
             Filter Fltr_YR = new Filter();
             Fltr_YR.FieldName = "YR";
-            Fltr_YR.Operator = Operator.None;
+            Fltr_YR.Operator = Operator.Equal;
             Fltr_YR.Value = m_OrderNextNoVO.Yr;
 
             Filter[] UniqueKeyFilter = new Filter[] { Fltr_YR };
@@ -234,7 +234,7 @@ namespace MidaTix
         private Filter[] getPrimaryKeyFilter()
         {
             Filter fltrByID = new Filter();
-            fltrByID.Operator = Operator.None;
+            fltrByID.Operator = Operator.Equal;
             fltrByID.FieldName = "YR";
             fltrByID.Value = m_OrderNextNoVO.Yr;
             Filter[] PrimaryKeyFilter = new Filter[] { fltrByID };

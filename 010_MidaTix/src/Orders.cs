@@ -113,7 +113,7 @@ namespace MidaTix
             }
 
             // Rows are read from the view, newest TIMESTAMP first.
-            ds = objDataAccessLayer.ReadRecord("v_tbl_orders", fields, lstrFilter, "TIMESTAMP",DataAccessLayer.Order.DESC,limitSQL);
+            ds = objDataAccessLayer.ReadRecord("v_tbl_orders", fields, lstrFilter, "TIMESTAMP",DataAccessLayer.Order.Descending,limitSQL);
             dtbl = ds.Tables[0];
 
             return dtbl;
@@ -193,7 +193,7 @@ namespace MidaTix
                 blnRecordExist = RecordExists();
                 if (!blnRecordExist)
                 {
-                    blnNewRecordCreated = m_ObjDataAccessLayer.CreateRecord("tbl_orders", cParams, m_TableFieldTypes, out ldNewOrderID);
+                    blnNewRecordCreated = m_ObjDataAccessLayer.CreateRecord("tbl_orders", cParams, m_TableFieldTypes, ref ldNewOrderID);
                     // The new ID is copied back so later Update or Delete calls on this object
                     // target the inserted row.
                     m_OrderVO.OrderID = ldNewOrderID;
@@ -355,8 +355,8 @@ namespace MidaTix
                                          "<div style=\"background-color:white;margin:30px auto;width:565px\">" +
                                            "<div style=\"background-color:#535353 ;color:white;width: 40%;height: 30px;line-height: 30px;text-indent:1cm\"><b>Support Links</b></div>" +
                                            "<table align=center cellspacing=\"15\">" +
-                                           "<tr><td align=center><p style=\"font-size:15px\"><b>Email Support</b></p><a href= \"mailto:support@vendor.example target=\"_blank\"><img src=\"http://license.vendor.example/imgs/Email-Blue-64.png\"></a></td>" +
-                                           "<td align=center><p style=\"font-size:15px\"><b>Live Chat Support</b></p><a href= \"http://messenger.providesupport.com/messenger/example.html target=\"_blank\"><img src=\"http://license.vendor.example/imgs/LiveChat64.png\"></a></td></tr>" +
+                                           "<tr><td align=center><p style=\"font-size:15px\"><b>Email Support</b></p><a href= \"mailto:support@vendor.example\" target=\"_blank\"><img src=\"http://license.vendor.example/imgs/Email-Blue-64.png\"></a></td>" +
+                                           "<td align=center><p style=\"font-size:15px\"><b>Live Chat Support</b></p><a href= \"http://messenger.providesupport.com/messenger/example.html\" target=\"_blank\"><img src=\"http://license.vendor.example/imgs/LiveChat64.png\"></a></td></tr>" +
                                            "<tr><td align=center><p style=\"font-size:15px\"><b>Phone Support</b></p>" +
                                            "<p style=\"text-align:justify\"><img src=\"http://www.vendor.example/img/flag-usa.png\" width=\"16\" height=\"11\" alt=\"USA\"> Toll Free: +1 555 010 0100</p>"+
                                            "<p style=\"text-align:justify\"><img src=\"http://www.vendor.example/img/flag-uk.png\" width=\"16\" height=\"11\" alt=\"UK\"> Toll Free: +44 20 7946 0000</p>" +

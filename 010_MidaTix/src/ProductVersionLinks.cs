@@ -45,7 +45,7 @@ namespace MidaTix
             try
             {
                 m_ProductVersionLinkVO = p_ProductVersionLinkVO;
-                m_ObjDataAccessLayer = new DataAccessLayer(SelviFen.Message.ConString, SelviFen.Message.DBType);
+                m_ObjDataAccessLayer = new DataAccessLayer(Message.ConString, Message.DBType);
                 // The column type map is used by prepareFilter and CreateRecord to format values.
                 // Every operation below depends on it.
                 m_TableFieldTypes = m_ObjDataAccessLayer.getDataTypes("tbl_prod_ver_lic_url");
@@ -69,7 +69,7 @@ namespace MidaTix
             {
                 m_ProductVersionLinkVO = new ProductVersionLinkVO();
                 m_ProductVersionLinkVO.LinkID = LinkID;
-                m_ObjDataAccessLayer = new DataAccessLayer(SelviFen.Message.ConString, SelviFen.Message.DBType);
+                m_ObjDataAccessLayer = new DataAccessLayer(Message.ConString, Message.DBType);
                 m_TableFieldTypes = m_ObjDataAccessLayer.getDataTypes("tbl_prod_ver_lic_url");
                 // This must run after m_ObjDataAccessLayer and m_TableFieldTypes are set, because
                 // it queries through both.
@@ -97,7 +97,7 @@ namespace MidaTix
         public static DataTable GetVersionLinks(Filter[] Filters, string[] fields, Int32 maximumRows, UInt64 startRowIndex)
         {
             DataTable dt = null;
-            DataAccessLayer ObjDataAccessLayer = new DataAccessLayer(SelviFen.Message.ConString, SelviFen.Message.DBType);
+            DataAccessLayer ObjDataAccessLayer = new DataAccessLayer(Message.ConString, Message.DBType);
             DataSet dsInq = new DataSet();
 
             ListDictionary TableFieldTypes = ObjDataAccessLayer.getDataTypes("tbl_prod_ver_lic_url");
@@ -107,7 +107,7 @@ namespace MidaTix
             // Paging is applied only when the store is MySQL. For any other store type strRowCount
             // stays null and the full result set comes back, whatever maximumRows and
             // startRowIndex say.
-            if (SelviFen.Message.DBType == DataAccessLayer.StoreType.MySQL)
+            if (Message.DBType == DataAccessLayer.StoreType.MySQL)
             {
                 if (maximumRows != 0)
                 {
@@ -578,8 +578,7 @@ namespace MidaTix
                 Filter bitFilter = new Filter();
                 bitFilter.FieldName = "BIT";
                 bitFilter.Operator = Operator.Equal;
-                // BIT comes from the VO for both the base and the 64 helpers, so both rows get the
-                // same BIT value unless the caller changes Bit between saves.
+                // BIT comes from the VO here; the 64 helpers store their links with BIT 64.
                 bitFilter.Value = m_ProductVersionLinkVO.Bit;
 
                 Filter[] Filters = { verFilter, typFilter, link, bitFilter };
@@ -617,7 +616,7 @@ namespace MidaTix
                 Filter bitFilter = new Filter();
                 bitFilter.FieldName = "BIT";
                 bitFilter.Operator = Operator.Equal;
-                bitFilter.Value = m_ProductVersionLinkVO.Bit;
+                bitFilter.Value = (sbyte)64;
 
                 Filter[] Filters = { verFilter, typFilter, link, bitFilter };
                 return Filters;
@@ -693,7 +692,7 @@ namespace MidaTix
                 Filter bitFilter = new Filter();
                 bitFilter.FieldName = "BIT";
                 bitFilter.Operator = Operator.Equal;
-                bitFilter.Value = m_ProductVersionLinkVO.Bit;
+                bitFilter.Value = (sbyte)64;
 
                 Filter[] Filters = { verFilter, typFilter, link, bitFilter };
                 return Filters;
@@ -768,7 +767,7 @@ namespace MidaTix
                 Filter bitFilter = new Filter();
                 bitFilter.FieldName = "BIT";
                 bitFilter.Operator = Operator.Equal;
-                bitFilter.Value = m_ProductVersionLinkVO.Bit;
+                bitFilter.Value = (sbyte)64;
 
                 Filter[] Filters = { verFilter, typFilter, link, bitFilter };
                 return Filters;

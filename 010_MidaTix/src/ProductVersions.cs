@@ -511,7 +511,7 @@ namespace MidaTix
 
                 Filter[] key = { PkFIlter };
 
-                string strSQLWhereExpr = m_ObjDataAccessLayer.prepareFilter(PkFIlter, "VERSION_ID");
+                string strSQLWhereExpr = m_ObjDataAccessLayer.prepareFilter(key, m_ObjDataAccessLayer.getDataTypes("tbl_prod_ver_lic_url"));
                 Result = m_ObjDataAccessLayer.DeleteRecord("tbl_prod_ver_lic_url", strSQLWhereExpr);
             }
             catch (Exception ex)

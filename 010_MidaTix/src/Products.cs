@@ -160,7 +160,7 @@ namespace MidaTix
             ListDictionary tableTypes = oDal.getDataTypes("tbl_products");
             string filter = oDal.prepareFilter(Filters, tableTypes);
             string sLimit = null;
-            if (Message.DBType == DataAccessLayer.StoreType.mysql)
+            if (Message.DBType == DataAccessLayer.StoreType.MySQL)
             {
                 // A maximumRows of 0 means no limit, which is how the two-argument overload asks
                 // for every row. For example startRowIndex 20 and maximumRows 10 give "Limit 20,
@@ -174,7 +174,7 @@ namespace MidaTix
             // filter come from tbl_products, so filtered columns must have the same names in both.
             // Unlike the callers, this method has no try/catch, so any database error reaches the
             // caller.
-            ds = oDal.ReadRecord("v_tbl_products", fields, filter, "PROD_TITLE", DataAccessLayer.Order.ASC, sLimit);
+            ds = oDal.ReadRecord("v_tbl_products", fields, filter, "PROD_TITLE", DataAccessLayer.Order.Ascending, sLimit);
 
             dt = ds.Tables[0];
 
@@ -378,7 +378,7 @@ namespace MidaTix
             bool ret = false;
             bool isRecordCreated = false;
             Filter[] filter;
-            ulong ProductID;
+            ulong ProductID = 0;
             try
             {
                 // A null result here means building the field list failed and was already logged.
@@ -391,7 +391,7 @@ namespace MidaTix
                     // CreateRecord returns the new id through ProductID, and it is copied into
                     // m_ProductVO so that later Update or Delete calls on this instance address
                     // the new row.
-                    isRecordCreated = m_ObjDataAccessLayer.CreateRecord("tbl_products", filter, m_TableFieldTypes, out ProductID);
+                    isRecordCreated = m_ObjDataAccessLayer.CreateRecord("tbl_products", filter, m_TableFieldTypes, ref ProductID);
                     m_ProductVO.ProdID = ProductID;
                 }
                 else
@@ -655,7 +655,7 @@ namespace MidaTix
                 Filter[] primaryKeyFilter = getPrimaryKeyFilter();
                 string filterString = m_ObjDataAccessLayer.prepareFilter(primaryKeyFilter, m_TableFieldTypes);
                 // No sort column is given, since only one row is expected for a single PROD_ID.
-                dsRecords = m_ObjDataAccessLayer.ReadRecord("tbl_products", fields, filterString, null, DataAccessLayer.Order.ASC);
+                dsRecords = m_ObjDataAccessLayer.ReadRecord("tbl_products", fields, filterString, null, DataAccessLayer.Order.Ascending);
                 DataTable productTable = dsRecords.Tables[0];
                 // If no row matches, Rows[0] throws inside each per-field block. Each block logs
                 // its error and the VO keeps the values it was created with.

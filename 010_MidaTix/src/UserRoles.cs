@@ -108,7 +108,7 @@ namespace MidaTix
             string strLimit = null;
             // Paging is applied only for MySQL; on any other store type every matching row comes
             // back.
-            if (Message.DBType == PrinoVex.Archiving.Engine.DataAccessLayer.StoreType.MYSQL)
+            if (Message.DBType == PrinoVex.Archiving.Engine.DataAccessLayer.StoreType.MySQL)
             {
                 if (maximumRows != 0)
                 {
@@ -182,7 +182,7 @@ namespace MidaTix
             {
                 Filter FltrRoleName = new Filter();
                 FltrRoleName.FieldName = "ROLE_NAME";
-                FltrRoleName.Operator = Operator.None;
+                FltrRoleName.Operator = Operator.Equal;
                 FltrRoleName.Value = RoleName;
                 Filter[] Filters = null;
 
@@ -339,12 +339,12 @@ namespace MidaTix
 
                 Filter Fltr_ROLE_NAME = new Filter();
                 Fltr_ROLE_NAME.FieldName = "ROLE_NAME";
-                Fltr_ROLE_NAME.Operator = Operator.None;
+                Fltr_ROLE_NAME.Operator = Operator.Equal;
                 Fltr_ROLE_NAME.Value = m_UserRoleVO.RoleName;
 
                 Filter Fltr_ROLE_DESC = new Filter();
                 Fltr_ROLE_DESC.FieldName = "ROLE_DESC";
-                Fltr_ROLE_DESC.Operator = Operator.None;
+                Fltr_ROLE_DESC.Operator = Operator.Equal;
                 Fltr_ROLE_DESC.Value = m_UserRoleVO.RoleDesc;
 
                 keyValuePair = new Filter[] { Fltr_ROLE_NAME, Fltr_ROLE_DESC };
@@ -386,7 +386,7 @@ namespace MidaTix
         {
             Filter Fltr_ROLE_NAME = new Filter();
             Fltr_ROLE_NAME.FieldName = "ROLE_NAME";
-            Fltr_ROLE_NAME.Operator = Operator.None;
+            Fltr_ROLE_NAME.Operator = Operator.Equal;
             Fltr_ROLE_NAME.Value = m_UserRoleVO.RoleName;
 
             Filter[] UniqueKeyFilter = new Filter[] { Fltr_ROLE_NAME };
@@ -429,7 +429,7 @@ namespace MidaTix
         private Filter[] getPrimaryKeyFilter()
         {
             Filter fltrByID = new Filter();
-            fltrByID.Operator = Operator.None;
+            fltrByID.Operator = Operator.Equal;
             fltrByID.FieldName = "ROLE_ID";
             fltrByID.Value = m_UserRoleVO.RoleID;
             Filter[] PrimaryKeyFilter = new Filter[] { fltrByID };

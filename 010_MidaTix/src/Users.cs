@@ -95,7 +95,7 @@ namespace MidaTix
             {
                 DataAccessLayer objDac = new DataAccessLayer(Message.ConString, Message.DBType);
                 DataSet objSet = new DataSet();
-                objSet = objDac.ReadRecord("tbl_users", new string[] { "USER_ID", "USER_NAME" }, null, null, DataAccessLayer.Order.NONE);
+                objSet = objDac.ReadRecord("tbl_users", new string[] { "USER_ID", "USER_NAME" }, null, null, DataAccessLayer.Order.None);
                 dataTable = objSet.Tables[0];
             }
             catch (Exception e)
@@ -115,7 +115,7 @@ namespace MidaTix
             {
                 DataAccessLayer objDac = new DataAccessLayer(Message.ConString, Message.DBType);
                 DataSet objSet = new DataSet();
-                objSet = objDac.ReadRecord("tbl_users", new string[] { "USER_ID", "USER_NAME", "USER_ACTIVE" }, null, null, DataAccessLayer.Order.NONE);
+                objSet = objDac.ReadRecord("tbl_users", new string[] { "USER_ID", "USER_NAME", "USER_ACTIVE" }, null, null, DataAccessLayer.Order.None);
                 DataTable dtSrc = objSet.Tables[0];
                 if (dtSrc != null)
                 {
@@ -169,7 +169,7 @@ namespace MidaTix
                 string[] priFieldNames = new string[] { "USER_ID", "USER_NAME", "USER_PASS", "FIRST_NAME", "LAST_NAME", "USER_ROLE_ID", "USER_ACTIVE" };
                 string[] secFieldNames = new string[] { "ROLE_NAME" };
                 string priAddSuff = null, secAddSuff = null;
-                if ((Message.DBType == DataAccessLayer.StoreType.MYSQL) && (maximumRows != 0))
+                if ((Message.DBType == DataAccessLayer.StoreType.MySQL) && (maximumRows != 0))
                 {
                     secAddSuff = "Limit " + startRowIndex + ", " + maximumRows + " ";
                 }
@@ -215,7 +215,7 @@ namespace MidaTix
             {
                 DataAccessLayer objDac = new DataAccessLayer(Message.ConString, Message.DBType);
                 DataSet objSet = new DataSet();
-                objSet = objDac.ReadRecord("tbl_users", new string[] { "USER_ID" }, null, null, DataAccessLayer.Order.NONE);
+                objSet = objDac.ReadRecord("tbl_users", new string[] { "USER_ID" }, null, null, DataAccessLayer.Order.None);
                 DataTable dt = objSet.Tables[0];
                 if (dt != null)
                 {
@@ -266,12 +266,12 @@ namespace MidaTix
                 ListDictionary objFieldTypes = objDac.getDataTypes("tbl_users");
                 Filter objFilter = new Filter();
                 objFilter.FieldName = "USER_NAME";
-                objFilter.Operator = Operator.EQUAL;
+                objFilter.Operator = Operator.Equal;
                 objFilter.Value = UserName;
                 Filter[] objFilterArray = null;
                 objFilterArray = new Filter[] { objFilter };
                 string filter = objDac.prepareFilter(objFilterArray, objFieldTypes);
-                objSet = objDac.ReadRecord("tbl_users", new String[] { "USER_ID" }, filter, null, DataAccessLayer.Order.NONE);
+                objSet = objDac.ReadRecord("tbl_users", new String[] { "USER_ID" }, filter, null, DataAccessLayer.Order.None);
                 DataTable dt = objSet.Tables[0];
                 if (dt != null)
                 {
@@ -313,23 +313,23 @@ namespace MidaTix
                 ListDictionary objFieldTypes = objDac.getDataTypes("tbl_users");
                 Filter objFilter = new Filter();
                 objFilter.FieldName = "USER_NAME";
-                objFilter.Operator = Operator.EQUAL;
+                objFilter.Operator = Operator.Equal;
                 objFilter.Value = UserName;
 
                 Filter objFilter1 = new Filter();
                 objFilter1.FieldName = "USER_PASS";
-                objFilter1.Operator = Operator.EQUAL;
+                objFilter1.Operator = Operator.Equal;
                 objFilter1.Value = Password;
 
                 Filter objFilter2 = new Filter();
                 objFilter2.FieldName = "USER_ACTIVE";
-                objFilter2.Operator = Operator.EQUAL;
+                objFilter2.Operator = Operator.Equal;
                 objFilter2.Value = (int)1;
 
                 Filter[] objFilterArray = null;
                 objFilterArray = new Filter[] { objFilter, objFilter1, objFilter2 };
                 string filter = objDac.prepareFilter(objFilterArray, objFieldTypes);
-                objSet = objDac.ReadRecord("tbl_users", new String[] { "USER_ID" }, filter, null, DataAccessLayer.Order.NONE);
+                objSet = objDac.ReadRecord("tbl_users", new String[] { "USER_ID" }, filter, null, DataAccessLayer.Order.None);
                 DataTable dt = objSet.Tables[0];
                 if (dt != null)
                 {
@@ -374,14 +374,14 @@ namespace MidaTix
                 DataSet objSet = new DataSet();
                 Filter objFilter = new Filter();
                 objFilter.FieldName = "USER_ACTIVE";
-                objFilter.Operator = Operator.EQUAL;
+                objFilter.Operator = Operator.Equal;
                 objFilter.Value = (System.SByte)1;
                 Filter[] objFilterArray = null;
                 objFilterArray = new Filter[] { objFilter };
                 ListDictionary objFieldTypes = null;
                 objFieldTypes = objDac.getDataTypes("tbl_users");
                 string filter = objDac.prepareFilter(objFilterArray, objFieldTypes);
-                objSet = objDac.ReadRecord("tbl_users", new string[] { "USER_ID" }, filter, null, DataAccessLayer.Order.NONE);
+                objSet = objDac.ReadRecord("tbl_users", new string[] { "USER_ID" }, filter, null, DataAccessLayer.Order.None);
                 DataTable dt = objSet.Tables[0];
                 if (dt != null)
                 {
@@ -500,32 +500,32 @@ namespace MidaTix
             {
                 Filter f1 = new Filter();
                 f1.FieldName = "FIRST_NAME";
-                f1.Operator = Operator.EQUAL;
+                f1.Operator = Operator.Equal;
                 f1.Value = m_UserVO.FirstName;
 
                 Filter f2 = new Filter();
                 f2.FieldName = "USER_NAME";
-                f2.Operator = Operator.EQUAL;
+                f2.Operator = Operator.Equal;
                 f2.Value = m_UserVO.UserName;
 
                 Filter f3 = new Filter();
                 f3.FieldName = "USER_PASS";
-                f3.Operator = Operator.EQUAL;
+                f3.Operator = Operator.Equal;
                 f3.Value = m_UserVO.UserPass;
 
                 Filter f4 = new Filter();
                 f4.FieldName = "USER_ACTIVE";
-                f4.Operator = Operator.EQUAL;
+                f4.Operator = Operator.Equal;
                 f4.Value = m_UserVO.Active == true ? (System.SByte)1 : (System.SByte)0;
 
                 Filter f5 = new Filter();
                 f5.FieldName = "LAST_NAME";
-                f5.Operator = Operator.EQUAL;
+                f5.Operator = Operator.Equal;
                 f5.Value = m_UserVO.LastName;
 
                 Filter f6 = new Filter();
                 f6.FieldName = "USER_ROLE_ID";
-                f6.Operator = Operator.EQUAL;
+                f6.Operator = Operator.Equal;
                 f6.Value = (UInt64)m_UserVO.UserRoleID;
 
                 Filter[] fltrArray = { f1, f2, f3, f4, f5, f6 };
@@ -567,7 +567,7 @@ namespace MidaTix
         {
             Filter f1 = new Filter();
             f1.FieldName = "USER_NAME";
-            f1.Operator = Operator.EQUAL;
+            f1.Operator = Operator.Equal;
             f1.Value = m_UserVO.UserName;
 
             Filter[] pkFilter = { f1 };
@@ -595,7 +595,7 @@ namespace MidaTix
                 string[] strFieldArray = buildFieldList();
                 Filter[] primaryFilter = getPrimaryKeyFilter();
                 string filter = m_ObjDataAccessLayer.prepareFilter(primaryFilter, m_TableFieldTypes);
-                objSet = m_ObjDataAccessLayer.ReadRecord("tbl_users", strFieldArray, filter, null, DataAccessLayer.Order.NONE);
+                objSet = m_ObjDataAccessLayer.ReadRecord("tbl_users", strFieldArray, filter, null, DataAccessLayer.Order.None);
                 DataTable dt = objSet.Tables[0];
                 assignValuesToProperties(dt);
             }
@@ -612,7 +612,7 @@ namespace MidaTix
         private Filter[] getPrimaryKeyFilter()
         {
             Filter f1 = new Filter();
-            f1.Operator = Operator.EQUAL;
+            f1.Operator = Operator.Equal;
             f1.FieldName = "USER_ID";
             f1.Value = m_UserVO.UserID;
             Filter[] pkFilter = { f1 };

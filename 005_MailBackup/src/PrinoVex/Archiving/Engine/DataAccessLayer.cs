@@ -5,7 +5,8 @@ using System.Data.SqlClient;
 using System.Collections.Specialized;
 using System.Data.OleDb;
 using System.Data.OracleClient;
-using Finisar.SQLite;
+using System.Data.SQLite;
+using MySqlConnector;
 using log4net;
 using PrinoVex.Archiving.Engine;
 
@@ -15,7 +16,7 @@ namespace PrinoVex.Archiving.Engine
     /// <summary>
     /// This Class Helps in all DataBase Operations 
     /// </summary>
-    public class DataAccessLayer
+    public partial class DataAccessLayer
     {
         public  static ILog m_objLogFile = LogManager.GetLogger("DAL_Logger"); 
 
@@ -24,7 +25,8 @@ namespace PrinoVex.Archiving.Engine
             SqlServer,
             Oracle,
             SQLite,
-            MSAccess
+            MSAccess,
+            MySQL
         }
 
          #region Private Variable Declarations
@@ -43,7 +45,8 @@ namespace PrinoVex.Archiving.Engine
         {
             m_ConnectionString = ConnectString;
             m_DatabaseType = Database;
-            log4net.Config.XmlConfigurator.Configure();
+            if (System.Configuration.ConfigurationManager.GetSection("log4net") != null)
+                log4net.Config.XmlConfigurator.Configure();
         }
 
         #endregion
@@ -86,6 +89,9 @@ namespace PrinoVex.Archiving.Engine
                     case StoreType.MSAccess:
                         connection = new OleDbConnection(m_ConnectionString);
                         break;
+                    case StoreType.MySQL:
+                        connection = new MySqlConnection(m_ConnectionString);
+                        break;
                 }
                 return connection;
             }
@@ -121,6 +127,9 @@ namespace PrinoVex.Archiving.Engine
                     case StoreType.MSAccess:
                         command = new OleDbCommand(CmdText, (OleDbConnection)Connection);
                         break;
+                    case StoreType.MySQL:
+                        command = new MySqlCommand(CmdText, (MySqlConnection)Connection);
+                        break;
                 }
                 return command;
             }
@@ -154,6 +163,9 @@ namespace PrinoVex.Archiving.Engine
                         break;
                     case StoreType.MSAccess:
                         dataAdapter = new OleDbDataAdapter((OleDbCommand)command);
+                        break;
+                    case StoreType.MySQL:
+                        dataAdapter = new MySqlDataAdapter((MySqlCommand)command);
                         break;
                 }
                 return dataAdapter;
@@ -401,6 +413,9 @@ namespace PrinoVex.Archiving.Engine
         /// <returns>True On Success</returns>
         public bool CreateRecord(string tableName, Filter[] filters, ListDictionary ColumnDataTypes)
         {
+            ulong l_Id = 0;
+            if (m_DatabaseType == StoreType.MySQL)
+                return CreateRecord(tableName, filters, ColumnDataTypes, ref l_Id);
             try
             {
                 StringBuilder query = PrepareInsertQuery(tableName, filters, ColumnDataTypes);
@@ -594,6 +609,8 @@ namespace PrinoVex.Archiving.Engine
         public string prepareFilter(Filter[] filters, ListDictionary ColumnDataTypes)
         {
             string strFilter = "";
+            if (filters == null)
+                return strFilter;
             foreach (Filter fltr in filters)
             {                
                 if (!string.IsNullOrEmpty(strFilter))
@@ -607,9 +624,12 @@ namespace PrinoVex.Archiving.Engine
                         strPart3 = fltr.Value.ToString();
                     else
                         strPart3 = null;
+                    // MySQL takes a backslash in a quoted value as an escape: double it.
+                    if (m_DatabaseType == StoreType.MySQL && strPart3 != null)
+                        strPart3 = strPart3.Replace("\\", "\\\\");
                     switch (fltr.Operator)
                     {
-                        case Operator.EQUALTO:
+                        case Operator.Equal:
                             strPart1 += "= ";
                             break;
                         case Operator.GREATERTHAN:
@@ -647,6 +667,9 @@ namespace PrinoVex.Archiving.Engine
                                     {
                                         case StoreType.MSAccess:
                                             strPart3 = "#" + Convert.ToDateTime(fltr.Value).ToString() + "#";
+                                            break;
+                                        case StoreType.MySQL:
+                                            strPart3 = "'" + Convert.ToDateTime(fltr.Value).ToString("yyyy-MM-dd HH:mm:ss") + "'";
                                             break;
                                         default:
                                             strPart3 = "'" + strPart3.Replace("'", "''") + "'";
@@ -894,7 +917,7 @@ namespace PrinoVex.Archiving.Engine
             StringBuilder query = new StringBuilder(100);
             IDbConnection conn = null;
             IDbCommand command = null;
-            query.Append("DELETE FROM  " + tableName.ToUpper());
+            query.Append("DELETE FROM  " + (m_DatabaseType == StoreType.MySQL ? tableName : tableName.ToUpper()));
             if (id != null)
                 query.Append(" WHERE " + id);
             try
@@ -930,6 +953,8 @@ namespace PrinoVex.Archiving.Engine
         {
             StringBuilder query;
             DataSet result = null;
+            if (m_DatabaseType == StoreType.MySQL)
+                return ReadRecord(tableName, fields, filter, null, Order.None, null);
             try
             {
                 query = prepareReadQuery(tableName, fields, filter);
