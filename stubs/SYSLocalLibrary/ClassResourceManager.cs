@@ -15,7 +15,7 @@ namespace SYSLocalLibrary
         }
 
         /// <summary>
-        /// Text of p_strKey for the language p_strLanguage (e.g. "en-US", "de-de"); an empty or
+        /// Text of p_strKey for the language p_strLanguage (e.g. "en-US", "de-De"); an empty or
         /// unknown language falls back to the neutral (English) table.
         /// </summary>
         public string GetString(string p_strKey, string p_strLanguage)

@@ -969,7 +969,7 @@ namespace MailBackup.Presenter
                 }
                 else if (System.IO.File.Exists(path + "\\gr.txt"))
                 {
-                    AppSettings.AppLanguage = "de-de";
+                    AppSettings.AppLanguage = "de-De";
                     System.IO.File.Delete(path + "\\gr.txt");
                 }
                 else if (System.IO.File.Exists(path + "\\ja.txt"))
@@ -979,12 +979,12 @@ namespace MailBackup.Presenter
                 }
                 else if (System.IO.File.Exists(path + "\\pt.txt"))
                 {
-                    AppSettings.AppLanguage = "pt-pt";
+                    AppSettings.AppLanguage = "pt-PT";
                     System.IO.File.Delete(path + "\\pt.txt");
                 }
                 else if (System.IO.File.Exists(path + "\\sp.txt"))
                 {
-                    AppSettings.AppLanguage = "es-es";
+                    AppSettings.AppLanguage = "es-ES";
                     System.IO.File.Delete(path + "\\sp.txt");
                 }
                 else if (System.IO.File.Exists(path + "\\fr.txt"))

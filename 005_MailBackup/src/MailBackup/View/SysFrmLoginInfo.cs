@@ -91,9 +91,11 @@ namespace MailBackup.View
             m_bLoading = true;
             try
             {
-                m_ObjLoginPresenter.InitializeResource();
                 lblSingleUser.Visible = Constants.ProductName == Product.SingleUserGoogleApps;
+                // The language may come from a marker file that GetComboBoxText reads (gr.txt, ...):
+                // the texts of this screen and the toolbar are read after it, and the choice saved.
                 cmbLanguage.SelectedItem = m_ObjLoginPresenter.GetComboBoxText();
+                m_ObjLoginPresenter.ChangeResourceFile();
 
                 // Remembered credentials are stored encrypted in the Login table.
                 List<string> l_LstUserPass = m_ObjLoginPresenter.GetUserNamePass();
