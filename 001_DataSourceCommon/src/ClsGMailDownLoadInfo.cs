@@ -8,8 +8,13 @@ namespace DataSourceCommon
     /// <summary>
     /// The enum spellings are kept as declared since names may be persisted or compared as strings.
     /// </summary>
-    public enum DOWNLOAD_TYPE { NONE, EMAIL, CALENDER, CONTACT, DOCUMENT };
-    public enum OUTPUT_MAILSTORE_TYPE { NONE, EML, PST, MBOX };
+    public enum DOWNLOAD_TYPE { NONE, EMAIL, CALENDER, CONTACT, DOCUMENT, DRIVE, ALL_FROM_GMAIL };
+    /// <summary>
+    /// OUTPUT_AS_* name the same formats as EML, MBOX and PST (the download asks for them by those
+    /// names), so ToString of those values may give either name.
+    /// </summary>
+    public enum OUTPUT_MAILSTORE_TYPE { NONE, EML, PST, MBOX, OST, SUPPORT_FORMATS,
+        OUTPUT_AS_EML = EML, OUTPUT_AS_MBOX = MBOX, OUTPUT_AS_UNICODE_PST = PST };
 
     /// <summary>
     /// Per-download state for a mail backup, including a live Chilkat IMAP connection and its

@@ -603,7 +603,7 @@ namespace  GoogleMailDownloaderDataSource
                                 
                                     m_objLogFile.Debug("fetchBundleRetries" + fetchBundleRetries);
 
-                                    impClient.Connect("imap.gmail.com");
+                                    impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                     impClient.Login(UName, PassWord);
                                     // Reconnects to the folder stored in m_strFolderName, not
                                     // fName, so both must name the same folder.
@@ -641,7 +641,7 @@ namespace  GoogleMailDownloaderDataSource
                                         // can still end.
                                         remainingMessages = remainingMessages - (downloadGroupCount - loopsthrough);
                                         m_objLogFile.Debug("fetchBundleRetries" + fetchBundleRetries);
-                                        impClient.Connect("imap.gmail.com");
+                                        impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                         impClient.Login(UName, PassWord);
                                         chilKatFet = impClient.SelectMailbox(m_strFolderName);
                                         continue;
@@ -739,7 +739,7 @@ namespace  GoogleMailDownloaderDataSource
                                                 // reconnect before the next message in the same
                                                 // bundle.
                                                 System.Threading.Thread.Sleep(20000);
-                                                impClient.Connect("imap.gmail.com");
+                                                impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                                 impClient.Login(UName, PassWord);
                                                 chilKatFet = impClient.SelectMailbox(m_strFolderName);
 
@@ -849,7 +849,7 @@ namespace  GoogleMailDownloaderDataSource
 
                             System.Threading.Thread.Sleep(20000);
                             // need to retry the checkout... seems to fail very often the first time round..   
-                            impClient.Connect("imap.gmail.com");
+                            impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                             impClient.Login(UName, PassWord);
                             chilKatFet = impClient.SelectMailbox(m_strFolderName);
                             bundle = impClient.FetchHeaders(ms50);
@@ -894,7 +894,7 @@ namespace  GoogleMailDownloaderDataSource
                                            // can drop below zero and end the outer while early.
                                            remainingMessages--;
 
-                                           impClient.Connect("imap.gmail.com");
+                                           impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                            impClient.Login(UName, PassWord);
                                            chilKatFet = impClient.SelectMailbox(m_strFolderName);
 
@@ -1142,7 +1142,7 @@ namespace  GoogleMailDownloaderDataSource
                                 // after Login here.
                                 ImapClient.Disconnect();
                                 startInd = i + 1;
-                                ImapClient.Connect("imap.gmail.com");
+                                ImapClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                 ImapClient.Login(userName, passWord);
                                 restartLoop = true;
                                 break;
@@ -1401,7 +1401,7 @@ namespace  GoogleMailDownloaderDataSource
             //Connect to the server...
             try
             {
-                _needsToReturn = imapClient.Connect("imap.gmail.com");
+                _needsToReturn = imapClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                 if (_needsToReturn)
                 {
                     if (this.ConnectionSuccessEvent != null)

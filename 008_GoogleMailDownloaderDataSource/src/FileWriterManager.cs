@@ -761,6 +761,23 @@ namespace GoogleMailDownloaderDataSource
         }
 
         /// <summary>
+        /// Closes the writer of the current output file (an MBOX file is complete only then).
+        /// </summary>
+        public void ReleaseWriter()
+        {
+            try
+            {
+                if (m_objFileWriterMgr != null)
+                    m_objFileWriterMgr.Release();
+                m_objFileWriterMgr = null;
+            }
+            catch (Exception ex)
+            {
+                m_objLogManager.Error("FileWriterManagerReleaseWriter" + ex.Message + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
         /// This Method Will Read Nodes From the Path ,And Add The Dll To Repo.
         /// </summary>
         /// <returns></returns>
@@ -886,7 +903,7 @@ namespace GoogleMailDownloaderDataSource
 
                 if (!File.Exists(p_strDLLFullPathToLoad))
                 {
-                    return false;
+                    return null;
                 }
 
                 // LoadFrom loads the assembly into the process for the rest of its life. Loading

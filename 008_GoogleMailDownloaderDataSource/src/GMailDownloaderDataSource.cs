@@ -53,6 +53,7 @@ namespace GoogleMailDownloaderDataSource
         string Message;
         string m_UserName = string.Empty;
         string m_Password = string.Empty;
+        string m_strDestFolderPath = string.Empty;
         string m_ErrorMessage = string.Empty;
         string m_activeDir = "";
         string newPath;
@@ -138,7 +139,7 @@ namespace GoogleMailDownloaderDataSource
         public string DESTINATION_FOLDER
         {
             get { return m_strDestFolderPath; }
-            set { m_Password = value; }
+            set { m_strDestFolderPath = value; }
         }
         internal string LastErrorMessage
         {
@@ -340,9 +341,7 @@ namespace GoogleMailDownloaderDataSource
                     if ((OnProgressEvent != null))
                     {
 
-                        // The += doubles the last folder percentage before sending it. For
-                        // example, 100 becomes 200.
-                        OnProgressEvent(this, new OnProgressEventArgs(m_UserName, Message, PercentageWhole += PercentageWhole));
+                        OnProgressEvent(this, new OnProgressEventArgs(m_UserName, Message, PercentageWhole));
 
                     }
 
@@ -507,7 +506,7 @@ namespace GoogleMailDownloaderDataSource
                     if ((OnProgressEvent != null))
                     {
 
-                        OnProgressEvent(this, new OnProgressEventArgs(m_UserName, Message, PercentageWhole += PercentageWhole));
+                        OnProgressEvent(this, new OnProgressEventArgs(m_UserName, Message, PercentageWhole));
 
                     }
 
@@ -622,7 +621,7 @@ namespace GoogleMailDownloaderDataSource
                             // not fName; the two match only when the call comes from the folder
                             // loops.
                             Thread.Sleep(20000);
-                            impClient.Connect("imap.gmail.com");
+                            impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                             impClient.Login(UName, PassWord);
                             bool success = impClient.SelectMailbox(FolderName);
                             emailHeader = impClient.FetchHeaders(messageSet);
@@ -669,7 +668,7 @@ namespace GoogleMailDownloaderDataSource
                                             // bundle from its first message, so earlier messages
                                             // in it are reported again.
                                             remainingMessages--;
-                                            impClient.Connect("imap.gmail.com");
+                                            impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                             impClient.Login(UName, PassWord);
                                             bool success = impClient.SelectMailbox(FolderName);
                                             i = -1;
@@ -787,7 +786,7 @@ namespace GoogleMailDownloaderDataSource
                                     j = j - 1;
                                     m_objLogFile.Debug("fetchBundleRetries" + ms1);
 
-                                    impClient.Connect("imap.gmail.com");
+                                    impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                     impClient.Login(UName, PassWord);
                                     bool success = impClient.SelectMailbox(FolderName);
                                     continue;
@@ -819,7 +818,7 @@ namespace GoogleMailDownloaderDataSource
                                     remainingMessages = remainingMessages - (downloadGroupCount - ss);
                                     m_objLogFile.Debug("fetchBundleRetries" + ms1);
 
-                                    impClient.Connect("imap.gmail.com");
+                                    impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                     impClient.Login(UName, PassWord);
                                     bool success = impClient.SelectMailbox(FolderName);
                                     continue;
@@ -891,7 +890,7 @@ namespace GoogleMailDownloaderDataSource
                                                 // index, so that message is not fetched again.
                                                 Thread.Sleep(20000);
 
-                                                impClient.Connect("imap.gmail.com");
+                                                impClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                                 impClient.Login(UName, PassWord);
                                                 bool success = impClient.SelectMailbox(FolderName);
                                                 continue;
@@ -1069,7 +1068,7 @@ namespace GoogleMailDownloaderDataSource
                     if ((OnProgressEvent != null))
                     {
 
-                        OnProgressEvent(this, new OnProgressEventArgs(fName, Message, PercentageWhole += PercentageWhole));
+                        OnProgressEvent(this, new OnProgressEventArgs(fName, Message, PercentageWhole));
 
                     }
                 }
@@ -1121,7 +1120,7 @@ namespace GoogleMailDownloaderDataSource
 
                                 startIndex = j + 1;
 
-                                ImapClient.Connect("imap.gmail.com");
+                                ImapClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                 ImapClient.Login(userName, passWord);
                                 restart = true;
                                 break;
@@ -1343,7 +1342,7 @@ namespace GoogleMailDownloaderDataSource
 
             try
             {
-                Result = imapClient.Connect("imap.gmail.com");
+                Result = imapClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
 
 
                 if (Result)
@@ -1387,9 +1386,7 @@ namespace GoogleMailDownloaderDataSource
                     if (ConnectionFailureEvent != null)
                     {
                         BackupErrorMessages objErrMessages = new BackupErrorMessages();
-                        // Uses the same fixed text as the success event; the failure is indicated
-                        // by the event type.
-                        ConnectionFailureEvent(this, new ConnectionFailureEventArgs("imap.gmail.com", BackupErrorMessages.CONNECTION_TO_THE_IMAP_SERVER, "LOGIN TO THE SERVER SUCCESSFUL."));
+                        ConnectionFailureEvent(this, new ConnectionFailureEventArgs("imap.gmail.com", BackupErrorMessages.CONNECTION_TO_THE_IMAP_SERVER, "CONNECTION TO THE IMAP SERVER FAILED."));
                     }
                     m_objLogFile.Error("CONNECTION TO THE IMAP SERVER FAILED.");
                 }
@@ -1469,7 +1466,7 @@ namespace GoogleMailDownloaderDataSource
 
             try
             {
-                Result = imapClient.Connect("imap.gmail.com");
+                Result = imapClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
 
 
                 if (Result)
@@ -1513,7 +1510,7 @@ namespace GoogleMailDownloaderDataSource
                     if (ConnectionFailureEvent != null)
                     {
                         BackupErrorMessages objErrMessages = new BackupErrorMessages();
-                        ConnectionFailureEvent(this, new ConnectionFailureEventArgs("imap.gmail.com", BackupErrorMessages.CONNECTION_TO_THE_IMAP_SERVER, "LOGIN TO THE SERVER SUCCESSFUL."));
+                        ConnectionFailureEvent(this, new ConnectionFailureEventArgs("imap.gmail.com", BackupErrorMessages.CONNECTION_TO_THE_IMAP_SERVER, "CONNECTION TO THE IMAP SERVER FAILED."));
                     }
                     m_objLogFile.Error("CONNECTION TO THE IMAP SERVER FAILED.");
                 }
@@ -1715,8 +1712,8 @@ namespace GoogleMailDownloaderDataSource
             objEmail.OnWriteFileType += new GoogleMailDownloaderDataSource.Reader.Emails.OnWiteFileTypeEventHandler(m_objEmail_OnWriteFileType);
             objEmail.OnLoginFail += new GoogleMailDownloaderDataSource.Reader.Emails.OnLoginFailure(m_objEmail_OnLoginFail);
 
-            // The OST option calls DownloadEmailsPST, while the PST option calls DownloadEmails.
-            if (p_objGMailDownLoadOption.EMLFORMAT.Equals(DataSourceCommon.OUTPUT_MAILSTORE_TYPE.PST))
+            // EML saves .eml files, MBOX an .mbox file and PST a .pst file.
+            if (p_objGMailDownLoadOption.EMLFORMAT.Equals(DataSourceCommon.OUTPUT_MAILSTORE_TYPE.EML))
             {
                 objEmail.DownloadEmails();
             }
@@ -1724,10 +1721,11 @@ namespace GoogleMailDownloaderDataSource
             {
                 objEmail.DownloadEmailsMBOX();
             }
-            else if (p_objGMailDownLoadOption.EMLFORMAT.Equals(DataSourceCommon.OUTPUT_MAILSTORE_TYPE.OST))
+            else if (p_objGMailDownLoadOption.EMLFORMAT.Equals(DataSourceCommon.OUTPUT_MAILSTORE_TYPE.PST))
             {
                 objEmail.DownloadEmailsPST();
             }
+            m_objFileWriteManager.ReleaseWriter();
         }
 
         private void m_objEmail_OnLoginFail(string p_uerName, string p_ErrorMess)
@@ -1810,7 +1808,7 @@ namespace GoogleMailDownloaderDataSource
             {
                 if (OnEntryFound != null)
                 {
-                    OnEntryFoundEventArgs ee = new OnEntryFoundEventArgs(iCount, DataSourceCommon.DOWNLOAD_TYPE.DRIVE, m_UserName);
+                    OnEntryFoundEventArgs ee = new OnEntryFoundEventArgs(iCount, DataSourceCommon.DOWNLOAD_TYPE.DOCUMENT, m_UserName);
                     OnEntryFound(this, ee);
                 }
             }
@@ -1875,7 +1873,7 @@ namespace GoogleMailDownloaderDataSource
 
             try
             {
-                Result = imapClient.Connect("imap.gmail.com");
+                Result = imapClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
 
 
                 if (Result)
@@ -1919,7 +1917,7 @@ namespace GoogleMailDownloaderDataSource
                     if (ConnectionFailureEvent != null)
                     {
                         BackupErrorMessages objErrMessages = new BackupErrorMessages();
-                        ConnectionFailureEvent(this, new ConnectionFailureEventArgs("imap.gmail.com", BackupErrorMessages.CONNECTION_TO_THE_IMAP_SERVER, "LOGIN TO THE SERVER SUCCESSFUL."));
+                        ConnectionFailureEvent(this, new ConnectionFailureEventArgs("imap.gmail.com", BackupErrorMessages.CONNECTION_TO_THE_IMAP_SERVER, "CONNECTION TO THE IMAP SERVER FAILED."));
                     }
                     m_objLogFile.Error("CONNECTION TO THE IMAP SERVER FAILED.");
                 }
@@ -2068,7 +2066,7 @@ namespace GoogleMailDownloaderDataSource
                     if ((OnProgressEvent != null))
                     {
 
-                        OnProgressEvent(this, new OnProgressEventArgs(m_UserName, Message, PercentageWhole += PercentageWhole));
+                        OnProgressEvent(this, new OnProgressEventArgs(m_UserName, Message, PercentageWhole));
 
                     }
 

@@ -20,6 +20,23 @@ namespace DDay.iCal
         public iCalDateTime Start { get; set; }
         public iCalDateTime End { get; set; }
         public IList<IAlarm> Alarms { get; } = new List<IAlarm>();
+        /// <summary>CLASS, e.g. "PRIVATE"; none when null.</summary>
+        public string Class { get; set; }
+
+        /// <summary>An event of whole days: setting it makes Start and End dates.</summary>
+        public bool IsAllDay
+        {
+            get { return Start != null && !Start.HasTime; }
+            set
+            {
+                if (!value)
+                    return;
+                if (Start != null)
+                    Start = new iCalDateTime(Start.Value.Year, Start.Value.Month, Start.Value.Day);
+                if (End != null)
+                    End = new iCalDateTime(End.Value.Year, End.Value.Month, End.Value.Day);
+            }
+        }
     }
 
     // Stand-in for DDay.iCal's EventStatus (STATUS of a VEVENT).

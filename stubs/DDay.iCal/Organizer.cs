@@ -4,6 +4,10 @@ namespace DDay.iCal
     public interface IOrganizer
     {
         string Value { get; }
+        /// <summary>The CN parameter; none when null.</summary>
+        string CommonName { get; set; }
+        /// <summary>The SENT-BY parameter; none when null.</summary>
+        System.Uri SentBy { get; set; }
     }
 
     public class Organizer : IOrganizer
@@ -14,5 +18,7 @@ namespace DDay.iCal
         }
 
         public string Value { get; private set; }
+        public string CommonName { get; set; }
+        public System.Uri SentBy { get; set; }
     }
 }

@@ -14,9 +14,14 @@ namespace DDay.iCal
         private string m_Rule;
         private DateTime m_Until = DateTime.MinValue;
 
-        /// <summary>Takes a rule such as "FREQ=WEEKLY;COUNT=3", with or without "RRULE:".</summary>
+        /// <summary>
+        /// Takes a rule such as "FREQ=WEEKLY;COUNT=3", with or without "RRULE:", or recurrence text
+        /// (DTSTART, DTEND, RRULE lines) whose RRULE line it takes.
+        /// </summary>
         public RecurrencePattern(string p_Value)
         {
+            Match objLine = Regex.Match(p_Value, @"^RRULE:([^\r\n]*)", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+            p_Value = objLine.Success ? objLine.Groups[1].Value : p_Value;
             m_Rule = p_Value.StartsWith("RRULE:", StringComparison.OrdinalIgnoreCase) ? p_Value.Substring(6) : p_Value;
         }
 

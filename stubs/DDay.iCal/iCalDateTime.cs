@@ -20,7 +20,22 @@ namespace DDay.iCal
             HasTime = false;
         }
 
+        /// <summary>Takes "20240105" (date), "20240105T093000Z" (UTC) or "20240105T093000".</summary>
+        public iCalDateTime(string p_Value)
+        {
+            iCalDateTime objDate = Serialization.iCalendar.iCalendarSerializer.ParseDate(new string[0], p_Value);
+            Value = objDate.Value;
+            HasTime = objDate.HasTime;
+        }
+
         public DateTime Value { get; private set; }
+        /// <summary>The value in local time (a UTC value converted, any other as it is).</summary>
+        public DateTime Local { get { return Value.Kind == DateTimeKind.Utc ? Value.ToLocalTime() : Value; } }
+
+        public TimeSpan Subtract(iCalDateTime p_Other)
+        {
+            return Value - p_Other.Value;
+        }
         public bool HasTime { get; private set; }
         public string TZID { get; set; }
     }

@@ -32,6 +32,17 @@ namespace Google
             return Directory.Exists(strFolder) ? strFolder : null;
         }
 
+        /// <summary>
+        /// The folder of the account that a user name and password sign in to (GData's ClientLogin), or
+        /// null: the folder must exist and, when it holds a "password" file, the password match it.
+        /// </summary>
+        internal static string SignIn(string p_Email, string p_Password)
+        {
+            string strFolder = FolderOf(p_Email);
+            string strPasswordFile = strFolder == null ? null : Path.Combine(strFolder, "password");
+            return strFolder != null && (!File.Exists(strPasswordFile) || File.ReadAllText(strPasswordFile).Trim() == p_Password) ? strFolder : null;
+        }
+
         /// <summary>Issues a new access token for the account folder.</summary>
         internal static string Issue(string p_Folder)
         {

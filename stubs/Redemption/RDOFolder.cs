@@ -35,6 +35,21 @@ namespace Redemption
         [XmlIgnore]
         public RDOItems Items { get { return new RDOItems(this); } }
 
+        /// <summary>The store that holds the folder.</summary>
+        [XmlIgnore]
+        public RDOPstStore Store { get { return m_objParent == null ? m_objStore : m_objParent.Store; } }
+
+        /// <summary>"\\&lt;store name&gt;\&lt;folder&gt;\..." below the root, as Outlook shows it.</summary>
+        [XmlIgnore]
+        public string FolderPath { get { return m_objParent == null ? "\\\\" + (Store == null ? "" : Store.Name) : m_objParent.FolderPath + "\\" + Name; } }
+
+        /// <summary>Takes the folder out of its parent; the file has it until the store is saved.</summary>
+        public void Delete()
+        {
+            if (m_objParent != null)
+                m_objParent.m_lstFolders.Remove(this);
+        }
+
         /// <summary>Appends to the file the branch from the root to this folder, holding p_objItem.</summary>
         internal void Commit(RDOMail p_objItem)
         {
@@ -70,6 +85,11 @@ namespace Redemption
         }
     }
 
+    /// <summary>Redemption's RDOFolder with more of MAPI's folder properties; here the same folder.</summary>
+    public class RDOFolder2 : RDOFolder
+    {
+    }
+
     public class RDOFolders : IEnumerable<RDOFolder>
     {
         private readonly RDOFolder m_objParent;
@@ -86,6 +106,12 @@ namespace Redemption
             m_objParent.m_lstFolders.Add(objFolder);
             objFolder.Commit(null);
             return objFolder;
+        }
+
+        /// <summary>A folder of Outlook's folder type (olFolderContacts 10, olFolderCalendar 9, mail otherwise).</summary>
+        public RDOFolder Add(string Name, int FolderType)
+        {
+            return Add(Name, FolderType == 10 ? "IPM.Contact" : FolderType == 9 ? "IPM.Appointment" : "IPM.Note");
         }
 
         public IEnumerator<RDOFolder> GetEnumerator() { return m_objParent.m_lstFolders.GetEnumerator(); }

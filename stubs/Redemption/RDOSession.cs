@@ -26,10 +26,30 @@ namespace Redemption
             return m_objStore;
         }
 
+        /// <summary>Logs on to the default profile: there is none here, only the stores added to it.</summary>
+        public void Logon()
+        {
+        }
+
+        public RDOStores Stores { get { return new RDOStores(this); } }
+
         /// <summary>Closes the store; what was saved is in the file already.</summary>
         public void Logoff()
         {
             m_objStore = null;
+        }
+    }
+
+    public class RDOStores
+    {
+        private readonly RDOSession m_objSession;
+
+        internal RDOStores(RDOSession p_objSession) { m_objSession = p_objSession; }
+
+        /// <summary>Opens (or makes) the PST store at Path, as LogonPstStore does.</summary>
+        public RDOPstStore AddPSTStore(string Path, int Format = 1)
+        {
+            return m_objSession.LogonPstStore(Path, Format);
         }
     }
 
@@ -58,6 +78,11 @@ namespace Redemption
         public string PstPath { get; private set; }
 
         public RDOFolder IPMRootFolder { get; private set; }
+
+        /// <summary>Checks the store's folder tree: the root folder is always there.</summary>
+        public void ValidateIPMTree()
+        {
+        }
 
         /// <summary>Rewrites the file as one tree of everything in the store (through a .tmp file).</summary>
         public void Save()

@@ -7,7 +7,23 @@ namespace TORTEZA.SysMessagingItems
     public enum FolderType
     {
         FOLDER_GENERIC,
-        Contact
+        Contact,
+        /// <summary>A mail folder: the same kind as FOLDER_GENERIC.</summary>
+        EMAIL = FOLDER_GENERIC
+    }
+
+    /// <summary>A mailbox a reader found: its id and name.</summary>
+    [Serializable]
+    public class Mailbox
+    {
+        public MailboxID m_objMailboxID;
+        public string m_strMailboxName;
+
+        public Mailbox(MailboxID p_objMailboxID, string p_strMailboxName)
+        {
+            m_objMailboxID = p_objMailboxID;
+            m_strMailboxName = p_strMailboxName;
+        }
     }
 
     [Serializable]

@@ -9,7 +9,9 @@ namespace TORTEZA.SysMessagingItems
     {
         eMail,
         Mcontact,
-        enIPMClassCalender
+        enIPMClassCalender,
+        /// <summary>The same kind as eMail; both names are used for a mail.</summary>
+        EMAIL = eMail
     }
 
     [Serializable]
@@ -18,6 +20,9 @@ namespace TORTEZA.SysMessagingItems
         public string FileName;
         public string DisplayName;
         public byte[] AsArray;
+        /// <summary>The file name's extension with its dot, e.g. ".pdf".</summary>
+        public string Extension;
+        public long FileSize;
     }
 
     /// <summary>

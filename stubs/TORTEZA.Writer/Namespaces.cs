@@ -14,3 +14,8 @@ namespace TORTEZA.SysWriterCommon
 {
     internal static class NamespaceMarker { }
 }
+
+namespace SysWriterCommon
+{
+    internal static class NamespaceMarker { }
+}

@@ -5,7 +5,9 @@ namespace TORTEZA.Writer.SysWriterCommon
     public enum Mode
     {
         CREATE,
-        APPEND
+        APPEND,
+        /// <summary>Open the output at the path as it is (the Gmail data source's writers).</summary>
+        Folder
     }
 
     public class CreateWriterParams

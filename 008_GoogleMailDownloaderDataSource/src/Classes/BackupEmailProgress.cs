@@ -33,6 +33,8 @@ namespace GoogleMailDownloaderDataSource.Classes
         #region Private Member variable/fields(private string m_strVariableName)
 
         const string CLASS_NAME = "BackupEmailProgress";
+        /// <summary>The keyword that marks the mails a delete-mode backup copies to Trash.</summary>
+        const string TRASH_KEYWORD = "$BackupDeleted";
 
         public static log4net.ILog m_objLogFile = log4net.LogManager.GetLogger("ErrorWarnings");
         public static ILog m_objAppLogFile = log4net.LogManager.GetLogger("AppLog");
@@ -109,10 +111,10 @@ namespace GoogleMailDownloaderDataSource.Classes
         public delegate void OnProgressEventHandler(object sender, OnProgressEventArgs ee);
         public event OnProgressEventHandler OnProgressEvent;
 
-        public delegate bool OnEmlWriteEventHandler(object sender, WriterEvents.OnWriteEmailEntry ee);
+        public delegate bool OnEmlWriteEventHandler(object sender, Events.WriterEvents.OnWriteEmailEntry ee);
         public event OnEmlWriteEventHandler OnWriteEmail;
 
-        public delegate void OnCreateFileTypeEventHandeler(object sender, WriterEvents.OnWriteOutputFileFromUserName ee);
+        public delegate void OnCreateFileTypeEventHandeler(object sender, Events.WriterEvents.OnWriteOutputFileFromUserName ee);
         public event OnCreateFileTypeEventHandeler OnWriteFileType;
 
         #endregion
@@ -411,7 +413,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                                                 m_objLogFile.Debug("Sleeping for 1 second");
                                                 System.Threading.Thread.Sleep(100);
                                                 iRetryCount++;
-                                                _objClient.Connect("imap.gmail.com");
+                                                _objClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                                 _objClient.Login(m_strUserName, m_strPassword);
                                                 m_objLogFile.Debug("Attempt to reconnect to IMAP in start :" + iRetryCount);
                                                 // Goes back to select the same folder on the new
@@ -610,7 +612,6 @@ namespace GoogleMailDownloaderDataSource.Classes
                     }
                     if (OnProgressEvent != null)
                     {
-                        m_iPercentageWhole = m_iPercentageWhole + m_iPercentageWhole;
                         OnProgressEvent(this, new OnProgressEventArgs(m_strUserName, m_strMessage, m_iPercentageWhole));
                     }
                 }
@@ -764,9 +765,8 @@ namespace GoogleMailDownloaderDataSource.Classes
         #region Private Method
 
         /// <summary>
-        /// Announces the output store to the writer. Only PST and OST get a path,
-        /// "&lt;folder&gt;\&lt;user&gt;.pst" or "&lt;user&gt;.ost". Other formats pass an empty
-        /// path.
+        /// Announces the output store to the writer: "&lt;folder&gt;\&lt;user&gt;.pst" for PST,
+        /// ".mbox" for MBOX; EML passes an empty path.
         /// </summary>
         private void CreateOutPutFileFromUserName(String p_strUserName,OUTPUT_MAILSTORE_TYPE p_strOutputFormat)
         {
@@ -776,12 +776,12 @@ namespace GoogleMailDownloaderDataSource.Classes
                 // The destination folder is created first so the writer can create its file there.
                 if (!Directory.Exists(m_strDestinationPSTFolder)) Directory.CreateDirectory(m_strDestinationPSTFolder);
 
-                if ((p_strOutputFormat.Equals(OUTPUT_MAILSTORE_TYPE.PST)) || (p_strOutputFormat.Equals(OUTPUT_MAILSTORE_TYPE.OST)))
-                    p_destinationpstfilepath = m_strDestinationPSTFolder + @"\" + p_strUserName + "." + p_strOutputFormat.ToString().ToLower();
+                if (!p_strOutputFormat.Equals(OUTPUT_MAILSTORE_TYPE.EML))
+                    p_destinationpstfilepath = m_strDestinationPSTFolder + @"\" + p_strUserName + (p_strOutputFormat.Equals(OUTPUT_MAILSTORE_TYPE.MBOX) ? ".mbox" : ".pst");
 
                 //Fire the create writer event.
-                WriterEvents.OnWriteOutputFileFromUserName objInputParams =
-                    new WriterEvents.OnWriteOutputFileFromUserName(p_strUserName, p_destinationpstfilepath, p_strOutputFormat);
+                Events.WriterEvents.OnWriteOutputFileFromUserName objInputParams =
+                    new Events.WriterEvents.OnWriteOutputFileFromUserName(p_strUserName, p_destinationpstfilepath, p_strOutputFormat);
 
                 if (OnWriteFileType != null) OnWriteFileType(this, objInputParams);
                 m_strPSTCompleteFilePath = p_destinationpstfilepath;
@@ -964,7 +964,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                                 m_objLogFile.Debug("Sleeping for 1 second");
                                 System.Threading.Thread.Sleep(100);
                                 junk = junk + 1;
-                                p_ImpClient.Connect("imap.gmail.com");
+                                p_ImpClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                 p_ImpClient.Login(p_strUsreName, p_strPassWord);
                                 // The folder must be selected again after a reconnect, before the
                                 // next fetch.
@@ -1083,7 +1083,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                                             i = i - 1;
                                             counter1 = counter1 + 1;
 
-                                            p_ImpClient.Connect("imap.gmail.com");
+                                            p_ImpClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                             p_ImpClient.Login(p_strUsreName, p_strPassWord);
                                             bool blOk = p_ImpClient.SelectMailbox(m_strFolderName);
                                             m_objLogFile.Debug("Attempt to reconnect to IMAP:" + counter1);
@@ -1140,7 +1140,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                         }
                         if (OnProgressEvent != null)
                         {
-                            OnProgressEvent(this, new OnProgressEventArgs(p_FolderToProcess, m_strMessage, m_iPercentageWhole = m_iPercentageWhole + m_iPercentageWhole));
+                            OnProgressEvent(this, new OnProgressEventArgs(p_FolderToProcess, m_strMessage, m_iPercentageWhole));
                         }                            
                     }
                     catch (Exception ee)
@@ -1286,7 +1286,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                     }
                     if (OnProgressEvent != null)
                     {
-                        OnProgressEvent(this, new OnProgressEventArgs(fName, m_strMessage, m_iPercentageWhole = m_iPercentageWhole + m_iPercentageWhole));
+                        OnProgressEvent(this, new OnProgressEventArgs(fName, m_strMessage, m_iPercentageWhole));
                     }
                 }
                 m_objAppLogFile.Error("BackupEmailProgress-->IterateHeaders() Sucessfully out from method.");
@@ -1349,7 +1349,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                             if (objChilkatEmail == null)
                             {                               
                                 i = j + 1;
-                                ImapClient.Connect("imap.gmail.com");
+                                ImapClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                                 ImapClient.Login(userName, passWord);
                                 continue;
                             }
@@ -1622,7 +1622,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                                     boolUpdateRateCount = true;
 
                                     //Begin, adding new feature to write mail in any format
-                                    WriterEvents.OnWriteEmailEntry objInputParams = null;
+                                    Events.WriterEvents.OnWriteEmailEntry objInputParams = null;
 
 
                                     try
@@ -1644,7 +1644,7 @@ namespace GoogleMailDownloaderDataSource.Classes
 
                                             }
 
-                                            objInputParams = new WriterEvents.OnWriteEmailEntry(objChilkatEmail, outputEmailFileName,
+                                            objInputParams = new Events.WriterEvents.OnWriteEmailEntry(objChilkatEmail, outputEmailFileName,
                                         m_strOutputFormat);
 
                                             objInputParams.EML_WRITE_DESTINATION_PATH = outputEmailFileName;
@@ -1775,7 +1775,8 @@ namespace GoogleMailDownloaderDataSource.Classes
                     p_objSysMessagingObject.SenderName = p_ChilkatEmail.FromName;
                     p_objSysMessagingObject.SenderEmailAddress = p_ChilkatEmail.FromAddress;                    
                 }
-                p_objSysMessagingObject.HTMLBody = p_ChilkatEmail.GetMbHtmlBody(p_ChilkatEmail.Body).ToString();
+                p_objSysMessagingObject.HTMLBody = p_ChilkatEmail.GetMbHtmlBody("utf-8").ToString();
+                p_objSysMessagingObject.SentOn = p_ChilkatEmail.EmailDate;
                 p_objSysMessagingObject.Subject = p_ChilkatEmail.Subject;
 
                 //Craeting TO List
@@ -1822,7 +1823,9 @@ namespace GoogleMailDownloaderDataSource.Classes
                     int iExtensionIndex = (strFilePath == null) ? -1 : strFilePath.LastIndexOf(".");
                     objSMAttachment.Extension = (iExtensionIndex >= 0) ? strFilePath.Substring(iExtensionIndex) : string.Empty;
                     objSMAttachment.FileSize = p_ChilkatEmail.GetAttachmentSize(i);
+                    arrSMAttachment.Add(objSMAttachment);
                 }               
+                p_objSysMessagingObject.Attachments = arrSMAttachment;
 
                 p_objSysMessagingObject.Body = p_ChilkatEmail.Body;
                 p_objSysMessagingObject.m_objIPMClassType = IPMClassType.EMAIL;
@@ -1997,7 +2000,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                     k1++;
                 }
                 
-                WriterEvents.OnWriteEmailEntry objInputParams = new WriterEvents.OnWriteEmailEntry(email, Path,
+                Events.WriterEvents.OnWriteEmailEntry objInputParams = new Events.WriterEvents.OnWriteEmailEntry(email, Path,
                     OUTPUT_MAILSTORE_TYPE.EML);
 
                 if (OnWriteEmail != null)
@@ -2087,8 +2090,9 @@ namespace GoogleMailDownloaderDataSource.Classes
         {
             try
             {   
-                // Copies the messages to "[Gmail]/Trash". Deletion takes effect only when
-                // DeleteMailsFromTrash expunges that folder.
+                // Marks the messages, then copies them to "[Gmail]/Trash". Deletion takes effect only
+                // when DeleteMailsFromTrash expunges the marked copies there.
+                imapClient.SetFlags(ms, TRASH_KEYWORD, 1);
                 imapClient.CopyMultiple(ms, "[Gmail]/Trash");
             }
             catch(Exception e1)
@@ -2107,10 +2111,10 @@ namespace GoogleMailDownloaderDataSource.Classes
             try
             {
                 m_objAppLogFile.Error("BackupEmailProgress -->DeleteMailsFromTrash() Method Started.");
-                // Switches the selected folder to Trash, flags every message in it as Deleted and
-                // expunges, which removes all of Trash, not only the mail copied in this run.
+                // Switches the selected folder to Trash, flags the copies CopyMailsToTrash marked as
+                // Deleted and expunges them; the rest of Trash stays.
                 bool result = imapClient.SelectMailbox("[Gmail]/Trash");
-                Chilkat.MessageSet ms = imapClient.Search("ALL", true);
+                Chilkat.MessageSet ms = imapClient.Search("KEYWORD " + TRASH_KEYWORD, true);
                 imapClient.SetFlags(ms, "Deleted", 1);
                 imapClient.Expunge();
                 m_objAppLogFile.Error("BackupEmailProgress -->DeleteMailsFromTrash() Suucessfully out from method.");
@@ -2207,7 +2211,7 @@ namespace GoogleMailDownloaderDataSource.Classes
             imapClient.UnlockComponent("YOUR_CHILKAT_UNLOCK_CODE");
             try
             {
-                boolStatus = imapClient.Connect("imap.gmail.com");
+                boolStatus = imapClient.Connect(GmailBackupEngineConstants.IMAP_SERVER_NAME);
                 BackupErrorMessages objErrorMessage;
                 if (boolStatus == true)
                 {
@@ -2250,7 +2254,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                     if (ConnectionFailureEvent != null)
                     {
                         objErrorMessage = new BackupErrorMessages();
-                        ConnectionFailureEvent(this, new ConnectionFailureEventArgs("imap.gmail.com", 3, "LOGIN TO THE SERVER SUCCESSFUL."));
+                        ConnectionFailureEvent(this, new ConnectionFailureEventArgs("imap.gmail.com", 3, "CONNECTION TO THE IMAP SERVER FAILED."));
                     }
                     m_objLogFile.Error("CONNECTION TO THE IMAP SERVER FAILED.");
                 }

@@ -66,7 +66,7 @@ namespace GoogleMailDownloaderDataSource.Classes
         /// <summary>
         /// Receives the finished table and the target folder so the listener can write them out.
         /// </summary>
-        public delegate void OnContactEntryFoundEvent(WriterEvents.OnWriteContactEntry p_objWriteCalenderEntry);
+        public delegate void OnContactEntryFoundEvent(Events.WriterEvents.OnWriteContactEntry p_objWriteCalenderEntry);
 
         #endregion Events
 
@@ -552,10 +552,10 @@ namespace GoogleMailDownloaderDataSource.Classes
                                     // the photo is read as a raw stream rather than as a feed
                                     // entry.
                                     Stream stream = service.Query(e.PhotoUri);
-                                    // The image goes through a file in the process working
-                                    // directory; that path is fixed, so two downloads running in
-                                    // the same directory share it.
-                                    FileStream dstStream = new FileStream("test.jpg", FileMode.Create, FileAccess.Write);
+                                    // The image goes through a temporary file of its own, so
+                                    // downloads running at once do not share it.
+                                    string strPhotoFile = Path.GetTempFileName();
+                                    FileStream dstStream = new FileStream(strPhotoFile, FileMode.Create, FileAccess.Write);
                                     int bufferSize = 8192;
                                     byte[] buffer = new byte[bufferSize];
                                     int bytesRead = stream.Read(buffer, 0, bufferSize);
@@ -568,8 +568,8 @@ namespace GoogleMailDownloaderDataSource.Classes
                                     dstStream.Close();
                                     // The column holds the photo as a Base64 string, which the
                                     // export later embeds as a PHOTO line.
-                                    drContact["ImageByteArray"] = (Convert.ToBase64String(System.IO.File.ReadAllBytes("test.jpg")));
-                                    System.IO.File.Delete("test.jpg");
+                                    drContact["ImageByteArray"] = (Convert.ToBase64String(System.IO.File.ReadAllBytes(strPhotoFile)));
+                                    System.IO.File.Delete(strPhotoFile);
                                 }
                             }
                             catch (Exception ex)
@@ -675,7 +675,7 @@ namespace GoogleMailDownloaderDataSource.Classes
 
                 // The listener is handed one table holding every page, only after all paging is
                 // done, so nothing is written while contacts are still being fetched.
-                WriterEvents.OnWriteContactEntry objWriteEntry = new WriterEvents.OnWriteContactEntry("", sDownloadPath, ContactsTable);    //in last parameter pass downloadcontacts datatable
+                Events.WriterEvents.OnWriteContactEntry objWriteEntry = new Events.WriterEvents.OnWriteContactEntry("", sDownloadPath, ContactsTable);    //in last parameter pass downloadcontacts datatable
                 if (OnContactEntryFoundForWrite != null)
                 {
                     OnContactEntryFoundForWrite(objWriteEntry);

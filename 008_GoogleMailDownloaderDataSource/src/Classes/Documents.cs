@@ -623,12 +623,13 @@ namespace GoogleMailDownloaderDataSource.Classes
 
                                 if (strExt != "")
                                 {
-                                    // File.Move throws if the renamed target already exists. The
-                                    // entry-level catch then records the document in the CSV.
-                                    File.Move(sPath, Path.ChangeExtension(sPath, strExt));
+                                    // The renamed file gets a free name too, e.g. "notes(1).txt"
+                                    // beside an earlier "notes.txt" of the same title.
+                                    string strFinalPath = GetFilePath(Path.ChangeExtension(sPath, strExt), strExt.TrimStart('.'));
+                                    File.Move(sPath, strFinalPath);
                                     // The creation time is set to the online modification time, so
                                     // the local copy shows when the document last changed.
-                                    File.SetCreationTime(Path.ChangeExtension(sPath, strExt), entry.Updated);
+                                    File.SetCreationTime(strFinalPath, entry.Updated);
                                 }
                                 else
                                 {

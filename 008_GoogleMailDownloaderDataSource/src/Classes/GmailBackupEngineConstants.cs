@@ -8,7 +8,8 @@ namespace GoogleMailDownloaderDataSource.Classes
         #region Application Constants
 
         internal const string PRODUCT_NAME = "PrinoVex GMail Backup";
-        internal const string IMAP_SERVER_NAME = "imap.gmail.com";
+        /// <summary>The IMAP host: appSettings "ServerType", imap.gmail.com when unset.</summary>
+        internal static readonly string IMAP_SERVER_NAME = System.Configuration.ConfigurationManager.AppSettings["ServerType"] ?? "imap.gmail.com";
         internal const string CHILKAT_UNLOCK_KEY = "CHILKAT_UNLOCK_KEY_PLACEHOLDER";
         /// <summary>
         /// Port 993 is the standard IMAP-over-TLS port.

@@ -375,7 +375,7 @@ namespace GoogleMailDownloaderDataSource.Reader
             String strMethodName = "DownloadEmailsPST()";
             try
             {
-                string f_strAppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Temp\\";
+                string f_strAppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Temp\\" + m_strUserName + "\\";
                 if(!Directory.Exists(f_strAppPath)) Directory.CreateDirectory(f_strAppPath);
                 // In the PST path, only names ending in ".com" are used as given. Any other name
                 // gets "@" plus the domain appended, even when it already contains "@". The MBOX
@@ -480,7 +480,7 @@ namespace GoogleMailDownloaderDataSource.Reader
             try
             {
                 sDestinationFolder = sDownloadPath;
-                string f_strAppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Temp\\";
+                string f_strAppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Temp\\" + m_strUserName + "\\";
                 if (!Directory.Exists(f_strAppPath)) Directory.CreateDirectory(f_strAppPath);
                 BackupEmailProgress f_objBackUpProgressMail;
 

@@ -33,7 +33,10 @@ namespace DDay.iCal.Serialization.iCalendar
                 if (objEvent.Status.HasValue)
                     Line(sb, "STATUS:" + objEvent.Status.Value.ToString().ToUpperInvariant());
                 if (objEvent.Organizer != null)
-                    Line(sb, "ORGANIZER:" + objEvent.Organizer.Value);
+                    Line(sb, "ORGANIZER" + (objEvent.Organizer.CommonName == null ? "" : ";CN=\"" + objEvent.Organizer.CommonName + "\"")
+                        + (objEvent.Organizer.SentBy == null ? "" : ";SENT-BY=\"" + objEvent.Organizer.SentBy.OriginalString + "\"") + ":" + objEvent.Organizer.Value);
+                if (objEvent.Class != null)
+                    Line(sb, "CLASS:" + objEvent.Class);
                 foreach (Attendee objAttendee in objEvent.Attendees)
                     Line(sb, "ATTENDEE:" + objAttendee.Value.OriginalString);
                 if (objEvent.Url != null)
@@ -195,7 +198,7 @@ namespace DDay.iCal.Serialization.iCalendar
         }
 
         /// <summary>"20240105" (date), "20240105T093000Z" (UTC) or "20240105T093000" (floating or TZID).</summary>
-        private static iCalDateTime ParseDate(string[] p_Head, string p_Value)
+        internal static iCalDateTime ParseDate(string[] p_Head, string p_Value)
         {
             string strValue = p_Value.Trim();
             if (strValue.Length == 8)

@@ -47,9 +47,10 @@ namespace GMailBackup.Common
         internal static bool ISRESUME = false;       
 
         internal static bool DownloadInterval = false;
-        internal static bool m_bDeleteAfterDownload = false;
-        internal static string strFromDate = "";
-        internal static string strTodate = "";
+        // The mail download (008) reads these from its own ObjectHolder, to which they hand on.
+        internal static bool m_bDeleteAfterDownload { get { return GoogleMailDownloaderDataSource.Classes.ObjectHolder.m_bDeleteAfterDownload; } set { GoogleMailDownloaderDataSource.Classes.ObjectHolder.m_bDeleteAfterDownload = value; } }
+        internal static string strFromDate { get { return GoogleMailDownloaderDataSource.Classes.ObjectHolder.strFromDate; } set { GoogleMailDownloaderDataSource.Classes.ObjectHolder.strFromDate = value; } }
+        internal static string strTodate { get { return GoogleMailDownloaderDataSource.Classes.ObjectHolder.strTodate; } set { GoogleMailDownloaderDataSource.Classes.ObjectHolder.strTodate = value; } }
         /// <summary>
         /// NONE until a backup type is chosen.
         /// </summary>

@@ -12,5 +12,7 @@ namespace Google.GData.Client
 
         public bool AutoPaging { get; set; }
         public IEnumerable<T> Entries { get; private set; }
+        /// <summary>The feed itself: all entries come in this one piece, so it has no next chunk.</summary>
+        public AtomFeed AtomFeed { get; } = new AtomFeed();
     }
 }
