@@ -139,6 +139,8 @@ namespace UnitTests
                 "TEL;WORK;FAX;ENCODING=QUOTED-PRINTABLE:+49 30 1112229", "TEL;VOICE;ENCODING=QUOTED-PRINTABLE:+1 415 5550123",
                 "ADR;WORK;PREF;ENCODING=QUOTED-PRINTABLE:;;Main Street 1;Berlin;;10115;Germany", "BDAY:1985-04-12" })
                 Assert.Contains(l_Line + Environment.NewLine, l_Vcf);
+            // Each address once.
+            Assert.Equal(2, l_Vcf.Split('\n').Count(l => l.StartsWith("EMAIL;")));
             string l_Photo = File.ReadAllText(Path.Combine(m_Seed, "contacts", "alice.vcf")).Replace("\r\n ", "").Split('\n').Single(l => l.StartsWith("PHOTO")).Trim().Split(':')[1];
             Assert.Contains("PHOTO;ENCODING=BASE64;TYPE=JPEG:" + l_Photo + Environment.NewLine, l_Vcf);
             Assert.Contains("FN;ENCODING=QUOTED-PRINTABLE:Bob Sample", File.ReadAllText(Path.Combine(l_User, "Contacts", "bob@example.org.vcf")));

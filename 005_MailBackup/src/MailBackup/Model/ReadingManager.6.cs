@@ -287,7 +287,6 @@ namespace MailBackup.Model
                                         if (strArray[i] != row["E-mail Address"].ToString())
                                             p_strDatablock = p_strDatablock + Environment.NewLine + "EMAIL;INTERNET;ENCODING=QUOTED-PRINTABLE:" + strArray[i].TrimEnd('\0');
                                     }
-                                    p_strDatablock = p_strDatablock + "" + Environment.NewLine + "EMAIL;INTERNET;ENCODING=QUOTED-PRINTABLE:" + strValue;
                                 }
 
                                 if (row["IM Address"].ToString() != "")
