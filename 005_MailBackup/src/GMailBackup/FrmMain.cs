@@ -1381,7 +1381,7 @@ namespace GMailBackup
             {
                 filePath += "\\Help.chm";
             }
-            Process.Start(filePath);
+            OpenWithShell(filePath);
             }
             catch (Exception)
             {
@@ -1430,6 +1430,15 @@ namespace GMailBackup
 
         #region Private Methods
 
+        /// <summary>
+        /// Opens a file with the shell. Mono 6.8 starts no opener for a file it cannot run itself,
+        /// so there the desktop opener xdg-open takes it (its backslashes made slashes).
+        /// </summary>
+        private static void OpenWithShell(string p_strPath)
+        {
+            try { Process.Start(p_strPath); }
+            catch (Win32Exception) when (Type.GetType("Mono.Runtime") != null) { Process.Start("xdg-open", "\"" + p_strPath.Replace('\\', '/') + "\""); }
+        }
 
         public void logException(string methodName, Exception ex)
         {
@@ -1773,12 +1782,12 @@ namespace GMailBackup
                 if (File.Exists(filePath + "\\Help.chm"))
                 {
                     filePath += "\\Help.chm";
-                    Process.Start(filePath);
+                    OpenWithShell(filePath);
                 }
                 else if (File.Exists(filePath + "\\Help.pdf"))
                 {
                     filePath += "\\Help.pdf";
-                    Process.Start(filePath);
+                    OpenWithShell(filePath);
                 }
                
             }

@@ -280,12 +280,10 @@ namespace GMailBackup.Controlls
                     CreateFactoryObject();
 
                     m_objFileParam.m_objSourceCredentials = m_objSorceCredentials;
-                    // The same option object is handed to every work item. This property therefore
-                    // holds the folder of the user most recently queued.
-                    this.m_objDownLoadOptionHolder.DESTINATION_FOLDER_WITH_USER = this.m_DestinationFolder;
-
-
-                    m_objFileParam.m_objGMailDownLoadOptions = m_objDownLoadOptionHolder;
+                    // Each work item gets its own copy of the options holding its user's folder (one
+                    // shared object left every user writing into the folder of the user queued last).
+                    m_objFileParam.m_objGMailDownLoadOptions = new ClsGMailDownLoadOptions(ISEMAIL, ISCONTACT, ISDOCUMENT, ISCALENDER, ISRIVISION, EMLFORMAT, this.m_DestinationFolder,
+                        m_objDownLoadOptionHolder.DOWN_LOAD_START_DATE_TIME, m_objDownLoadOptionHolder.DOWN_LOAD_END_DATE_TIME, m_objDownLoadOptionHolder.DELETE_AFTER_DOWNLOAD, m_objDownLoadOptionHolder.FILE_SIZE_LIMIT);
                     m_objFileParam.m_getOnlyFirstLevel = true;
                     // This counter is reset to 0 above and advanced once per pass, so it stays
                     // equal to intCountVar and indexes the same key.
@@ -369,6 +367,12 @@ namespace GMailBackup.Controlls
         {
             try
             {
+                // Raised on a pool thread: the grid is changed on the UI thread, as OnEntryFound does.
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new GoogleMailDownloaderDataSource.GMailDownloaderDataSource.dOnLoginFailure(m_objIGmailDownloadDs_OnLoginFailure), p_strUserName, p_strPassWord);
+                    return;
+                }
 
                 foreach (DataGridViewRow EachRow in this.sysUserNameGridView.Rows)
                 {
@@ -425,13 +429,15 @@ namespace GMailBackup.Controlls
                         break;
 
                     case DOWNLOAD_TYPE.CONTACT:
-                        dgvRow.Cells[2].Value = Convert.ToString(ee.ENTRY_COUNT);
-                        break;
-
-                    case DOWNLOAD_TYPE.CALENDER:
                         dgvRow.Cells[3].Value = Convert.ToString(ee.ENTRY_COUNT);
                         break;
 
+                    case DOWNLOAD_TYPE.CALENDER:
+                        dgvRow.Cells[2].Value = Convert.ToString(ee.ENTRY_COUNT);
+                        break;
+
+                    // Documents come as DRIVE from the data source.
+                    case DOWNLOAD_TYPE.DRIVE:
                     case DOWNLOAD_TYPE.DOCUMENT:
                         dgvRow.Cells[4].Value = Convert.ToString(ee.ENTRY_COUNT);
                         break;
@@ -471,8 +477,9 @@ namespace GMailBackup.Controlls
                     }
 
 
-                    // The download type selects the count column: email goes to 1, contact to 2,
-                    // calendar to 3 and document to 4. Other types leave the row unchanged.
+                    // The download type selects the count column: email goes to 1, calendar to 2
+                    // (Calendar Count), contact to 3 (Contact Count) and document to 4. Other types
+                    // leave the row unchanged.
                     switch (ee.DOWNLOAD_TYPE)
                     {
                         case DOWNLOAD_TYPE.EMAIL:
@@ -480,13 +487,15 @@ namespace GMailBackup.Controlls
                             break;
 
                         case DOWNLOAD_TYPE.CONTACT:
-                            dgvRow.Cells[2].Value = Convert.ToString(ee.ENTRY_COUNT);
-                            break;
-
-                        case DOWNLOAD_TYPE.CALENDER:
                             dgvRow.Cells[3].Value = Convert.ToString(ee.ENTRY_COUNT);
                             break;
 
+                        case DOWNLOAD_TYPE.CALENDER:
+                            dgvRow.Cells[2].Value = Convert.ToString(ee.ENTRY_COUNT);
+                            break;
+
+                        // Documents come as DRIVE from the data source.
+                        case DOWNLOAD_TYPE.DRIVE:
                         case DOWNLOAD_TYPE.DOCUMENT:
                             dgvRow.Cells[4].Value = Convert.ToString(ee.ENTRY_COUNT);
                             break;
@@ -515,6 +524,12 @@ namespace GMailBackup.Controlls
         {
             try
             {
+                // Raised on a pool thread: the grid is changed on the UI thread, as OnEntryFound does.
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new GoogleMailDownloaderDataSource.OnUserDownloadingCompltion(m_objIGmailDownloadDs_OnDownloadSuccess), sender, ee);
+                    return;
+                }
                 foreach (DataGridViewRow EachRow in this.sysUserNameGridView.Rows)
                 {
                     if (EachRow.Cells[0].Value.ToString().Equals(ee.ENTRY_BELONG_USER_NAME))

@@ -8,6 +8,7 @@ using GMailBackup.Common;
 using log4net;
 using PrinoVex.Gadgets;
 using GMailBackup.Properties;
+using GMailBackup.Dialog;
 
 namespace GMailBackup.Controlls
 {
