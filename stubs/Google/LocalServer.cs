@@ -48,7 +48,8 @@ namespace Google
                     objListener.Start();
                     new Thread(() =>
                     {
-                        try { while (true) ThreadPool.QueueUserWorkItem(Serve, objListener.GetContext()); }
+                        // Each request on its own thread: a program may cap the thread pool (GMailBackup: 5).
+                        try { while (true) { HttpListenerContext objContext = objListener.GetContext(); new Thread(() => Serve(objContext)) { IsBackground = true }.Start(); } }
                         catch (Exception) { } // the listener closes as the program ends
                     }) { IsBackground = true }.Start();
                     s_Prefix = strPrefix;
