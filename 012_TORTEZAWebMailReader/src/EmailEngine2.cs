@@ -754,7 +754,8 @@ internal partial class EmailEngine2
             if (m_bPauseBackup)
             {
 
-                // Busy-polls the host with no delay until pause ends or logout is asked for.
+                // Polls the host until pause ends or logout is asked for (the reader's answer
+                // waits a while when paused).
                 while (m_bPauseBackup)
                 {
 
@@ -790,7 +791,9 @@ internal partial class EmailEngine2
                         p_sslStream.ReadTimeout = 10 * 60 * 1000 ;
 
 
-                        AuthenticateAndLoginforEmail(ref p_sslStream);
+                        // The new session has the folder selected again, as retryConnection does.
+                        if (AuthenticateAndLoginforEmail(ref p_sslStream))
+                            receiveResponseForEmail(new ReceiveResponseParams { command = "$ SELECT " + p_folderName + "\r\n", ssl = p_sslStream });
                     }
                 }
             }
@@ -1127,6 +1130,8 @@ internal partial class EmailEngine2
         StreamWriter objStreamWriter = null;
 
         int receivedBytes = -1;
+        long lReadBytes = 0;
+        Stopwatch objThrottleWatch = Stopwatch.StartNew();
         int len = 0;
 
         p_ReadMore = false;
@@ -1194,6 +1199,9 @@ internal partial class EmailEngine2
                         }
                     }
                 }
+                // Paces the reply to the rate of the time slot it is read in, if any.
+                if (receivedBytes > 0)
+                    ThrottleRead(objThrottleWatch, lReadBytes += receivedBytes);
                 // A read with no command sent (the server greeting) takes exactly one chunk,
                 // because there is no tagged OK to wait for.
                 if (!p_param.chkforOK_MSG)
@@ -1207,10 +1215,9 @@ internal partial class EmailEngine2
 
                     sbForEmlString.Append(response);
 
-                    // A chunk is tested for the tagged "$ OK" on its own. A tag split across two
-                    // 2048-byte reads is not seen, and reading goes on until a later chunk or a
-                    // zero-byte read ends the loop.
-                    if (!response.Contains("$ OK"))
+                    // The chunk is tested for the tagged "$ OK" together with the end of the one
+                    // before, so a tag split across two reads is seen too.
+                    if (!sbForEmlString.ToString(Math.Max(0, sbForEmlString.Length - receivedBytes - 3), Math.Min(sbForEmlString.Length, receivedBytes + 3)).Contains("$ OK"))
                     {
                         if (response.Contains("$ BAD Invalid Arguments") || response.Contains("$ BAD ") || response.ToLower().Contains("$ no"))
                         {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
+using System.Threading;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader.Reader2.ICloudReader;
 using TORTEZA.SysMessagingItems;
@@ -35,6 +36,8 @@ namespace TORTEZA.WebMailReader
         private volatile bool m_bStopProcess;
         private volatile bool m_bLogOut;
         private ErrorCode_Messages m_LastErrorCode;
+        /// <summary>Held by GetFolderItems, so Serialize waits for a download to end.</summary>
+        private readonly object m_objBusy = new object();
 
         // The folder being downloaded.
         private CloudGetParams m_objGetParams;
@@ -108,8 +111,10 @@ namespace TORTEZA.WebMailReader
             m_objEngine.eve_CheckSkipMailID += Engine_CheckSkipMailID;
             m_objEngine.eve_GetSysEmail += Engine_GetSysEmail;
             m_objEngine.eve_SetInvlidID += Engine_SetInvlidID;
-            m_objEngine.eve_CheckPauseStatus += delegate () { return false; };
-            m_objEngine.eve_CheckLogout += delegate () { return m_bStopProcess || m_bLogOut; };
+            // StopProcess holds the download at the next mail (asked every 200 ms) until Reset
+            // goes on or LOGOUT ends it.
+            m_objEngine.eve_CheckPauseStatus += delegate () { if (m_bStopProcess) Thread.Sleep(200); return m_bStopProcess; };
+            m_objEngine.eve_CheckLogout += delegate () { return m_bLogOut; };
             m_objEngine.eve_AddUidInvalidList += Engine_AddUidInvalidList;
             m_objEngine.eve_CheckForConnection += delegate (int p_iErrorCode)
             {
@@ -174,27 +179,23 @@ namespace TORTEZA.WebMailReader
         /// Downloads the mails of the folder (its ID is the IMAP name) that were not handed on
         /// before, within the date filter and the demo limit. The folder is done (TASK_COMPLETED,
         /// eFolderItemsCompletion) when every mail was dealt with; a demo stop gives DEMO_COMPLETED,
-        /// StopProcess or LOGOUT StopProcessExplicit, a lost connection CONNECTION_STATE_ERROR.
+        /// LOGOUT (until Reset) StopProcessExplicit, a lost connection CONNECTION_STATE_ERROR.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GetFolderItems(CloudGetParams p_objGetParams, FolderID p_objFolderID)
         {
+            Monitor.Enter(m_objBusy);
             try
             {
-                m_bLogOut = false;
                 m_LastErrorCode = ErrorCode_Messages.NO_ERROR;
                 m_objEngine.m_bDemoComplete = m_objEngine.m_bDemoVersion && m_objState.DemoDownloadCount >= DEMO_MAIL_LIMIT;
-                if (m_bStopProcess)
-                {
-                    m_LastErrorCode = ErrorCode_Messages.StopProcessExplicit;
-                    return;
-                }
                 if (m_objEngine.m_bDemoComplete)
                 {
                     m_LastErrorCode = ErrorCode_Messages.DEMO_COMPLETED;
                     return;
                 }
 
+                m_objEngine.m_ThrottleValueList = p_objGetParams.IsUseTimeSloatThrottleList ? p_objGetParams.ThrottleValueList : null;
                 string strFolder = p_objFolderID.m_strFolderID;
                 Dictionary<string, string> objMails = m_objEngine.GetMailFlags(strFolder);
                 if (objMails == null)
@@ -227,7 +228,7 @@ namespace TORTEZA.WebMailReader
                 bool bAllHandled = m_objHandledUIDs.Count >= objMails.Count;
                 if (m_objEngine.m_bDemoComplete)
                     m_LastErrorCode = ErrorCode_Messages.DEMO_COMPLETED;
-                else if (m_bStopProcess || m_bLogOut)
+                else if (m_bLogOut)
                     m_LastErrorCode = ErrorCode_Messages.StopProcessExplicit;
                 else if (m_objEngine.LastError == ErrorCode_Messages.LOGIN_FAILED)
                     m_LastErrorCode = ErrorCode_Messages.LOGIN_FAILED;
@@ -247,6 +248,10 @@ namespace TORTEZA.WebMailReader
                 m_LastErrorCode = ErrorCode_Messages.CONNECTION_STATE_ERROR;
                 EmailEngine2.m_objLogFile.LogError(CLASS_NAME, "GetFolderItems", ex);
             }
+            finally
+            {
+                Monitor.Exit(m_objBusy);
+            }
         }
 
         public int GetLastErrorCode(out string p_strErrorMessage)
@@ -261,6 +266,9 @@ namespace TORTEZA.WebMailReader
             m_bLogOut = false;
         }
 
+        /// <summary>
+        /// Pauses: a download in progress waits before its next mail until Reset or LOGOUT.
+        /// </summary>
         public void StopProcess()
         {
             m_bStopProcess = true;
@@ -277,9 +285,12 @@ namespace TORTEZA.WebMailReader
         /// <summary>
         /// Writes the account, the reader ID, the demo count and the lists of handed-on, skipped
         /// and to-be-deleted mails to p_strFilePath (the password too, so a resume can log in).
+        /// A download in progress (told to end by LOGOUT) is waited for up to 30 s, so the lists
+        /// hold every mail it handed on.
         /// </summary>
         public void Serialize(string p_strFilePath)
         {
+            bool bIdle = Monitor.TryEnter(m_objBusy, 30000);
             try
             {
                 using (FileStream objStream = File.Create(p_strFilePath))
@@ -288,6 +299,11 @@ namespace TORTEZA.WebMailReader
             catch (Exception ex)
             {
                 EmailEngine2.m_objLogFile.LogError(CLASS_NAME, "Serialize", ex);
+            }
+            finally
+            {
+                if (bIdle)
+                    Monitor.Exit(m_objBusy);
             }
         }
 

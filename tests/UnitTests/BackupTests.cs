@@ -91,9 +91,16 @@ namespace UnitTests
         /// <summary>The writer thread closes its file once it sees the completion.</summary>
         private static void WaitForRelease(string p_Path)
         {
+            // The file is opened only once its length has held still, so the probe does not get in
+            // the way of a writer that opens the file to save it (PDF).
+            Func<long> l_Length = () => File.Exists(p_Path) ? new FileInfo(p_Path).Length : 0;
             Assert.True(SpinWait.SpinUntil(() =>
             {
-                try { using (FileStream l_Stream = File.Open(p_Path, FileMode.Open, FileAccess.Read, FileShare.None)) return l_Stream.Length > 0; }
+                long l_Before = l_Length();
+                Thread.Sleep(300);
+                if (l_Before == 0 || l_Before != l_Length())
+                    return false;
+                try { using (FileStream l_Stream = File.Open(p_Path, FileMode.Open, FileAccess.Read, FileShare.None)) return true; }
                 catch (IOException) { return false; }
             }, 10000), p_Path);
         }

@@ -752,12 +752,10 @@ namespace MailBackup.Model
                             {
                                 ThrottleArray[iRowCount] = new ThrottleOptions();
                                 // These are unboxing casts, so the columns must hold exactly
-                                // DateTime, long and float values. An int or double in those
-                                // columns throws and the row is skipped.
-                                ThrottleArray[iRowCount].StartTime = (DateTime)dtRow["From Date"];
-                                ThrottleArray[iRowCount].EndTime = (DateTime)dtRow["To Date"];
-                                ThrottleArray[iRowCount].Throttlingkbps = (long)dtRow["Internal Bandwidth"];
-                                ThrottleArray[iRowCount].ThrottlingPercentage = (float)dtRow["Throttle Value"];
+                                // the DateTime and decimal values of ViewDTO's time-slot table.
+                                ThrottleArray[iRowCount].StartTime = (DateTime)dtRow["FromTime"];
+                                ThrottleArray[iRowCount].EndTime = (DateTime)dtRow["ToTime"];
+                                ThrottleArray[iRowCount].Throttlingkbps = (long)(decimal)dtRow["ThrottleVal"];
                                 iRowCount++;
                             }
                             catch (System.Exception exInner)

@@ -202,6 +202,8 @@ namespace MailBackup.Model
                     {
                         foreach (Folder lstitem in lstFolderId)
                         {
+                            // A pause between two folders holds the next one.
+                            HoldWhilePaused();
                             if (!Constants.IsPause)
                             {
                                 // The demo cap is 100 mails. For example, once m_MailCount reaches
@@ -239,6 +241,7 @@ namespace MailBackup.Model
                         }
 
 
+                        HoldWhilePaused();
                         if (m_ObjViewDTO.m_ObjCurrentRecord.IsDeleteAfterDownload && !Constants.IsPause)
                             DeleteServerMails();
 
@@ -280,8 +283,9 @@ namespace MailBackup.Model
                     m_ObjViewDTO.m_ObjCurrentRecord.LastDocumentID = "Complete";
                 }
 
-                // The completion callback is withheld when the run is paused or stopped for lack
-                // of free space.
+                // The completion callback is withheld when the run is stopped for lack of free
+                // space; a pause holds it until resumed.
+                HoldWhilePaused();
                 if (OnDownloadCompleted != null && !Constants.IsPause && !(LastErrorCode == ICloudReader.ErrorCode_Messages.ERR_NO_FREE_SPACE))
                     OnDownloadCompleted();
             }
@@ -292,6 +296,16 @@ namespace MailBackup.Model
             }
 
         }
+        /// <summary>
+        /// Holds the backup thread while the backup is paused (until resumed or logged out), so a
+        /// pause between two steps delays the next step instead of skipping it.
+        /// </summary>
+        internal static void HoldWhilePaused()
+        {
+            while (Constants.IsPause && !Constants.IsLogOut)
+                System.Threading.Thread.Sleep(200);
+        }
+
         /// <summary>
         /// Skipped mails are only reported for licensed runs and are written out through
         /// writeToFile.

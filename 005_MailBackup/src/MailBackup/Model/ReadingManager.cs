@@ -188,8 +188,9 @@ namespace MailBackup.Model
 
                     /// <summary>
                     /// The argument must be a boxed bool, or the cast throws and the error is only
-                    /// logged. Pausing sets only the shared flags and raises the status. Resuming
-                    /// also clears the explicit-stop flag and resets the user's reader.
+                    /// logged. Pausing sets the shared flags, holds the user's reader (StopProcess)
+                    /// and raises the status. Resuming also clears the explicit-stop flag and resets
+                    /// the user's reader.
                     /// </summary>
                     internal void PauseDownloading(object p_IsPause)
                     {
@@ -208,6 +209,8 @@ namespace MailBackup.Model
                                     MessageConst.m_ExceptionLogger.LogError("", "Status :: ", "Paused.");
                                     Constants.IsPause = true;
                                     Constants.IsExporting = false;
+                                    if (m_HTUserNameNReaderObj.ContainsKey(strUserName))
+                                        ((ICloudReaderExtended)m_HTUserNameNReaderObj[strUserName]).StopProcess();
                                     
                                     if (OnStatus != null)
                                         OnStatus(Common.Common.DOWNLOAD_PAUSE);

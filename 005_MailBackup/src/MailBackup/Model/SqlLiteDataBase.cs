@@ -175,9 +175,10 @@ namespace MailBackup.Model
 
         /// <param name="Query">             User required Sql query</param>
         /// <param name="p_conn">                 Sql connection object</param>
+        /// <param name="p_Params">           Values of the query's @names</param>
         /// <returns>                      Returns bool value</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool ExecuteQuery(string Query, SQLiteConnection p_conn)
+        public bool ExecuteQuery(string Query, SQLiteConnection p_conn, params SQLiteParameter[] p_Params)
         {
             bool Success = false;
             SQLiteCommand sqlCommand = null;
@@ -185,6 +186,7 @@ namespace MailBackup.Model
             {
                 sqlCommand = p_conn.CreateCommand();
                 sqlCommand.CommandText = Query;
+                sqlCommand.Parameters.AddRange(p_Params);
                 try
                 {
                     IDataReader r = sqlCommand.ExecuteReader();
@@ -320,7 +322,7 @@ namespace MailBackup.Model
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal List<Folder> GetFolderIdFromDB(string p_SelectQuery)
+        internal List<Folder> GetFolderIdFromDB(string p_SelectQuery, params SQLiteParameter[] p_Params)
         {
             List<Folder> lstFolders = null;
             IDataReader reader = null;//SQLiteDataReader
@@ -329,6 +331,7 @@ namespace MailBackup.Model
             {
                 sqlCommand = this.m_oSQLiteConnection.CreateCommand();
                 sqlCommand.CommandText = p_SelectQuery;
+                sqlCommand.Parameters.AddRange(p_Params);
 
                 reader = sqlCommand.ExecuteReader();
 
@@ -364,7 +367,7 @@ namespace MailBackup.Model
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal object GetSerialisePath(string p_SelectQuery)
+        internal object GetSerialisePath(string p_SelectQuery, params SQLiteParameter[] p_Params)
         {
             IDataReader reader = null;
             SQLiteCommand sqlCommand = null;
@@ -374,6 +377,7 @@ namespace MailBackup.Model
                 oHDetails = new HistoryDetails();
                 sqlCommand = this.m_oSQLiteConnection.CreateCommand();
                 sqlCommand.CommandText = p_SelectQuery;
+                sqlCommand.Parameters.AddRange(p_Params);
 
                 reader = sqlCommand.ExecuteReader();
 
@@ -399,6 +403,7 @@ namespace MailBackup.Model
                     oHDetails.m_LastEmailID = (string)reader["LastEmailID"];
                     oHDetails.m_ExportType = (int)reader["ExportType"];
                     oHDetails.IsIncremental = (bool)reader["IsIncremental"];
+                    oHDetails.m_bIsDeleteAfterDownload = (bool)reader["IsDeleteAfterDownload"];
                     
                 }
             }
@@ -454,5 +459,6 @@ namespace MailBackup.Model
         internal string m_LastDocumentId = string.Empty;
         internal int m_ExportType = 1;
         internal bool IsIncremental = false;
+        internal bool m_bIsDeleteAfterDownload = false;
     }
 }

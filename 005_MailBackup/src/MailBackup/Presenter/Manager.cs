@@ -34,6 +34,8 @@ namespace MailBackup.Presenter
         private IncrementalBKPManager m_objBKPManager;
         public bool IsIncrementalBackup;
         private Filter m_ObjFilter = null;
+        /// <summary>The writer thread last started (DeQueItems).</summary>
+        private Thread m_WriterThread = null;
 
         //Deligates in respective order
 
@@ -627,6 +629,11 @@ namespace MailBackup.Presenter
             {
                 Constants.IsPause = false;
                 Constants.IsExporting = true;
+                // The report of a new backup counts its own mails only, not those of an earlier
+                // backup of this session.
+                m_DicFolderWiseSuccessCount.Clear();
+                m_DicFolderWiseFailureCount.Clear();
+                m_DicFolderWiseFailureDetails.Clear();
                 // The current record takes the user, destination and choices of the screens.
                 m_ObjViewDTO.m_ObjCurrentRecord.UserName = p_ObjViewDTO.m_ObjSysFrmLoginInfoDTO.m_strUserName;
                 m_ObjViewDTO.m_ObjCurrentRecord.DestinationPath = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_strDestPath;
@@ -635,6 +642,8 @@ namespace MailBackup.Presenter
                 m_ObjViewDTO.m_ObjCurrentRecord.IsContactSelect = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisContactSelect;
                 m_ObjViewDTO.m_ObjCurrentRecord.IsDocumentSelect = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisDocSelect;
                 m_ObjViewDTO.m_ObjCurrentRecord.IsDeleteAfterDownload = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bIsDeleteAfterDownload;
+                // The run's start time keys its FolderId rows, which a finished folder removes.
+                m_ObjViewDTO.m_ObjCurrentRecord.DateTime = p_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_DtStartDownloadTime;
                 // m_ObjViewDTO is used here, not the p_ObjViewDTO argument, so ReadUserMailBox
                 // must have run first.
                 p_strUserName = m_ObjViewDTO.m_ObjCurrentRecord.UserName;
@@ -676,8 +685,9 @@ namespace MailBackup.Presenter
                     MessageConst.m_ExceptionLogger.LogInformation("Manager::ScanFolderList::FOLDER list count is zero");
                 if (p_Filter.f_bisEmailSelect && !Constants.IsPause)
                     FolderwiseDownload(p_ObjFolderList, p_strUserName, p_Filter);
-                // Once paused, the remaining stages, logout and the report are all skipped;
-                // resuming goes through PauseDownlodProcess.
+                // A pause holds the remaining stages until resumed; a logout while paused skips
+                // them, the logout and the report.
+                ReadingManager.HoldWhilePaused();
                 if (Constants.IsPause)
                     return;
                 m_ObjReaderMang.GetSkippedMailList();
@@ -714,6 +724,7 @@ namespace MailBackup.Presenter
                 {
                     m_ObjViewDTO.m_ObjCurrentRecord.LastDocumentID = "Complete";
                 }
+                ReadingManager.HoldWhilePaused();
                 if (!Constants.IsPause && !Constants.IsLogOut)
                 {
                     if (f_ObjQue != null)
@@ -734,7 +745,8 @@ namespace MailBackup.Presenter
 
         /// <summary>
         /// May run from both ReaderMang_OnDownloadCompleted and ScanFolderList. The IsComplete flag
-        /// lets OnDownloadCompleted fire at most once, and never while paused.
+        /// lets OnDownloadCompleted fire at most once, and never while paused (a pause holds it
+        /// until resumed).
         /// WriteStatisticsInCSVFile still runs on every call, and AppendAllText appends another
         /// header block each time.
         /// </summary>
@@ -746,6 +758,8 @@ namespace MailBackup.Presenter
                 // file.
                 // The settings are read-only at run time (it throws), which must not stop completion.
                 try { ConfigurationManager.AppSettings["MailCount"] = Constants.m_MailCount.ToString(); } catch (Exception) { }
+                // A pause while the queue drained holds the completion until resumed.
+                ReadingManager.HoldWhilePaused();
                 if (OnDownloadCompleted != null && Constants.IsPause != true)
                 {
                     if (Constants.IsComplete != true)
@@ -884,8 +898,8 @@ namespace MailBackup.Presenter
 
         private void StartWriterThread()
         {
-            Thread thread = new Thread(new ThreadStart(DeQueItems));
-            thread.Start();
+            m_WriterThread = new Thread(new ThreadStart(DeQueItems));
+            m_WriterThread.Start();
         }
 
         private void CalendarDownload(string f_strUserName, string f_strPassword, string f_strDestPathUser, bool p_bIsPst, bool p_bIsPdf)
@@ -901,17 +915,19 @@ namespace MailBackup.Presenter
         }        
 
         /// <summary>
-        /// Resuming starts a new writer thread before clearing IsPause; the old thread left its
-        /// loop when the pause began. The reader is paused or resumed on a separate thread, so this
-        /// call returns at once.
+        /// Resuming waits for the old writer thread to leave its loop (it leaves when the pause
+        /// began and its queue is empty; one still writing after 30 s goes on as the writer), then
+        /// clears IsPause and starts a new one, which would leave at once while IsPause is set. The
+        /// reader is paused or resumed on a separate thread, so this call returns at once.
         /// </summary>
         internal void PauseDownlodProcess(bool p_IsPause)
         {
             try
             {
-                if (p_IsPause == false)
-                    StartWriterThread();
+                bool l_bNewWriter = p_IsPause == false && (m_WriterThread == null || m_WriterThread.Join(30000));
                 Constants.IsPause = p_IsPause;
+                if (l_bNewWriter)
+                    StartWriterThread();
                 Thread thread = new Thread(new ParameterizedThreadStart(m_ObjReaderMang.PauseDownloading));
                 thread.Start(p_IsPause);
             }
@@ -1016,6 +1032,7 @@ namespace MailBackup.Presenter
                 Constants.IsPause = false;
                 string p_strUserName = m_ObjViewDTO.m_ObjCurrentRecord.UserName;
                 string p_strDestPathUser = m_ObjViewDTO.m_ObjCurrentRecord.DestinationPath;
+                m_DestinationPath = p_strDestPathUser;
                 CreateWriterObject(m_ObjViewDTO, p_strUserName, p_strDestPathUser, true);
                 m_ObjReaderMang.ScanFolderItems();
             }
@@ -1043,6 +1060,8 @@ namespace MailBackup.Presenter
                         {
                             p_ObjItem = p_ObjFolderList[i];
                             int iErrorCode = 0;
+                            // A pause between two folders holds the next one.
+                            ReadingManager.HoldWhilePaused();
                             if (!Constants.IsPause)
                             {
 
@@ -1099,8 +1118,9 @@ namespace MailBackup.Presenter
         }
 
         /// <summary>
-        /// Clears IsExporting and copies the per-category resume markers into p_CurrentHistory, so
-        /// a later resume can continue where this run stopped.
+        /// Clears IsExporting, saves the stopped reader, waits for the writer, and copies the
+        /// per-category resume markers into p_CurrentHistory, so a later resume can continue where
+        /// this run stopped.
         /// </summary>
         internal string getSerializePath(string p_strUserName, ref History p_CurrentHistory)
         {
@@ -1109,6 +1129,13 @@ namespace MailBackup.Presenter
             {
                 Constants.IsExporting = false;
                 strDeserializeFilePath = m_ObjReaderMang.getSerializePath(p_strUserName);
+                // Every mail the stopped reader handed on is written and counted before the caller
+                // keeps the counts: the writer drains the queue (one left by a pause is started
+                // again) and is waited for.
+                if ((m_WriterThread == null || m_WriterThread.Join(30000)) && f_ObjQue != null && f_ObjQue.Count > 0)
+                    StartWriterThread();
+                if (m_WriterThread != null)
+                    m_WriterThread.Join(30000);
                 p_CurrentHistory.LastEmailID = m_ObjViewDTO.m_ObjCurrentRecord.LastEmailID;
                 p_CurrentHistory.LastContactID = m_ObjViewDTO.m_ObjCurrentRecord.LastContactID;
                 p_CurrentHistory.LastCalendarID = m_ObjViewDTO.m_ObjCurrentRecord.LastCalendarID;
@@ -1228,7 +1255,7 @@ namespace MailBackup.Presenter
         /// <summary>
         /// Writer loop, run on its own thread. It drains this user's queue into the writing
         /// manager, polling every 500 ms while the queue is empty and an export is running. It
-        /// stops once the demo limit of 100 mails is reached, on logout, or when the export is
+        /// stops once the demo limit of 100 mails is reached, or on logout or when the export is
         /// complete or paused and the queue is empty.
         /// </summary>
         internal void DeQueItems()
@@ -1276,7 +1303,9 @@ namespace MailBackup.Presenter
                             if (f_ObjQue.Count > 0)
                                 f_ItemObj = (object)f_ObjQue.Peek();
                         }
-                        if (Constants.IsLogOut)
+                        // On logout the queue is still written out, as the reader's saved state
+                        // counts those mails as done.
+                        if (Constants.IsLogOut && f_ItemObj == null)
                             break;
                         // Taken off the queue once written, so the drain waits see it empty only
                         // when every item is written and counted.
@@ -1325,6 +1354,23 @@ namespace MailBackup.Presenter
         internal void ResetUserQueue()
         {
             m_HTUserIdNQue.Clear();
+        }
+
+        /// <summary>
+        /// Drops the handlers of the screens at logout, so that a screen of the last session (a
+        /// progress screen with its completion message) does not answer the next backup; the
+        /// screens of the next login subscribe anew.
+        /// </summary>
+        internal void ResetScreenEvents()
+        {
+            OnFolderFound = null;
+            OnItemFound = null;
+            OnCurrentFolder = null;
+            OnDownloadFolder = null;
+            OnDownloadCompleted = null;
+            OnUpdateStatus = null;
+            eFileNameChanged = null;
+            eUpdateDestPath = null;
         }
 
         #region Delegates

@@ -235,13 +235,13 @@ namespace MailBackup.Presenter
                         // The values are positional with no column list, so their order must match
                         // the History table's column order exactly. Text values go through
                         // EscapeSqlText and bools are written as 0 or 1. The date uses a fixed
-                        // "yyyy-MM-dd HH:mm:ss" format so it sorts and compares as text whatever
-                        // the machine culture is.
+                        // "yyyy-MM-dd HH:mm:ss" format so it sorts and compares as text, and
+                        // IncrementVal the invariant culture, whatever the machine culture is.
                         string m_strInsertQuery = "insert into History values('" + EscapeSqlText(m_DtoHistory.UserName.ToLower()) + "','" + EscapeSqlText(m_DtoHistory.DestinationPath) + "','" + m_DtoHistory.DateTime.ToString("yyyy-MM-dd HH:mm:ss") + "'," + m_DtoHistory.Percentage.ToString() +
                                     "," + m_DtoHistory.EmailCount.ToString() + "," + m_DtoHistory.CalendarCount.ToString() + "," + m_DtoHistory.ContactCount.ToString() + ","
                                     + m_DtoHistory.DocumentCount.ToString() + "" + ",'" + EscapeSqlText(m_strFilePath) + "'," + m_DtoHistory.ExportType.ToString() + ",'" + EscapeSqlText(m_DtoHistory.LastEmailID) + "','" + EscapeSqlText(m_DtoHistory.LastCalendarID) + "','" + EscapeSqlText(m_DtoHistory.LastContactID) + "','" + EscapeSqlText(m_DtoHistory.LastDocumentID) +
                                     "'," + Convert.ToInt32(m_DtoHistory.IsEmailSelect).ToString() + "," + Convert.ToInt32(m_DtoHistory.IsCalendarSelect).ToString() + ","
-                                    + Convert.ToInt32(m_DtoHistory.IsContactSelect).ToString() + "," + Convert.ToInt32(m_DtoHistory.IsDocumentSelect).ToString() + "," + m_DtoHistory.IncrementVal.ToString() + "," + Convert.ToInt32(m_DtoHistory.IsDeleteAfterDownload).ToString() + "," + Convert.ToInt32(Constants.IsIncremental).ToString() + ")";
+                                    + Convert.ToInt32(m_DtoHistory.IsContactSelect).ToString() + "," + Convert.ToInt32(m_DtoHistory.IsDocumentSelect).ToString() + "," + m_DtoHistory.IncrementVal.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + Convert.ToInt32(m_DtoHistory.IsDeleteAfterDownload).ToString() + "," + Convert.ToInt32(Constants.IsIncremental).ToString() + ")";
                         // Any failure in the insert is only logged, so the caller cannot tell
                         // whether the progress row was saved.
                         m_objDataBase.ExecuteQuery(m_strInsertQuery, m_objDataBase.m_oSQLiteConnection);
@@ -271,14 +271,13 @@ namespace MailBackup.Presenter
                     {
                         SqlLiteDataBase m_objDataBase = SqlLiteDataBase.GetInstance();
                         // This insert writes an empty file path because getSerializePath is never
-                        // called here, and it has one fewer value than the one in
-                        // SaveRecentHisoryDetails (no Constants.IsIncremental). A change to the
-                        // History table's columns must be made in both inserts.
+                        // called here. A change to the History table's columns must be made in
+                        // both inserts.
                         string m_strInsertQuery = "insert into History values('" + EscapeSqlText(m_DtoHistory.UserName.ToLower()) + "','" + EscapeSqlText(m_DtoHistory.DestinationPath) + "','" + m_DtoHistory.DateTime.ToString("yyyy-MM-dd HH:mm:ss") + "'," + m_DtoHistory.Percentage.ToString() +
                                     "," + m_DtoHistory.EmailCount.ToString() + "," + m_DtoHistory.CalendarCount.ToString() + "," + m_DtoHistory.ContactCount.ToString() + ","
                                     + m_DtoHistory.DocumentCount.ToString() + "" + ",'" + EscapeSqlText(m_strFilePath) + "'," + m_DtoHistory.ExportType.ToString() + ",'" + EscapeSqlText(m_DtoHistory.LastEmailID) + "','" + EscapeSqlText(m_DtoHistory.LastCalendarID) + "','" + EscapeSqlText(m_DtoHistory.LastContactID) + "','" + EscapeSqlText(m_DtoHistory.LastDocumentID) +
                                     "'," + Convert.ToInt32(m_DtoHistory.IsEmailSelect).ToString() + "," + Convert.ToInt32(m_DtoHistory.IsCalendarSelect).ToString() + ","
-                                    + Convert.ToInt32(m_DtoHistory.IsContactSelect).ToString() + "," + Convert.ToInt32(m_DtoHistory.IsDocumentSelect).ToString() + "," + m_DtoHistory.IncrementVal.ToString() + "," + Convert.ToInt32(m_DtoHistory.IsDeleteAfterDownload).ToString() + ")";
+                                    + Convert.ToInt32(m_DtoHistory.IsContactSelect).ToString() + "," + Convert.ToInt32(m_DtoHistory.IsDocumentSelect).ToString() + "," + m_DtoHistory.IncrementVal.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + Convert.ToInt32(m_DtoHistory.IsDeleteAfterDownload).ToString() + "," + Convert.ToInt32(Constants.IsIncremental).ToString() + ")";
                         m_objDataBase.ExecuteQuery(m_strInsertQuery, m_objDataBase.m_oSQLiteConnection);
                     }
                 }

@@ -126,14 +126,14 @@ namespace MailBackup.Presenter
                     throttleEndDate = (DateTime)dr.ItemArray[1];
                     // The new slot is kept when it starts at or after this slot's end. A slot that
                     // starts exactly at the end of this one counts as not overlapping.
-                    if (p_startDate > throttleStartDate && p_startDate >= throttleEndDate)
+                    if (p_startDate.TimeOfDay > throttleStartDate.TimeOfDay && p_startDate.TimeOfDay >= throttleEndDate.TimeOfDay)
                     {
                         continue;
                     }
 
                     // The new slot is also kept when it ends at or before this slot's start, so
                     // slots that touch are allowed. Any other case counts as an overlap.
-                    if (p_startDate < throttleStartDate && p_EndDate <= throttleStartDate)
+                    if (p_startDate.TimeOfDay < throttleStartDate.TimeOfDay && p_EndDate.TimeOfDay <= throttleStartDate.TimeOfDay)
                     {
                         continue;
                     }

@@ -7,6 +7,7 @@ namespace MailBackup.View
         private System.Windows.Forms.DataGridView dgvHistory;
         private SysNoHistory ctlNoHistory;
         private System.Windows.Forms.Button btnNewBackup;
+        private System.Windows.Forms.Button btnResume;
 
         protected override void Dispose(bool disposing)
         {
@@ -20,7 +21,8 @@ namespace MailBackup.View
         #region Component Designer generated code
 
         /// <summary>
-        /// Header, the history grid (or the no-history placeholder in its place) and New Backup.
+        /// Header, the history grid (or the no-history placeholder in its place), Resume and New
+        /// Backup.
         /// </summary>
         private void InitializeComponent()
         {
@@ -29,6 +31,7 @@ namespace MailBackup.View
             this.dgvHistory = new System.Windows.Forms.DataGridView();
             this.ctlNoHistory = new SysNoHistory();
             this.btnNewBackup = new System.Windows.Forms.Button();
+            this.btnResume = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dgvHistory)).BeginInit();
             this.SuspendLayout();
             // 
@@ -43,7 +46,7 @@ namespace MailBackup.View
             // 
             // dgvHistory
             // 
-            string[] l_Columns = { "Date", "Destination", "Progress", "Emails", "Calendars", "Contacts", "Documents" };
+            string[] l_Columns = { "User", "Date", "Destination", "Progress", "Emails", "Calendars", "Contacts", "Documents" };
             foreach (string l_strColumn in l_Columns)
                 this.dgvHistory.Columns.Add("col" + l_strColumn, l_strColumn);
             this.dgvHistory.AllowUserToAddRows = false;
@@ -80,6 +83,18 @@ namespace MailBackup.View
             this.btnNewBackup.UseVisualStyleBackColor = true;
             this.btnNewBackup.Click += new System.EventHandler(this.btnNewBackup_Click);
             // 
+            // btnResume
+            // 
+            this.btnResume.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
+            this.btnResume.Font = l_Font;
+            this.btnResume.Location = new System.Drawing.Point(574, 380);
+            this.btnResume.Name = "btnResume";
+            this.btnResume.Size = new System.Drawing.Size(120, 30);
+            this.btnResume.TabIndex = 3;
+            this.btnResume.Text = "Resume";
+            this.btnResume.UseVisualStyleBackColor = true;
+            this.btnResume.Click += new System.EventHandler(this.btnResume_Click);
+            // 
             // SysFrmBackupHistory
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -89,6 +104,7 @@ namespace MailBackup.View
             this.Controls.Add(this.dgvHistory);
             this.Controls.Add(this.ctlNoHistory);
             this.Controls.Add(this.btnNewBackup);
+            this.Controls.Add(this.btnResume);
             this.Name = "SysFrmBackupHistory";
             this.Size = new System.Drawing.Size(844, 430);
             ((System.ComponentModel.ISupportInitialize)(this.dgvHistory)).EndInit();

@@ -31,6 +31,19 @@ namespace MailBackup.View
         /// </summary>
         public delegate void CheckQouta();
         public static event CheckQouta ECheckQouta;
+
+        /// <summary>
+        /// The demo/quota check of a resume through ECheckQouta; false when the backup may not go
+        /// on.
+        /// </summary>
+        internal static bool CheckResumeQouta()
+        {
+            Constants.IsResume = true;
+            if (ECheckQouta == null)
+                return true;
+            ECheckQouta();
+            return Constants.IsContinue;
+        }
         #endregion
 
         #region Texts set by the presenter
@@ -131,8 +144,10 @@ namespace MailBackup.View
         #region Event Handlers
         private void Navigator_OnUpdatePerc(float p_PercVal)
         {
-            // Share of the progress bar that one finished folder or category adds.
+            // Share of the progress bar that one finished folder or category adds; the history
+            // row keeps it for a resume.
             m_fIncrementVal = p_PercVal;
+            m_ObjViewDTO.m_ObjCurrentRecord.IncrementVal = p_PercVal;
         }
 
         private void Presenter_OnFolderObjectFound(object p_FolderObj)

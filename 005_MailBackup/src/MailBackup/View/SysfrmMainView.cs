@@ -221,6 +221,7 @@ namespace MailBackup
             Constants.IsComplete = false;
             Constants.IsPause = false;
             m_ObjManager.ResetUserQueue();
+            m_ObjManager.ResetScreenEvents();
             m_ObjNavigator.ResetAllUserControls();
             tsLblUserName.Text = string.Empty;
             SetLoggedIn(false);
