@@ -305,9 +305,8 @@ namespace  GoogleMailDownloaderDataSource
                     }
                     if (this.OnProgressEvent != null)
                     {
-                        // Adds PercentageWhole to itself, so the value reported is twice the last
-                        // folder's percentage, e.g. 100 becomes 200.
-                        this.OnProgressEvent(this, new OnProgressEventArgs(m_strUserName, m_strMessage, PercentageWhole += PercentageWhole));
+                        // The last folder's share of the whole, e.g. 100 after the last folder.
+                        this.OnProgressEvent(this, new OnProgressEventArgs(m_strUserName, m_strMessage, PercentageWhole));
                     }
                 }
                
@@ -385,8 +384,10 @@ namespace  GoogleMailDownloaderDataSource
                         _needsToReturn = ImapClient.SelectMailbox(mailboxes.GetName(folderIndex).ToString());
                         m_strFolderName = mailboxes.GetName(folderIndex).ToString();
 
-                        // Skip All Mails folder as this has to also inlude the labelled folders.
-                        if (m_strFolderName == "[Gmail]/All Mail")
+                        // Skip All Mails folder as this has to also inlude the labelled folders,
+                        // and a folder that can't be selected (e.g. "[Gmail]", which only holds
+                        // others): its search would throw and end the whole resume.
+                        if (m_strFolderName == "[Gmail]/All Mail" || !_needsToReturn)
                         {
                             continue;
                         }
@@ -459,7 +460,7 @@ namespace  GoogleMailDownloaderDataSource
                     }
                     if (this.OnProgressEvent != null)
                     {
-                        this.OnProgressEvent(this, new OnProgressEventArgs(m_strUserName, m_strMessage, PercentageWhole += PercentageWhole));
+                        this.OnProgressEvent(this, new OnProgressEventArgs(m_strUserName, m_strMessage, PercentageWhole));
                     }
                 }
             }
@@ -706,16 +707,14 @@ namespace  GoogleMailDownloaderDataSource
                                             chilKatFet = false;
 
 
-                                            // A return of 0 means the message has no \Seen flag.
-                                            // Mail is dereferenced here before the null test
-                                            // below, so a null message throws and is reported with
-                                            // errorString set.
-                                            int flag = impClient.GetMailFlag(mail, "SEEN");
+                                            // A return of 0 means the message has no \Seen flag;
+                                            // a null message has none to read and is reported below.
+                                            int flag = mail == null ? 1 : impClient.GetMailFlag(mail, "SEEN");
 
                                             if (flag == 0)
                                             {
                                                 Console.WriteLine("This Is UnSeen Mail" + mail.Subject.ToString());
-                                                chilKatFet = impClient.SetMailFlag(mail, "UNSEEN", 0);                                            
+                                                chilKatFet = impClient.SetMailFlag(mail, "SEEN", 0);                                            
                                                 if (!chilKatFet)
                                                     Console.WriteLine(impClient.LastErrorText + "\r\n");
                                             }
@@ -726,7 +725,8 @@ namespace  GoogleMailDownloaderDataSource
                                                 {
                                                     if (this.OnMailReadEvent != null)
                                                     {
-                                                        this.OnMailReadEvent(this, new OnMailReadEventArgs(UName, "imap.gmail.com", fName, m_strNewPath, headerMail, loopCount, errorString));
+                                                        // Only the headers came: reported as missing, as the other interrupts are.
+                                                        this.OnMailReadEvent(this, new OnMailReadEventArgs(UName, "imap.gmail.com", fName, m_strNewPath, headerMail, loopCount, errorString ?? "NetworkInterrupt"));
                                                     }
                                                 }
                                                 catch (Exception ex)
@@ -1072,7 +1072,7 @@ namespace  GoogleMailDownloaderDataSource
                     }
                     if (this.OnProgressEvent != null)
                     {
-                        this.OnProgressEvent(this, new OnProgressEventArgs(fName, m_strMessage, PercentageWhole += PercentageWhole));
+                        this.OnProgressEvent(this, new OnProgressEventArgs(fName, m_strMessage, PercentageWhole));
 
                     }
                 }

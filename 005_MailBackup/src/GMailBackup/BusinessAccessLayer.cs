@@ -1,11 +1,13 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 using GMailBackup.Common;
+using GMailBackup.Controlls;
+using GMailBackup.Entities;
 using log4net;
 using PrinoVex.Archiving.Engine;
-using PrinoVex.Gadgets;
 
 namespace GMailBackup
 {
@@ -17,6 +19,7 @@ namespace GMailBackup
     public class BusinessAccessLayer
     {
         private const string CLASSNAME = "BusinessAccessLayer";
+        private const string DATEFORMAT = "yyyy-MM-dd HH:mm:ss";
         private static readonly ILog m_objLogManager = LogManager.GetLogger(CLASSNAME);
         private static readonly object m_objLock = new object();
 
@@ -37,10 +40,87 @@ namespace GMailBackup
             }
         }
 
-        /// <summary>The stored password in clear (the settings and database are plain here).</summary>
+        /// <summary>
+        /// A profile's password as the database keeps it: encrypted for the current user (the
+        /// system's data protection), readable back only through decryptPassword.
+        /// </summary>
+        public string encryptPassword(string p_strPassword)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(p_strPassword), null, DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>The stored password in clear; empty when it can't be read (another user's).</summary>
         public string decryptPassword(string p_strPassword)
         {
-            return Util.Decrypt(p_strPassword, true);
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(p_strPassword), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception ex)
+            {
+                m_objLogManager.Error(CLASSNAME + ":decryptPassword--->" + ex.Message + "-" + ex.StackTrace);
+                return string.Empty;
+            }
+        }
+
+        /// <summary>Stores a new profile: its password encrypted, the IMAP server and port of the settings.</summary>
+        public bool createProfile(string p_strProfileName, string p_strUserName, string p_strPassword, bool p_bEnableSsl, string p_strDestinationFolder)
+        {
+            ulong l_ulId = 0;
+            return m_objDAL.CreateRecord("PROFILE", Values("PROFILENAME", p_strProfileName, "SERVERTYPE", ConfigurationManager.SERVER_TYPE ?? Constants.IMAP_SERVER_NAME,
+                "PORT", ConfigurationManager.PORT ?? "993", "USERNAME", p_strUserName, "PASSWORD", encryptPassword(p_strPassword), "ENABLESSL", p_bEnableSsl.ToString(),
+                "DESTINATIONFOLDER", p_strDestinationFolder, "CREATIONDATE", DateTime.Now.ToString(DATEFORMAT)), null, ref l_ulId);
+        }
+
+        /// <summary>Changes a profile's name, password, SSL and folder (its account stays).</summary>
+        public bool updateProfile(int p_intProfileId, string p_strProfileName, string p_strPassword, bool p_bEnableSsl, string p_strDestinationFolder)
+        {
+            return m_objDAL.UpdateRecord("PROFILE", Values("PROFILENAME", p_strProfileName, "PASSWORD", encryptPassword(p_strPassword),
+                "ENABLESSL", p_bEnableSsl.ToString(), "DESTINATIONFOLDER", p_strDestinationFolder), null, "PROFILEID = " + p_intProfileId);
+        }
+
+        /// <summary>Opens a run's history row; gives its BACKUPID (0 when it could not be written).</summary>
+        internal int createBackupHistory(EntBackupHistory p_objHistory)
+        {
+            ulong l_ulId = 0;
+            m_objDAL.CreateRecord("BACKUPHISTORY", Values("PROFILEID", p_objHistory.m_profileID, "ACTIVEDIR", p_objHistory.m_activeDir, "STATUS", p_objHistory.m_status,
+                "MAILCOUNT", p_objHistory.m_mailCount, "STARTTIME", p_objHistory.m_startDate.ToString(DATEFORMAT), "BACKUPTYPE", p_objHistory.m_backupType,
+                "OUTPUTFORMAT", p_objHistory.m_outputFormat, "FROMDATE", p_objHistory.m_fromDate.ToString(DATEFORMAT), "TODATE", p_objHistory.m_toDate.ToString(DATEFORMAT)), null, ref l_ulId);
+            return (int)l_ulId;
+        }
+
+        /// <summary>
+        /// A run's saved and error counts; with a status also its end time: now when p_bEnded, else
+        /// none (running again).
+        /// </summary>
+        public bool updateBackupHistory(int p_intBackupId, int p_intMailCount, int p_intErrorCount, string p_strStatus, bool p_bEnded)
+        {
+            Filter[] l_arrFields = Values("MAILCOUNT", p_intMailCount, "ERRORCOUNT", p_intErrorCount, "STATUS", p_strStatus, "ENDTIME", p_bEnded ? DateTime.Now.ToString(DATEFORMAT) : null);
+            return m_objDAL.UpdateRecord("BACKUPHISTORY", p_strStatus == null ? new[] { l_arrFields[0], l_arrFields[1] } : l_arrFields, null, "BACKUPID = " + p_intBackupId);
+        }
+
+        /// <summary>Records a mail (or the login) that a run could not save, with the reason.</summary>
+        public bool createErrorLog(int p_intBackupId, string p_strFolderName, string p_strSubject, string p_strMessage)
+        {
+            ulong l_ulId = 0;
+            return m_objDAL.CreateRecord("ERRORLOG", Values("BACKUPID", p_intBackupId, "FOLDERNAME", p_strFolderName, "SUBJECT", p_strSubject,
+                "ERRORMESSAGE", p_strMessage, "ERRORTIME", DateTime.Now.ToString(DATEFORMAT)), null, ref l_ulId);
+        }
+
+        /// <summary>
+        /// Resumes the run p_intBackupId into its folder: its profile, folder and counts go to
+        /// ObjectHolder, and DownloadStart shows the progress screen, which goes on from the mails saved.
+        /// </summary>
+        public void resumeBackup(int p_intBackupId)
+        {
+            DataRow l_objRun = Read("SELECT P.*, H.ACTIVEDIR, H.MAILCOUNT, H.ERRORCOUNT FROM BACKUPHISTORY H JOIN PROFILE P ON P.PROFILEID = H.PROFILEID WHERE H.BACKUPID = " + p_intBackupId).Tables[0].Rows[0];
+            ExportManager.Hold(l_objRun);
+            ObjectHolder.ISRESUME = true;
+            ObjectHolder.BACKUPID = p_intBackupId;
+            ObjectHolder.ACTIVEDIR = Convert.ToString(l_objRun["ACTIVEDIR"]);
+            ObjectHolder.MAILSAVEDCOUNT = Convert.ToInt32(l_objRun["MAILCOUNT"]);
+            ObjectHolder.ERRORCOUNT = Convert.ToInt32(l_objRun["ERRORCOUNT"]);
+            DownloadStart?.Invoke();
         }
 
         /// <summary>
@@ -93,6 +173,15 @@ namespace GMailBackup
         public bool deleteProfile(int p_intProfileId)
         {
             return m_objDAL.DeleteRecord("PROFILE", "PROFILEID = " + p_intProfileId);
+        }
+
+        /// <summary>Name/value pairs as the DataAccessLayer's fields, whose values it sends as parameters.</summary>
+        private static Filter[] Values(params object[] p_arrNameValue)
+        {
+            Filter[] l_arrFields = new Filter[p_arrNameValue.Length / 2];
+            for (int i = 0; i < l_arrFields.Length; i++)
+                l_arrFields[i] = new Filter { FieldName = (string)p_arrNameValue[2 * i], Value = p_arrNameValue[2 * i + 1] };
+            return l_arrFields;
         }
 
         private DataSet Read(string p_strQuery)

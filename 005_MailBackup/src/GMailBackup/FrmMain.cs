@@ -156,6 +156,12 @@ namespace GMailBackup
             {
                 components.Dispose();
             }
+            // The static events let go of this form.
+            if (disposing)
+            {
+                BackupProgress.LoginFailedEvent -= LoginFailedHandler;
+                HookOlderFlowEvents(false);
+            }
             base.Dispose(disposing);
         }
 
@@ -721,8 +727,8 @@ namespace GMailBackup
         }
         /// <summary>
         /// Shows the create-profile control and hooks the static download, report, cancel and
-        /// backup-start events. The same events are also hooked by LoadControllBackup and
-        /// LoadControllHistoryReport.
+        /// backup-start events (once, as LoadControllBackup and LoadControllHistoryReport do). A
+        /// created profile, or its Backup button, leads on to the backup screen.
         /// </summary>
         public void LoadControllProfile()
         {
@@ -730,11 +736,8 @@ namespace GMailBackup
             {
                 CreateProfile objCreateProfile = new CreateProfile();
                 objCreateProfile.Cancel += new CreateProfile.OnCancel(ViewHomePage);
-                BusinessAccessLayer.DownloadStart += new BusinessAccessLayer.OnDownloadStart(LoadControllBackupProgress);
-                CreateProfile.LoadReport += new CreateProfile.OnLoadReport(LoadControllReport);
-                Backup.CancelReport += new Backup.OnCancelReport(ViewHomePage);
-                ExportManager.DisplayProgress += new ExportManager.OnDisplayProgress(LoadControllBackupProgress);
-                Backup.BackupStart += new Backup.OnBackupStart(DisableMenuItems);
+                objCreateProfile.ShowBackup += new CreateProfile.OnShowBackup(LoadControllBackup);
+                HookOlderFlowEvents();
                 panelforUserControl.Controls.Clear();
                 objCreateProfile.Dock = DockStyle.Fill;
                 panelforUserControl.Controls.Add(objCreateProfile);
@@ -769,6 +772,7 @@ namespace GMailBackup
                 panelforUserControl.Refresh();
 
                 objProfile.btnCreateProfile.Visible = false;
+                objProfile.btnBackup.Visible = false;
                 objProfile.txtMailId.Enabled = false;
                 objProfile.btnUpdateProfile.Visible = true;
                 objProfile.txtProfileName.Text = f_profileName;
@@ -818,17 +822,14 @@ namespace GMailBackup
         
 
         /// <summary>
-        /// The handlers are hooked before the control is created, so events raised while History is
-        /// being built already reach this form.
+        /// The handlers are hooked (once) before the control is created, so events raised while
+        /// History is being built already reach this form.
         /// </summary>
         public void LoadControllHistoryReport()
         {
             try
             {
-                BusinessAccessLayer.DownloadStart += new BusinessAccessLayer.OnDownloadStart(LoadControllBackupProgress);
-                History.LoadReportHistory += new History.OnLoadReportHistory(LoadControllReport);
-                History.BackupResumeStart += new History.OnBackupResumeStart(DisableMenuItems);
-                History.CancelHistoryReport += new History.OnCancelHistoryReport(ViewHomePage);
+                HookOlderFlowEvents();
                 History objHostory = new History();
                 panelforUserControl.Controls.Clear();
                 objHostory.Dock = DockStyle.Fill;
@@ -850,13 +851,7 @@ namespace GMailBackup
                 
                 Backup objBackup = new Backup();
                 BusinessAccessLayer objBal = new BusinessAccessLayer();
-                 BusinessAccessLayer.DownloadStart += new BusinessAccessLayer.OnDownloadStart(LoadControllBackupProgress);
-                CreateProfile.LoadReport += new CreateProfile.OnLoadReport(LoadControllReport);
-                Backup.CancelReport += new Backup.OnCancelReport(ViewHomePage);
-                ExportManager.DisplayProgress += new ExportManager.OnDisplayProgress(LoadControllBackupProgress);
-
-               Backup.BackupStart += new Backup.OnBackupStart(DisableMenuItems);
-                
+                HookOlderFlowEvents();
                 panelforUserControl.Controls.Clear();
                 objBackup.Dock = DockStyle.Fill;
                 panelforUserControl.Controls.Add(objBackup);
@@ -871,6 +866,33 @@ namespace GMailBackup
         public void networkChanged()
         {
 
+        }
+
+        /// <summary>
+        /// Hooks the older flow's static events to this form once, however often its screens are
+        /// shown (hooked on each visit, one backup start would build a progress control and a report
+        /// per visit); p_bHook false only unhooks them.
+        /// </summary>
+        private void HookOlderFlowEvents(bool p_bHook = true)
+        {
+            BusinessAccessLayer.DownloadStart -= LoadControllBackupProgress;
+            CreateProfile.LoadReport -= LoadControllReport;
+            Backup.CancelReport -= ViewHomePage;
+            ExportManager.DisplayProgress -= LoadControllBackupProgress;
+            Backup.BackupStart -= DisableMenuItems;
+            History.LoadReportHistory -= LoadControllReport;
+            History.BackupResumeStart -= DisableMenuItems;
+            History.CancelHistoryReport -= ViewHomePage;
+            if (!p_bHook)
+                return;
+            BusinessAccessLayer.DownloadStart += new BusinessAccessLayer.OnDownloadStart(LoadControllBackupProgress);
+            CreateProfile.LoadReport += new CreateProfile.OnLoadReport(LoadControllReport);
+            Backup.CancelReport += new Backup.OnCancelReport(ViewHomePage);
+            ExportManager.DisplayProgress += new ExportManager.OnDisplayProgress(LoadControllBackupProgress);
+            Backup.BackupStart += new Backup.OnBackupStart(DisableMenuItems);
+            History.LoadReportHistory += new History.OnLoadReportHistory(LoadControllReport);
+            History.BackupResumeStart += new History.OnBackupResumeStart(DisableMenuItems);
+            History.CancelHistoryReport += new History.OnCancelHistoryReport(ViewHomePage);
         }
         /// <summary>
         /// Locks navigation while a backup or edit is running. The Backup button itself is left as

@@ -22,6 +22,7 @@ namespace GMailBackup.Common
         internal static string USERNAME = null;
         internal static string PASSWORD = null;
         internal static int PORT = 0;
+        internal static bool ENABLESSL = false;
 
         //CSV, Server
         internal static string BACKUPTYPE = String.Empty;

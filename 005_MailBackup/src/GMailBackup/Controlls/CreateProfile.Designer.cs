@@ -13,6 +13,7 @@ namespace GMailBackup.Controlls
             this.btnCreateProfile = new System.Windows.Forms.Button();
             this.btnUpdateProfile = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
+            this.btnBackup = new System.Windows.Forms.Button();
             this.SuspendLayout();
             this.lblHeader.BackColor = System.Drawing.Color.SteelBlue;
             this.lblHeader.Dock = System.Windows.Forms.DockStyle.Top;
@@ -40,17 +41,24 @@ namespace GMailBackup.Controlls
             this.btnCreateProfile.Location = new System.Drawing.Point(180, 230);
             this.btnCreateProfile.Size = new System.Drawing.Size(120, 30);
             this.btnCreateProfile.Text = "Create";
+            this.btnCreateProfile.Click += new System.EventHandler(this.btnCreateProfile_Click);
             this.btnUpdateProfile.Location = new System.Drawing.Point(180, 230);
             this.btnUpdateProfile.Size = new System.Drawing.Size(120, 30);
             this.btnUpdateProfile.Text = "Update";
             this.btnUpdateProfile.Visible = false;
+            this.btnUpdateProfile.Click += new System.EventHandler(this.btnUpdateProfile_Click);
             this.btnCancel.Location = new System.Drawing.Point(310, 230);
             this.btnCancel.Size = new System.Drawing.Size(120, 30);
             this.btnCancel.Text = "Cancel";
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
+            // A saved profile is backed up from the backup screen.
+            this.btnBackup.Location = new System.Drawing.Point(440, 230);
+            this.btnBackup.Size = new System.Drawing.Size(120, 30);
+            this.btnBackup.Text = "Backup";
+            this.btnBackup.Click += new System.EventHandler(this.btnBackup_Click);
             this.BackColor = System.Drawing.Color.White;
             this.Controls.AddRange(new System.Windows.Forms.Control[] { this.txtProfileName, this.txtMailId, this.txtPassword, this.checkBoxSSL,
-                this.txtBackupFolder, this.btnCreateProfile, this.btnUpdateProfile, this.btnCancel, this.lblHeader });
+                this.txtBackupFolder, this.btnCreateProfile, this.btnUpdateProfile, this.btnCancel, this.btnBackup, this.lblHeader });
             this.Font = new System.Drawing.Font("Verdana", 8.25F);
             this.Name = "CreateProfile";
             this.Size = new System.Drawing.Size(650, 470);
@@ -67,5 +75,6 @@ namespace GMailBackup.Controlls
         internal System.Windows.Forms.Button btnCreateProfile;
         internal System.Windows.Forms.Button btnUpdateProfile;
         private System.Windows.Forms.Button btnCancel;
+        internal System.Windows.Forms.Button btnBackup;
     }
 }

@@ -116,10 +116,9 @@ namespace GMailBackup.Controlls
 
         private void dataGridViewProfile_CellContentClick_1(object sender, DataGridViewCellEventArgs e)
         {
-            // Column 0 and column 1 are taken as the Edit and Delete buttons. If the button
-            // columns end up at other indexes, clicks on them do nothing and clicks on those data
-            // cells act instead.
-            if (e.ColumnIndex == 0)
+            // The Edit and Delete buttons are found by their columns' names: they are added after
+            // the bound columns, so they stand last.
+            if (e.RowIndex >= 0 && dataGridViewProfile.Columns[e.ColumnIndex].Name == "btnEdit")
             {
                 try
                 {
@@ -148,7 +147,7 @@ namespace GMailBackup.Controlls
                     logException("dataGridViewProfile_CellContentClick", ex);
                 }
             }
-            if (e.ColumnIndex == 1)
+            if (e.RowIndex >= 0 && dataGridViewProfile.Columns[e.ColumnIndex].Name == "btnDelete")
             {
                 try
                 {
