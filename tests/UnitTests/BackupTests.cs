@@ -29,28 +29,39 @@ namespace UnitTests
         public BackupTests()
         {
             new SysfrmMainView().Dispose();
-            // The test host runs a shadow copy of the program: its tables and plug-ins go beside it.
+            CopyBesideProgram();
+            Navigator l_Navigator = new Navigator();
+            m_Folders = LogIn(new SysFrmLoginInfoPresenter(l_Navigator, m_Manager, new SysFrmLoginInfo(l_Navigator, m_ViewDTO, m_Manager), m_ViewDTO), m_ViewDTO);
+        }
+
+        /// <summary>The test host runs a shadow copy of the program: its tables and plug-ins go beside it.</summary>
+        internal static void CopyBesideProgram()
+        {
             string l_ProgramDir = Path.GetDirectoryName(typeof(Manager).Assembly.Location);
             Directory.CreateDirectory(Path.Combine(l_ProgramDir, "XML"));
             string[] l_PlugIns = { "WebMailReader.dll", "TORTEZA.MboxWriter.dll", "MSGWriter.dll", "PSTWriter.dll", "PDFWriter.dll" };
             foreach (string l_File in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XML")).Concat(l_PlugIns))
-                if (!File.Exists(Path.Combine(l_ProgramDir, "XML", Path.GetFileName(l_File))) && File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File)))
+                if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File)))
                     File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File), Path.Combine(l_ProgramDir, l_File.EndsWith(".xml") ? Path.Combine("XML", Path.GetFileName(l_File)) : l_File), true);
-            Navigator l_Navigator = new Navigator();
-            SysFrmLoginInfo l_View = new SysFrmLoginInfo(l_Navigator, m_ViewDTO, m_Manager);
-            SysFrmLoginInfoPresenter l_Presenter = new SysFrmLoginInfoPresenter(l_Navigator, m_Manager, l_View, m_ViewDTO);
-            l_Presenter.GetUserNamePass();
-            // Login as the view's worker does; the folder list arrives when the reader's scan ends.
+        }
+
+        /// <summary>
+        /// Logs in as testuser@gmail.com as the login view's worker does; the folder list arrives when
+        /// the reader's scan ends.
+        /// </summary>
+        internal static Hashtable LogIn(SysFrmLoginInfoPresenter p_Presenter, ViewDTO p_ViewDTO)
+        {
+            p_Presenter.GetUserNamePass();
             ManualResetEvent l_Listed = new ManualResetEvent(false);
             Hashtable l_Folders = null;
-            l_Presenter.OnFolderList += p => { l_Folders = p; l_Listed.Set(); };
+            p_Presenter.OnFolderList += p => { l_Folders = p; l_Listed.Set(); };
             BackgroundWorker l_Worker = new BackgroundWorker { WorkerReportsProgress = true };
-            l_Worker.ProgressChanged += (s, e) => { l_Presenter.m_Proceed = true; l_Presenter.m_ManResetEve.Set(); };
+            l_Worker.ProgressChanged += (s, e) => { p_Presenter.m_Proceed = true; p_Presenter.m_ManResetEve.Set(); };
             object l_ObjWorker = l_Worker;
-            m_ViewDTO.m_ObjSysFrmLoginInfoDTO.m_strPassword = "Passw0rd1";
-            Assert.True(Task.Run(() => l_Presenter.ValidateUser("testuser@gmail.com", "Passw0rd1", false, ref l_ObjWorker)).Result);
+            p_ViewDTO.m_ObjSysFrmLoginInfoDTO.m_strPassword = "Passw0rd1";
+            Assert.True(Task.Run(() => p_Presenter.ValidateUser("testuser@gmail.com", "Passw0rd1", false, ref l_ObjWorker)).Result);
             Assert.True(l_Listed.WaitOne(60000));
-            m_Folders = l_Folders;
+            return l_Folders;
         }
 
         public void Dispose()

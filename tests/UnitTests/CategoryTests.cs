@@ -32,18 +32,8 @@ namespace UnitTests
         {
             // Logs in as BackupTests does: the reader plug-in beside the program, then the view's worker.
             new SysfrmMainView().Dispose();
-            string l_ProgramDir = Path.GetDirectoryName(typeof(Manager).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(l_ProgramDir, "XML"));
-            foreach (string l_File in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XML")).Concat(new[] { "WebMailReader.dll" }))
-                if (!File.Exists(Path.Combine(l_ProgramDir, l_File.EndsWith(".xml") ? Path.Combine("XML", Path.GetFileName(l_File)) : l_File)))
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File), Path.Combine(l_ProgramDir, l_File.EndsWith(".xml") ? Path.Combine("XML", Path.GetFileName(l_File)) : l_File), true);
-            SysFrmLoginInfoPresenter l_Presenter = new SysFrmLoginInfoPresenter(m_Navigator, m_Manager, new SysFrmLoginInfo(m_Navigator, m_ViewDTO, m_Manager), m_ViewDTO);
-            l_Presenter.GetUserNamePass();
-            BackgroundWorker l_Worker = new BackgroundWorker { WorkerReportsProgress = true };
-            l_Worker.ProgressChanged += (s, e) => { l_Presenter.m_Proceed = true; l_Presenter.m_ManResetEve.Set(); };
-            object l_ObjWorker = l_Worker;
-            m_ViewDTO.m_ObjSysFrmLoginInfoDTO.m_strPassword = "Passw0rd1";
-            Assert.True(Task.Run(() => l_Presenter.ValidateUser("testuser@gmail.com", "Passw0rd1", false, ref l_ObjWorker)).Result);
+            BackupTests.CopyBesideProgram();
+            BackupTests.LogIn(new SysFrmLoginInfoPresenter(m_Navigator, m_Manager, new SysFrmLoginInfo(m_Navigator, m_ViewDTO, m_Manager), m_ViewDTO), m_ViewDTO);
         }
 
         public void Dispose()

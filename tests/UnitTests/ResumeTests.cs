@@ -40,12 +40,7 @@ namespace UnitTests
             m_Main = new SysfrmMainView();
             m_Manager = (Manager)Private(m_Main, "m_ObjManager");
             m_Navigator = (Navigator)Private(m_Main, "m_ObjNavigator");
-            // The test host runs a shadow copy of the program: its tables and plug-ins go beside it.
-            string l_ProgramDir = Path.GetDirectoryName(typeof(Manager).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(l_ProgramDir, "XML"));
-            foreach (string l_File in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XML")).Concat(new[] { "WebMailReader.dll" }))
-                if (!File.Exists(Path.Combine(l_ProgramDir, "XML", Path.GetFileName(l_File))) && File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File)))
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File), Path.Combine(l_ProgramDir, l_File.EndsWith(".xml") ? Path.Combine("XML", Path.GetFileName(l_File)) : l_File), true);
+            BackupTests.CopyBesideProgram();
             Directory.CreateDirectory(m_Dest);
             // Alerts are modal on the thread that shows them; they are answered on that thread.
             Task.Run(() =>
@@ -99,16 +94,7 @@ namespace UnitTests
             ViewDTO l_ViewDTO = ScreensDTO();
             SysFrmLoginInfo l_View = (SysFrmLoginInfo)m_Navigator.LookUpInHashTable(ViewNames.SysFrmLoginInfo);
             SysFrmLoginInfoPresenter l_Presenter = new SysFrmLoginInfoPresenter(m_Navigator, m_Manager, l_View, l_ViewDTO);
-            l_Presenter.GetUserNamePass();
-            ManualResetEvent l_Listed = new ManualResetEvent(false);
-            Hashtable l_Folders = null;
-            l_Presenter.OnFolderList += p => { l_Folders = p; l_Listed.Set(); };
-            BackgroundWorker l_Worker = new BackgroundWorker { WorkerReportsProgress = true };
-            l_Worker.ProgressChanged += (s, e) => { l_Presenter.m_Proceed = true; l_Presenter.m_ManResetEve.Set(); };
-            object l_ObjWorker = l_Worker;
-            l_ViewDTO.m_ObjSysFrmLoginInfoDTO.m_strPassword = "Passw0rd1";
-            Assert.True(Task.Run(() => l_Presenter.ValidateUser("testuser@gmail.com", "Passw0rd1", false, ref l_ObjWorker)).Result);
-            Assert.True(l_Listed.WaitOne(60000));
+            Hashtable l_Folders = BackupTests.LogIn(l_Presenter, l_ViewDTO);
             l_ViewDTO.m_ObjCurrentRecord.UserName = l_ViewDTO.m_ObjSysFrmLoginInfoDTO.m_strUserName;
             l_Presenter.CheckRecentHistory(l_ViewDTO.m_ObjCurrentRecord.UserName, l_ViewDTO);
             p_Presenter = l_Presenter;

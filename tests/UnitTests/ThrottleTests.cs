@@ -153,23 +153,10 @@ namespace UnitTests
             m_Dests.Add(l_Dest);
             ViewDTO l_ViewDTO = new ViewDTO();
             Manager l_Manager = new Manager();
-            // The test host runs a shadow copy of the program: its tables and reader go beside it.
-            string l_ProgramDir = Path.GetDirectoryName(typeof(Manager).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(l_ProgramDir, "XML"));
-            foreach (string l_File in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XML")).Concat(new[] { "WebMailReader.dll" }))
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, l_File), Path.Combine(l_ProgramDir, l_File.EndsWith(".xml") ? Path.Combine("XML", Path.GetFileName(l_File)) : l_File), true);
+            BackupTests.CopyBesideProgram();
             Navigator l_Navigator = new Navigator();
             SysFrmLoginInfoPresenter l_Presenter = new SysFrmLoginInfoPresenter(l_Navigator, l_Manager, new SysFrmLoginInfo(l_Navigator, l_ViewDTO, l_Manager), l_ViewDTO);
-            l_Presenter.GetUserNamePass();
-            ManualResetEvent l_Listed = new ManualResetEvent(false);
-            Hashtable l_Folders = null;
-            l_Presenter.OnFolderList += p => { l_Folders = p; l_Listed.Set(); };
-            BackgroundWorker l_Worker = new BackgroundWorker { WorkerReportsProgress = true };
-            l_Worker.ProgressChanged += (s, e) => { l_Presenter.m_Proceed = true; l_Presenter.m_ManResetEve.Set(); };
-            object l_ObjWorker = l_Worker;
-            l_ViewDTO.m_ObjSysFrmLoginInfoDTO.m_strPassword = "Passw0rd1";
-            Assert.True(Task.Run(() => l_Presenter.ValidateUser("testuser@gmail.com", "Passw0rd1", false, ref l_ObjWorker)).Result);
-            Assert.True(l_Listed.WaitOne(60000));
+            Hashtable l_Folders = BackupTests.LogIn(l_Presenter, l_ViewDTO);
 
             using (SysFrmThrottlingOption l_View = new SysFrmThrottlingOption(l_Navigator, l_ViewDTO, l_Manager))
             {
