@@ -97,9 +97,9 @@ namespace PDFWriter
                     if (objMail != null)
                         WriteMail(objMail, strFolder);
                     else if (objItem is ContactItem)
-                        WriteCards(((ContactItem)objItem).VCardPath, "VCARD", objItem.Subject, strFolder);
+                        WriteCards(((ContactItem)objItem).VCardPath, "VCARD", objItem.Subject);
                     else if (objItem is AppointmentItem)
-                        WriteCards(((AppointmentItem)objItem).ICSPath, "VEVENT", objItem.Subject, strFolder);
+                        WriteCards(((AppointmentItem)objItem).ICSPath, "VEVENT", objItem.Subject);
                     else
                         throw new NotSupportedException("Not a mail, contact or calendar item");
                 }
@@ -167,7 +167,7 @@ namespace PDFWriter
 
         private void WriteMail(Mail p_objMail, string p_strFolder)
         {
-            StartItem(string.IsNullOrEmpty(p_objMail.Subject) ? "(no subject)" : p_objMail.Subject, p_strFolder);
+            StartItem(string.IsNullOrEmpty(p_objMail.Subject) ? "(no subject)" : p_objMail.Subject);
             WriteField("From", string.IsNullOrEmpty(p_objMail.SenderName) || p_objMail.SenderName == p_objMail.SenderEmailAddress
                 ? p_objMail.SenderEmailAddress : p_objMail.SenderName + " <" + p_objMail.SenderEmailAddress + ">");
             WriteField("To", p_objMail.To);
@@ -191,7 +191,7 @@ namespace PDFWriter
         /// Writes each p_strComponent (VCARD or VEVENT) of a vCard or iCalendar file as an item:
         /// its name (FN) or summary as title, then each of its properties.
         /// </summary>
-        private void WriteCards(string p_strPath, string p_strComponent, string p_strTitle, string p_strFolder)
+        private void WriteCards(string p_strPath, string p_strComponent, string p_strTitle)
         {
             string strText = Regex.Replace(File.ReadAllText(Local(p_strPath)), @"\r?\n[ \t]", "");
             List<List<string[]>> lstCards = new List<List<string[]>>();
@@ -222,7 +222,7 @@ namespace PDFWriter
             {
                 string[] arrTitle = lstCard.Find(p => p[0] == "FN" || p[0] == "SUMMARY");
                 string strTitle = arrTitle != null ? Value(arrTitle[2]) : p_strTitle;
-                StartItem(string.IsNullOrEmpty(strTitle) ? "(no name)" : strTitle, p_strFolder);
+                StartItem(string.IsNullOrEmpty(strTitle) ? "(no name)" : strTitle);
                 foreach (string[] arrProperty in lstCard)
                     WriteField(Label(arrProperty[0], arrProperty[1]), Value(arrProperty[2]));
             }
@@ -283,7 +283,7 @@ namespace PDFWriter
         /// <summary>
         /// Starts an item on a new page with its title.
         /// </summary>
-        private void StartItem(string p_strTitle, string p_strFolder)
+        private void StartItem(string p_strTitle)
         {
             NewPage();
             WriteText(p_strTitle, m_objTitleFont, 0);

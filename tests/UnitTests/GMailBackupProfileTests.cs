@@ -41,7 +41,7 @@ namespace UnitTests
                 foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList())
                 {
                     m_Alerts.Add((string)l_Form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(l_Form));
-                    Find<Button>(l_Form).First(b => b.Text == "OK" || b.Text == "Yes").PerformClick();
+                    GMailBackupTests.Find<Button>(l_Form).First(b => b.Text == "OK" || b.Text == "Yes").PerformClick();
                 }
             };
             m_Timer.Start();
@@ -61,20 +61,9 @@ namespace UnitTests
             try { Directory.Delete(m_Dest, true); } catch (Exception) { }
         }
 
-        private static IEnumerable<T> Find<T>(Control p_Parent) where T : Control
-        {
-            foreach (Control l_Child in p_Parent.Controls)
-            {
-                if (l_Child is T l_Found)
-                    yield return l_Found;
-                foreach (T l_Inner in Find<T>(l_Child))
-                    yield return l_Inner;
-            }
-        }
-
         private T Shown<T>() where T : Control
         {
-            return Find<T>(m_Main.panelforUserControl).Single();
+            return GMailBackupTests.Find<T>(m_Main.panelforUserControl).Single();
         }
 
         private static void Until(Func<bool> p_Done)
@@ -144,7 +133,7 @@ namespace UnitTests
 
             // Edit: the profile in CreateProfile's update mode, its password read back; a click on a name does nothing.
             m_Main.LoadControllViewProfile();
-            DataGridView l_Grid = Find<DataGridView>(Shown<ViewProfile>()).Single();
+            DataGridView l_Grid = GMailBackupTests.Find<DataGridView>(Shown<ViewProfile>()).Single();
             m_Alerts.Clear();
             ClickCell(l_Grid, "PROFILENAME", 0);
             Assert.Empty(m_Alerts);
@@ -158,10 +147,10 @@ namespace UnitTests
             Assert.Equal(m_Dest + "2", Profiles()[0]["DESTINATIONFOLDER"]);
 
             // Delete, after its question (answered Yes).
-            ClickCell(Find<DataGridView>(Shown<ViewProfile>()).Single(), "btnDelete", 0);
+            ClickCell(GMailBackupTests.Find<DataGridView>(Shown<ViewProfile>()).Single(), "btnDelete", 0);
             Assert.Equal(Constants.DEMOPROFILECOUNT - 1, Profiles().Length);
             Assert.DoesNotContain(Profiles(), p => "Mine".Equals(p["PROFILENAME"]));
-            Assert.Equal(Constants.DEMOPROFILECOUNT - 1, Find<DataGridView>(Shown<ViewProfile>()).Single().Rows.Count);
+            Assert.Equal(Constants.DEMOPROFILECOUNT - 1, GMailBackupTests.Find<DataGridView>(Shown<ViewProfile>()).Single().Rows.Count);
         }
 
         [Fact]
@@ -173,7 +162,7 @@ namespace UnitTests
             int l_Screens = 0;
             m_Main.panelforUserControl.ControlAdded += (s, e) => l_Screens += e.Control is BackupProgress || e.Control is Report ? 1 : 0;
             StartBackup();
-            Until(() => Find<Report>(m_Main.panelforUserControl).Any());
+            Until(() => GMailBackupTests.Find<Report>(m_Main.panelforUserControl).Any());
             Assert.Equal(2, l_Screens);
 
             DataRow l_Run = Run();
@@ -186,11 +175,11 @@ namespace UnitTests
             Assert.Contains(Constants.MSGDEMOMAIL + Constants.DEMOMAILCOUNT + " mails.", m_Alerts);
 
             // The report: user, saved count; Error Count opens the run's errors, one window at a time.
-            DataGridView l_Report = Find<DataGridView>(Shown<Report>()).Single();
+            DataGridView l_Report = GMailBackupTests.Find<DataGridView>(Shown<Report>()).Single();
             Assert.Equal(new[] { "testuser@gmail.com", "100", "1" }, new[] { 1, 4, 8 }.Select(c => Convert.ToString(l_Report.Rows[0].Cells[c].Value)));
             ClickCell(l_Report, "Error Count", 0);
             FrmErrorDetails l_Errors = Application.OpenForms.OfType<FrmErrorDetails>().Single();
-            DataGridViewRow l_Error = Find<DataGridView>(l_Errors).Single().Rows.Cast<DataGridViewRow>().Single();
+            DataGridViewRow l_Error = GMailBackupTests.Find<DataGridView>(l_Errors).Single().Rows.Cast<DataGridViewRow>().Single();
             Assert.Equal(Constants.MSGDEMOMAIL + Constants.DEMOMAILCOUNT + " mails.", l_Error.Cells["ERRORMESSAGE"].Value);
             m_Alerts.Clear();
             ClickCell(l_Report, "Error Count", 0);
@@ -206,7 +195,7 @@ namespace UnitTests
         {
             StartBackup();
             Shown<BackupProgress>().btnCancel.PerformClick();
-            Until(() => Find<Report>(m_Main.panelforUserControl).Any());
+            Until(() => GMailBackupTests.Find<Report>(m_Main.panelforUserControl).Any());
             int l_Id = ObjectHolder.BACKUPID;
             Assert.Equal("Interrupted", Run()["STATUS"]);
             Assert.True(Convert.ToInt32(Run()["MAILCOUNT"]) < Constants.DEMOMAILCOUNT);
@@ -214,7 +203,7 @@ namespace UnitTests
             // Resumed, the run goes on in its folder from the mails saved, up to the demo limit.
             m_Main.LoadControllHistoryReport();
             Shown<History>().btnResume.PerformClick();
-            Until(() => Find<Report>(m_Main.panelforUserControl).Any());
+            Until(() => GMailBackupTests.Find<Report>(m_Main.panelforUserControl).Any());
             Assert.Equal(l_Id, ObjectHolder.BACKUPID);
             Assert.Equal(new[] { "Demo Limit", "100" }, new[] { Run()["STATUS"], Run()["MAILCOUNT"] }.Select(Convert.ToString));
             Assert.Equal(Constants.DEMOMAILCOUNT, Directory.GetFiles(ObjectHolder.ACTIVEDIR, "*.eml", SearchOption.AllDirectories).Length);
@@ -222,16 +211,16 @@ namespace UnitTests
             // A wrong password: the run's error is the failed login; History opens that run's report.
             m_Alerts.Clear();
             StartBackup("Wrong", "wrong");
-            Until(() => Find<Report>(m_Main.panelforUserControl).Any());
+            Until(() => GMailBackupTests.Find<Report>(m_Main.panelforUserControl).Any());
             Assert.Contains("LOGIN FAILED BECAUSE OF INCORRECT USER NAME AND PASSWORD.", m_Alerts);
             m_Main.LoadControllHistoryReport();
-            DataGridView l_History = Find<DataGridView>(Shown<History>()).Single();
+            DataGridView l_History = GMailBackupTests.Find<DataGridView>(Shown<History>()).Single();
             Assert.Equal(2, l_History.Rows.Count);
             Assert.Equal("Login Failed", l_History.Rows[0].Cells["STATUS"].Value);
             l_History.CurrentCell = l_History.Rows[1].Cells[1];
             Shown<History>().btnReport.PerformClick();
             Assert.Equal(l_Id, ObjectHolder.BACKUPID);
-            Assert.Equal("100", Convert.ToString(Find<DataGridView>(Shown<Report>()).Single().Rows[0].Cells[4].Value));
+            Assert.Equal("100", Convert.ToString(GMailBackupTests.Find<DataGridView>(Shown<Report>()).Single().Rows[0].Cells[4].Value));
         }
 
         [Fact]

@@ -58,7 +58,7 @@ namespace UnitTests
             try { Directory.Delete(m_Dest, true); } catch (Exception) { }
         }
 
-        private static IEnumerable<T> Find<T>(Control p_Parent) where T : Control
+        internal static IEnumerable<T> Find<T>(Control p_Parent) where T : Control
         {
             foreach (Control l_Child in p_Parent.Controls)
             {
