@@ -7,7 +7,7 @@ need=()
 command -v mono >/dev/null || need+=(mono-devel)
 [ -e /usr/lib/mono/4.5/System.Windows.Forms.dll ] || need+=(libmono-system-windows-forms4.0-cil)
 command -v xvfb-run >/dev/null || need+=(xvfb xauth)
-[ -e /usr/lib/x86_64-linux-gnu/libsqlite3.so.0 ] || need+=(libsqlite3-0)
+ls /usr/lib/*/libsqlite3.so.0 >/dev/null 2>&1 || need+=(libsqlite3-0)
 [ -e /usr/share/fonts/truetype/dejavu/DejaVuSans.ttf ] || need+=(fonts-dejavu-core)
 command -v xdg-open >/dev/null || need+=(xdg-utils)
 if [ ${#need[@]} -gt 0 ]; then

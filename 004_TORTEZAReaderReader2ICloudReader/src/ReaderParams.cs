@@ -49,7 +49,6 @@ namespace TORTEZA.Reader.Reader2.ICloudReader
         public DateTime StartTime;
         public DateTime EndTime;
         public long Throttlingkbps;
-        public float ThrottlingPercentage;
     }
 
     /// <summary>

@@ -111,10 +111,5 @@ namespace Redemption
 
         [XmlIgnore]
         public int Size { get { return Data == null ? 0 : Data.Length; } }
-
-        public void SaveAsFile(string Path)
-        {
-            File.WriteAllBytes(Path, Data ?? new byte[0]);
-        }
     }
 }

@@ -53,7 +53,6 @@ namespace TORTEZA.SysMessagingItems
         public AppointmentType AppoinmentType;
         public BusyStatusType BusyStatus = BusyStatusType.Busy;
         public ImportanceType Importance = ImportanceType.Normal;
-        public bool IsRecurring;
         public RecurrencePatternType RecurrenceType;
         /// <summary>The recurrence rule as text, e.g. "RRULE:FREQ=WEEKLY;COUNT=4".</summary>
         public string RecurrenceString;

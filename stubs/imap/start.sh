@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the local IMAP server for runs and tests (issue 3): Debian's dovecot on 127.0.0.1:993
+# Starts the local IMAP server for runs and tests: Debian's dovecot on 127.0.0.1:993
 # (IMAPS only), run with the configuration kept beside this script (dovecot.conf), the accounts of
 # ./users, and Gmail-like mailboxes seeded from ./seed.
 #

@@ -110,7 +110,7 @@ namespace UnitTests
             string l_Ics = File.ReadAllText(Path.Combine(l_User, "Calendars", "Personal.ics"));
             Assert.Contains("RRULE:FREQ=WEEKLY;UNTIL=20240212T090000Z", l_Ics);
             Assert.Contains("DTSTART;VALUE=DATE:20240301", l_Ics);
-            // The code writes each reminder's minutes as a trigger after the start.
+            // The code writes each reminder's minutes as a trigger before the start.
             Assert.Contains("BEGIN:VALARM\r\nACTION:DISPLAY\r\nTRIGGER:-PT15M\r\nEND:VALARM\r\nBEGIN:VALARM\r\nACTION:EMAIL\r\nTRIGGER:-PT1H\r\nEND:VALARM", l_Ics);
             foreach (string l_Line in new[] { "ORGANIZER:MailTo:testuser@gmail.com", "ATTENDEE:mailto:alice@example.com", "ATTENDEE:mailto:bob@example.org", "LOCATION:Room 1" })
                 Assert.Contains(l_Line, l_Ics);

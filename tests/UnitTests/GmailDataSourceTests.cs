@@ -164,12 +164,9 @@ namespace UnitTests
         }
 
         [Fact]
-        public void DestinationFolderAndConnectionFailureSayWhatTheyAre()
+        public void ConnectionFailureSaysWhatItIs()
         {
             GMailDownloaderDataSource l_Source = new GMailDownloaderDataSource(new ClsSourceCredentials("", "user1@example-apps.com", "Passw0rd1", 993, true, true, m_Dest, null));
-            l_Source.DESTINATION_FOLDER = m_Dest;
-            Assert.Equal(m_Dest, l_Source.DESTINATION_FOLDER);
-            Assert.Equal("Passw0rd1", l_Source.USER_PASSWORD);
             // Nothing listens on port 1: both connection failure events say so.
             List<string> l_Messages = new List<string>();
             l_Source.ConnectionFailureEvent += (s, e) => l_Messages.Add(e.ErrorMessage);

@@ -76,7 +76,7 @@ namespace GMailBackup
         public bool updateProfile(int p_intProfileId, string p_strProfileName, string p_strPassword, bool p_bEnableSsl, string p_strDestinationFolder)
         {
             return m_objDAL.UpdateRecord("PROFILE", Values("PROFILENAME", p_strProfileName, "PASSWORD", encryptPassword(p_strPassword),
-                "ENABLESSL", p_bEnableSsl.ToString(), "DESTINATIONFOLDER", p_strDestinationFolder), null, "PROFILEID = " + p_intProfileId);
+                "ENABLESSL", p_bEnableSsl.ToString(), "DESTINATIONFOLDER", p_strDestinationFolder), null, "PROFILEID = @p0", p_intProfileId);
         }
 
         /// <summary>Opens a run's history row; gives its BACKUPID (0 when it could not be written).</summary>
@@ -96,7 +96,7 @@ namespace GMailBackup
         public bool updateBackupHistory(int p_intBackupId, int p_intMailCount, int p_intErrorCount, string p_strStatus, bool p_bEnded)
         {
             Filter[] l_arrFields = Values("MAILCOUNT", p_intMailCount, "ERRORCOUNT", p_intErrorCount, "STATUS", p_strStatus, "ENDTIME", p_bEnded ? DateTime.Now.ToString(DATEFORMAT) : null);
-            return m_objDAL.UpdateRecord("BACKUPHISTORY", p_strStatus == null ? new[] { l_arrFields[0], l_arrFields[1] } : l_arrFields, null, "BACKUPID = " + p_intBackupId);
+            return m_objDAL.UpdateRecord("BACKUPHISTORY", p_strStatus == null ? new[] { l_arrFields[0], l_arrFields[1] } : l_arrFields, null, "BACKUPID = @p0", p_intBackupId);
         }
 
         /// <summary>Records a mail (or the login) that a run could not save, with the reason.</summary>
@@ -113,7 +113,7 @@ namespace GMailBackup
         /// </summary>
         public void resumeBackup(int p_intBackupId)
         {
-            DataRow l_objRun = Read("SELECT P.*, H.ACTIVEDIR, H.MAILCOUNT, H.ERRORCOUNT FROM BACKUPHISTORY H JOIN PROFILE P ON P.PROFILEID = H.PROFILEID WHERE H.BACKUPID = " + p_intBackupId).Tables[0].Rows[0];
+            DataRow l_objRun = Read("SELECT P.*, H.ACTIVEDIR, H.MAILCOUNT, H.ERRORCOUNT FROM BACKUPHISTORY H JOIN PROFILE P ON P.PROFILEID = H.PROFILEID WHERE H.BACKUPID = @p0", p_intBackupId).Tables[0].Rows[0];
             ExportManager.Hold(l_objRun);
             ObjectHolder.ISRESUME = true;
             ObjectHolder.BACKUPID = p_intBackupId;
@@ -131,9 +131,8 @@ namespace GMailBackup
         {
             try
             {
-                return m_objDAL.UpdateRecord("BACKUPHISTORY", new[] { "ENDTIME", "MAILCOUNT", "STATUS" },
-                    new[] { p_dtEndTime.ToString("yyyy-MM-dd HH:mm:ss"), p_intMailCount.ToString(), p_bCompleted ? "Completed" : "Interrupted" },
-                    "BACKUPID = " + ObjectHolder.BACKUPID + " AND ENDTIME IS NULL") ? 1 : 0;
+                return m_objDAL.UpdateRecord("BACKUPHISTORY", Values("ENDTIME", p_dtEndTime.ToString(DATEFORMAT), "MAILCOUNT", p_intMailCount,
+                    "STATUS", p_bCompleted ? "Completed" : "Interrupted"), null, "BACKUPID = @p0 AND ENDTIME IS NULL", ObjectHolder.BACKUPID) ? 1 : 0;
             }
             catch (Exception ex)
             {
@@ -149,7 +148,7 @@ namespace GMailBackup
         public DataTable getCurrentBackupLogDetail(string p_strBackupId)
         {
             return Read("SELECT H.BACKUPID, P.USERNAME, H.ACTIVEDIR, H.STATUS, H.MAILCOUNT, H.STARTTIME, H.ENDTIME, H.ERRORCOUNT, H.ERRORCOUNT AS [Error Count] " +
-                "FROM BACKUPHISTORY H LEFT JOIN PROFILE P ON P.PROFILEID = H.PROFILEID WHERE H.BACKUPID = " + Convert.ToInt32(p_strBackupId)).Tables[0];
+                "FROM BACKUPHISTORY H LEFT JOIN PROFILE P ON P.PROFILEID = H.PROFILEID WHERE H.BACKUPID = @p0", Convert.ToInt32(p_strBackupId)).Tables[0];
         }
 
         /// <summary>Every run, newest first (History).</summary>
@@ -162,7 +161,7 @@ namespace GMailBackup
         /// <summary>The errors of a run (FrmErrorDetails).</summary>
         public DataTable getErrorDetails(string p_strBackupId)
         {
-            return Read("SELECT FOLDERNAME, SUBJECT, ERRORMESSAGE, ERRORTIME FROM ERRORLOG WHERE BACKUPID = " + Convert.ToInt32(p_strBackupId)).Tables[0];
+            return Read("SELECT FOLDERNAME, SUBJECT, ERRORMESSAGE, ERRORTIME FROM ERRORLOG WHERE BACKUPID = @p0", Convert.ToInt32(p_strBackupId)).Tables[0];
         }
 
         public DataSet allProfileDetail()
@@ -172,7 +171,7 @@ namespace GMailBackup
 
         public bool deleteProfile(int p_intProfileId)
         {
-            return m_objDAL.DeleteRecord("PROFILE", "PROFILEID = " + p_intProfileId);
+            return m_objDAL.DeleteRecord("PROFILE", "PROFILEID = @p0", p_intProfileId);
         }
 
         /// <summary>Name/value pairs as the DataAccessLayer's fields, whose values it sends as parameters.</summary>
@@ -184,9 +183,10 @@ namespace GMailBackup
             return l_arrFields;
         }
 
-        private DataSet Read(string p_strQuery)
+        /// <summary>Runs a select whose values (@p0, @p1, ...) are sent as parameters.</summary>
+        private DataSet Read(string p_strQuery, params object[] p_arrValues)
         {
-            DataSet objResult = m_objDAL.ExecuteRead(new StringBuilder(p_strQuery));
+            DataSet objResult = m_objDAL.ExecuteRead(new StringBuilder(p_strQuery), p_arrValues);
             if (objResult == null)
                 throw new DataException(CLASSNAME + ": the database could not be read: " + p_strQuery);
             return objResult;

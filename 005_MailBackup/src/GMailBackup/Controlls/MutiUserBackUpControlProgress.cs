@@ -280,8 +280,7 @@ namespace GMailBackup.Controlls
                     CreateFactoryObject();
 
                     m_objFileParam.m_objSourceCredentials = m_objSorceCredentials;
-                    // Each work item gets its own copy of the options holding its user's folder (one
-                    // shared object left every user writing into the folder of the user queued last).
+                    // Each work item gets its own copy of the options, holding its user's folder.
                     m_objFileParam.m_objGMailDownLoadOptions = new ClsGMailDownLoadOptions(ISEMAIL, ISCONTACT, ISDOCUMENT, ISCALENDER, ISRIVISION, EMLFORMAT, this.m_DestinationFolder,
                         m_objDownLoadOptionHolder.DOWN_LOAD_START_DATE_TIME, m_objDownLoadOptionHolder.DOWN_LOAD_END_DATE_TIME, m_objDownLoadOptionHolder.DELETE_AFTER_DOWNLOAD, m_objDownLoadOptionHolder.FILE_SIZE_LIMIT);
                     m_objFileParam.m_getOnlyFirstLevel = true;
@@ -436,8 +435,6 @@ namespace GMailBackup.Controlls
                         dgvRow.Cells[2].Value = Convert.ToString(ee.ENTRY_COUNT);
                         break;
 
-                    // Documents come as DRIVE from the data source.
-                    case DOWNLOAD_TYPE.DRIVE:
                     case DOWNLOAD_TYPE.DOCUMENT:
                         dgvRow.Cells[4].Value = Convert.ToString(ee.ENTRY_COUNT);
                         break;
@@ -494,8 +491,6 @@ namespace GMailBackup.Controlls
                             dgvRow.Cells[2].Value = Convert.ToString(ee.ENTRY_COUNT);
                             break;
 
-                        // Documents come as DRIVE from the data source.
-                        case DOWNLOAD_TYPE.DRIVE:
                         case DOWNLOAD_TYPE.DOCUMENT:
                             dgvRow.Cells[4].Value = Convert.ToString(ee.ENTRY_COUNT);
                             break;

@@ -528,8 +528,8 @@ namespace MailBackup.Model
                             break;
                         }
 
-                        // Mended: the requests went to p_FileItem.DownloadUrl, which is null for a
-                        // Google-native file; downloadlink is its export link (or the DownloadUrl).
+                        // downloadlink is a Google-native file's export link (its DownloadUrl is
+                        // null), or the DownloadUrl of any other file.
                         m_Request = (HttpWebRequest)WebRequest.Create(new Uri(downloadlink));
                         // A fresh HttpWebRequest is built for every chunk, so the bearer header
                         // comes from the token captured once before the loop.

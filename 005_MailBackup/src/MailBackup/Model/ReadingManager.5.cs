@@ -221,9 +221,8 @@ namespace MailBackup.Model
                                                         string ss = "";
                                                         if (conness.EmailAddresses != null)
                                                         {
-                                                            // Mended: "E-mail Address" (the vCard's EMAIL;PREF) was
-                                                            // never filled; it takes the first address, the one
-                                                            // People lists first as the primary.
+                                                            // "E-mail Address" (the vCard's EMAIL;PREF) takes the
+                                                            // first address, the one People lists first as the primary.
                                                             if (conness.EmailAddresses.Count > 0) Insert_Contact_Dr["E-mail Address"] = conness.EmailAddresses[0].Value;
                                                             for (int i = 0; i < conness.EmailAddresses.Count; i++)
                                                             {
@@ -247,11 +246,11 @@ namespace MailBackup.Model
                                                         {
                                                             foreach (var imtype in conness.ImClients)
                                                             {
-                                                                // An IM entry without a formatted protocol is
-                                                                // skipped, since every match below compares that
-                                                                // label. Mended: nothing filled "IM Address", the IM
-                                                                // column that the vCard writer reads (X-MS-IMADDRESS);
-                                                                // the first IM account's user name goes there.
+                                                                // The first IM account's user name fills "IM Address",
+                                                                // the IM column that the vCard writer reads
+                                                                // (X-MS-IMADDRESS). An entry without a formatted
+                                                                // protocol goes no further, since every match below
+                                                                // compares that label.
                                                                 if (Insert_Contact_Dr["IM Address"].ToString() == "") Insert_Contact_Dr["IM Address"] = imtype.Username;
                                                                 if (imtype.FormattedProtocol != null)
                                                                 {
@@ -263,7 +262,7 @@ namespace MailBackup.Model
                                                                         // for the others, while the ContactItem always gets
                                                                         // the user name. Unknown protocols are ignored.
                                                                         if (imtype.FormattedProtocol == "Google Talk")
-                                                                        // Mended: the table's column is "GoogleTalk"; "Google Talk" threw.
+                                                                        // The table's column is "GoogleTalk".
                                                                         { Insert_Contact_Dr["GoogleTalk"] = imtype.Protocol; objContactItem.GoogleTalk = imtype.Username; }
                                                                         else if (imtype.FormattedProtocol == "AIM")
                                                                         { Insert_Contact_Dr["AIM"] = imtype.FormattedProtocol; objContactItem.AIM = imtype.Username; }
@@ -393,9 +392,9 @@ namespace MailBackup.Model
                                                                     // any Google Talk IM user name set above.
                                                                     if (phones.FormattedType.ToLower() == "google voice")
                                                                     {
-                                                                        // Mended: the table has no "Google Voice" column (the
-                                                                        // write threw, so the number was lost); it is kept as
-                                                                        // the other phone, which the vCard writes (TEL;VOICE).
+                                                                        // The table has no "Google Voice" column: the number
+                                                                        // is kept as the other phone, which the vCard writes
+                                                                        // (TEL;VOICE).
                                                                         Insert_Contact_Dr["Other Phone"] = phones.Value;
                                                                         objContactItem.GoogleTalk = phones.Value;
                                                                     }

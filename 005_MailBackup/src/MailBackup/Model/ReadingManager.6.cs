@@ -583,8 +583,8 @@ namespace MailBackup.Model
                             // Each contact folder gets a fresh GUID as its folder ID.
                             m_ContactFolder.m_objFolderID.m_strFolderID = System.Guid.NewGuid().ToString();
                             m_ContactFolder.m_strMailboxName = "Contacts";
-                            // Mended: with no mail folder ticked there is no first folder to take these from,
-                            // and these threw; the folder then has no mailbox or parent.
+                            // With no mail folder ticked there is no first folder to take these from;
+                            // the folder then has no mailbox or parent.
                             m_ContactFolder.m_objFolderID.m_objMailboxId = objSelectedFolder?.m_objFolderID.m_objMailboxId;
                             m_ContactFolder.m_parentFolderID = objSelectedFolder?.m_objFolderID.m_strFolderID;
                             if (OnUpdatePstFolders != null)

@@ -279,8 +279,6 @@ namespace MailBackup.Model
                                         // Hours, minutes or seconds that are not digits make
                                         // Convert.ToInt32 throw, and this rule is then skipped.
                                         DateTime untilTime = new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day), Convert.ToInt32(hour), Convert.ToInt32(minute), Convert.ToInt32(second));
-                                        // Dropped: the end date was stored as the appointment's
-                                        // RecurrenceStartDate (AppointmentRecurrence has no end date).
                                         iRecurrencePattern.Until = untilTime;
                                     }
                                 }
@@ -319,8 +317,7 @@ namespace MailBackup.Model
                 {
                     IList<EventReminder> ReminderList = calreminders.Overrides;
 
-                    // Mended: one alarm instance was made per event and added again for every
-                    // override, so all came out as the last; each override now gets its own.
+                    // Each override gets an alarm of its own.
 
                     if (ReminderList != null && ReminderList.Count > 0)
                     {
@@ -806,8 +803,8 @@ namespace MailBackup.Model
 
                         m_CalendarFolder.m_objFolderID.m_strFolderID = Guid.NewGuid().ToString();
                         m_CalendarFolder.m_strMailboxName = "Calendar";
-                        // Mended: with no mail folder ticked there is no first folder to take these from,
-                        // and these threw; the folder then has no mailbox or parent.
+                        // With no mail folder ticked there is no first folder to take these from;
+                        // the folder then has no mailbox or parent.
                         m_CalendarFolder.m_objFolderID.m_objMailboxId = BackupFolder?.m_objFolderID.m_objMailboxId;
                         m_CalendarFolder.m_parentFolderID = BackupFolder?.m_objFolderID.m_strFolderID;
                         if (OnUpdatePstFolders != null)

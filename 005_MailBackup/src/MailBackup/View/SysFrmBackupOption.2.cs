@@ -263,7 +263,8 @@ namespace MailBackup.View
                     }
 
                     // The backup starts in demo mode, or when the quota check passed. A full
-                    // license whose quota check fails does not start a backup and says so.
+                    // license whose quota check fails does not start a backup and shows no message
+                    // here.
                     if (Constants.IsDemoVersion | isValidated)
                     {
                         Constants.IsExporting = true;
@@ -284,8 +285,6 @@ namespace MailBackup.View
                         OnUpdatePerc?.Invoke(progessper);
 
                     }
-                    else
-                        Common.Messages.ShowAlert(AppSettings.ProductTitle, "License Quota Full.", Common.Messages.Choice.OK, Common.Messages.IconType.WARNING);
                 }
                 else
                 {

@@ -163,16 +163,19 @@ namespace PrinoVex.Archiving.Engine
 
         /// <summary>
         /// Sets the fields of the name/value pairs on the rows that the where clause picks; true
-        /// when a row matched.
+        /// when a row matched. The where clause refers to its own values as @p0, @p1, ...
         /// </summary>
-        public bool UpdateRecord(string tableName, Filter[] filters, ListDictionary ColumnDataTypes, string p_ConditionExpression)
+        public bool UpdateRecord(string tableName, Filter[] filters, ListDictionary ColumnDataTypes, string p_ConditionExpression, params object[] p_ConditionValues)
         {
             string[] l_Sets = new string[filters.Length];
             for (int i = 0; i < filters.Length; i++)
-                l_Sets[i] = filters[i].FieldName + " = @p" + i;
+                l_Sets[i] = filters[i].FieldName + " = @p" + (p_ConditionValues.Length + i);
             StringBuilder query = new StringBuilder("UPDATE " + tableName + " SET " + string.Join(", ", l_Sets));
             appendWhere(query, p_ConditionExpression);
-            object l_Rows = executeScalar(query.ToString(), Array.ConvertAll(filters, f => f.Value), true);
+            object[] l_Values = new object[p_ConditionValues.Length + filters.Length];
+            p_ConditionValues.CopyTo(l_Values, 0);
+            Array.ConvertAll(filters, f => f.Value).CopyTo(l_Values, p_ConditionValues.Length);
+            object l_Rows = executeScalar(query.ToString(), l_Values, true);
             return l_Rows != null && Convert.ToInt32(l_Rows) > 0;
         }
 

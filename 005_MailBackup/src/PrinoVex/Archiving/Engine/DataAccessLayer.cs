@@ -911,8 +911,9 @@ namespace PrinoVex.Archiving.Engine
         /// </summary>
         /// <param name="tableName">TableName</param>
         /// <param name="id">Id</param>
+        /// <param name="p_Values">Values that the condition refers to as @p0, @p1, ...</param>
         /// <returns>True On Success</returns>
-        public bool DeleteRecord(string tableName, string id)
+        public bool DeleteRecord(string tableName, string id, params object[] p_Values)
         {
             StringBuilder query = new StringBuilder(100);
             IDbConnection conn = null;
@@ -923,7 +924,7 @@ namespace PrinoVex.Archiving.Engine
             try
             {
                 conn = getConnection();
-                command = getCommand(query.ToString(), conn);
+                command = prepareCommand(query.ToString(), p_Values, conn);
                 conn.Open();
                 
                 if (command.ExecuteNonQuery() > 0)
@@ -1017,8 +1018,9 @@ namespace PrinoVex.Archiving.Engine
         /// Executes .NET Select Query and returns Result in Data Set
         /// </summary>
         /// <param name="selectQuery">String representing Select Statement</param>
+        /// <param name="p_Values">Values that the statement refers to as @p0, @p1, ...</param>
         /// <returns>Result DataSet</returns>
-        public DataSet ExecuteRead(StringBuilder selectQuery)
+        public DataSet ExecuteRead(StringBuilder selectQuery, params object[] p_Values)
         {    
             DataSet resultSet = null;
             IDbConnection conn = null;
@@ -1029,7 +1031,7 @@ namespace PrinoVex.Archiving.Engine
                 conn = getConnection();
                 conn.Open();
 
-                command = getCommand(selectQuery.ToString(), conn);
+                command = prepareCommand(selectQuery.ToString(), p_Values, conn);
                 dataAdapter = getDataAdapter(command);
                 resultSet = new DataSet();
                 dataAdapter.Fill(resultSet);
