@@ -93,7 +93,7 @@ namespace UnitTests
         {
             ViewDTO l_ViewDTO = ScreensDTO();
             SysFrmLoginInfo l_View = (SysFrmLoginInfo)m_Navigator.LookUpInHashTable(ViewNames.SysFrmLoginInfo);
-            SysFrmLoginInfoPresenter l_Presenter = new SysFrmLoginInfoPresenter(m_Navigator, m_Manager, l_View, l_ViewDTO);
+            SysFrmLoginInfoPresenter l_Presenter = (SysFrmLoginInfoPresenter)Private(l_View, "m_ObjLoginPresenter");
             Hashtable l_Folders = BackupTests.LogIn(l_Presenter, l_ViewDTO);
             l_ViewDTO.m_ObjCurrentRecord.UserName = l_ViewDTO.m_ObjSysFrmLoginInfoDTO.m_strUserName;
             l_Presenter.CheckRecentHistory(l_ViewDTO.m_ObjCurrentRecord.UserName, l_ViewDTO);
@@ -163,6 +163,10 @@ namespace UnitTests
             Login(out l_Login);
             ViewDTO l_ViewDTO = ScreensDTO();
             Assert.IsType<SysFrmBackupHistory>(m_Navigator.LookUpInHashTable(ViewNames.SysFrmBackupHistory));
+            // New Backup's options screen, made after the login listed the folders, shows them.
+            SysFrmBackupOption l_Options = (SysFrmBackupOption)m_Navigator.LookUpInHashTable(ViewNames.SysFrmBackupOption);
+            typeof(SysFrmBackupOption).GetMethod("SysFrmBackupOption_Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(l_Options, new object[] { l_Options, EventArgs.Empty });
+            Assert.Equal(l_Folders.Count, l_ViewDTO.m_ObjSysFrmBackupOptionDTO.m_LstSelectedFolders?.Count);
             History l_Row = l_ViewDTO.m_HistoryDto.Single(h => h.DestinationPath == m_Dest + "\\testuser@gmail.com");
             Assert.Equal("testuser@gmail.com", l_Row.UserName);
             Assert.Equal(l_iSaved, l_Row.EmailCount);

@@ -25,6 +25,28 @@ namespace MailBackup.Common
         }
         #endregion
 
+        #region Open Link
+        /// <summary>
+        /// Opens a web or mail address in the desktop's program for it.
+        /// </summary>
+        public static void OpenLink(string p_strLink)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(p_strLink))
+                {
+                    try { System.Diagnostics.Process.Start(p_strLink); }
+                    // Mono 6.8 finds the desktop opener for an address but does not start it.
+                    catch (System.ComponentModel.Win32Exception) when (Type.GetType("Mono.Runtime") != null) { System.Diagnostics.Process.Start("xdg-open", "\"" + p_strLink + "\""); }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageConst.m_ExceptionLogger.LogError("UtilityFunctions", "OpenLink", ex);
+            }
+        }
+        #endregion
+
         #region FileName
         /// <summary>
         /// Returns a path that does not yet exist, adding _1, _2 and so on before the extension;

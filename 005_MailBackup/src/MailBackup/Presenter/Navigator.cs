@@ -34,6 +34,10 @@ namespace MailBackup.Presenter
         /// the next.
         /// </summary>
         private ViewDTO m_ObjViewDTO = new ViewDTO();
+        /// <summary>
+        /// The folder list of the current login, kept for a backup option screen shown after it came.
+        /// </summary>
+        private Hashtable m_HTFolderList = null;
 
         /// <summary>
         /// Update UI Trigger
@@ -79,6 +83,7 @@ namespace MailBackup.Presenter
         {
             try
             {
+                m_HTFolderList = p_HTFolderList;
                 if (OnFolderListFound != null)
                     OnFolderListFound(p_HTFolderList);
             }
@@ -264,6 +269,10 @@ namespace MailBackup.Presenter
             return m_ObjViewDTO.m_ObjCurrentRecord;
         }
 
+        internal Hashtable GetFolderList()
+        {
+            return m_HTFolderList;
+        }
 
         internal void ResetAllUserControls()
         {
@@ -299,6 +308,7 @@ namespace MailBackup.Presenter
                 // A fresh DTO discards all values entered so far. Screens built after the reset
                 // share the new DTO, while earlier instances keep the old one.
                 m_ObjViewDTO = new ViewDTO();
+                m_HTFolderList = null;
                 // After the clear, the next navigation builds every screen anew, which also
                 // registers their events again.
                 m_HTObjStoreView.Clear();

@@ -1,7 +1,6 @@
 using MailBackup.Common;
 using MailBackup.Presenter;
 using System;
-using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace MailBackup.View
@@ -60,7 +59,7 @@ namespace MailBackup.View
                     return;
                 if (l_strTarget.Contains("@") && !l_strTarget.Contains("://"))
                     l_strTarget = "mailto:" + l_strTarget;
-                Process.Start(l_strTarget);
+                UtilityFunctions.OpenLink(l_strTarget);
             }
             catch (Exception ex)
             {

@@ -1,6 +1,5 @@
 using MailBackup.Common;
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -75,15 +74,7 @@ namespace MailBackup.View
 
         private void lnkBrowse_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            try
-            {
-                if (!string.IsNullOrEmpty(m_strBrowseLink))
-                    Process.Start(m_strBrowseLink);
-            }
-            catch (Exception ex)
-            {
-                MessageConst.m_ExceptionLogger.LogError("AlertMessage", "lnkBrowse_LinkClicked", ex);
-            }
+            UtilityFunctions.OpenLink(m_strBrowseLink);
         }
     }
 }

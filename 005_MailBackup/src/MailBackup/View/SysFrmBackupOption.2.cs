@@ -323,6 +323,10 @@ namespace MailBackup.View
             Processing.IsRunning = true;
             Processing.BringToFront();
             Processing.Visible = true;
+            // A folder list that came before the screen was shown (e.g. while the history screen
+            // came first) fills the tree now; a later one comes through the Navigator's event.
+            if (m_ObjNavigator.GetFolderList() != null)
+                AddFoldersInListView(m_ObjNavigator.GetFolderList());
 
             btnDateFilters.ForeColor = Constants.ThemeColor;
 

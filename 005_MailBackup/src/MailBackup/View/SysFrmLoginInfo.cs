@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace MailBackup.View
@@ -237,32 +236,17 @@ namespace MailBackup.View
 
         private void lnkLbl_auth_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenLink("https://support.google.com/accounts/answer/185833");
+            UtilityFunctions.OpenLink("https://support.google.com/accounts/answer/185833");
         }
 
         private void lnkLbl_Apps_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenLink("https://support.google.com/mail/answer/7126229");
+            UtilityFunctions.OpenLink("https://support.google.com/mail/answer/7126229");
         }
 
         private void linkLabel_Policy_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenLink(AppSettings.ProductWebsite);
-        }
-        #endregion
-
-        #region Private Methods
-        private void OpenLink(string p_strLink)
-        {
-            try
-            {
-                if (!string.IsNullOrEmpty(p_strLink))
-                    Process.Start(p_strLink);
-            }
-            catch (Exception ex)
-            {
-                MessageConst.m_ExceptionLogger.LogError("SysFrmLoginInfo", "OpenLink", ex);
-            }
+            UtilityFunctions.OpenLink(AppSettings.ProductWebsite);
         }
         #endregion
     }

@@ -1,7 +1,6 @@
 using MailBackup.Common;
 using MailBackup.Presenter;
 using System;
-using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace MailBackup
@@ -135,17 +134,17 @@ namespace MailBackup
 
         private void tsBtnHelp_Click(object sender, EventArgs e)
         {
-            OpenLink(AppSettings.HelpWebsite);
+            UtilityFunctions.OpenLink(AppSettings.HelpWebsite);
         }
 
         private void tsBtnSupport_Click(object sender, EventArgs e)
         {
-            OpenLink(AppSettings.SupportWebsite);
+            UtilityFunctions.OpenLink(AppSettings.SupportWebsite);
         }
 
         private void tsBtnBuy_Click(object sender, EventArgs e)
         {
-            OpenLink(AppSettings.BuyWebsite);
+            UtilityFunctions.OpenLink(AppSettings.BuyWebsite);
         }
 
         private void tsBtnActivate_Click(object sender, EventArgs e)
@@ -237,23 +236,6 @@ namespace MailBackup
         {
             tsBtnBackup.Visible = p_IsLoggedIn;
             tsBtnLogout.Visible = p_IsLoggedIn;
-        }
-
-        private void OpenLink(string p_strLink)
-        {
-            try
-            {
-                if (!string.IsNullOrEmpty(p_strLink))
-                {
-                    try { Process.Start(p_strLink); }
-                    // Mono 6.8 finds the desktop opener for an address but does not start it.
-                    catch (System.ComponentModel.Win32Exception) when (Type.GetType("Mono.Runtime") != null) { Process.Start("xdg-open", "\"" + p_strLink + "\""); }
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageConst.m_ExceptionLogger.LogError("SysfrmMainView", "OpenLink", ex);
-            }
         }
         #endregion
     }
