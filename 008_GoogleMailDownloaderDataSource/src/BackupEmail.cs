@@ -524,6 +524,10 @@ namespace  GoogleMailDownloaderDataSource
 
             while (remainingMessages > 0)
             {
+                if (m_bFlagstopDownLoading)
+                {
+                    return (false);
+                }
                 if (remainingMessages >= downloadGroupCount)
                 {
                     int len = ms.Count;
@@ -789,10 +793,6 @@ namespace  GoogleMailDownloaderDataSource
                 }
                 else
                 {
-                    if (m_bFlagstopDownLoading)
-                    {
-                        return (false);
-                    }
                     try
                     {
                         MessageSet ms50 = new MessageSet();

@@ -1540,31 +1540,30 @@ namespace GoogleMailDownloaderDataSource
                 Interlocked.Increment(ref m_intCurrentThreadCount);
                 GetItems(objGetFileParam);
 
-                try 
-                {
-                    // The done event is set as soon as GetItems returns, before the thread count
-                    // is decremented and before OnDownloadSuccess is raised.
-                    m_doneEvent.Set();
-                    
-                    Interlocked.Decrement(ref m_intCurrentThreadCount);
-                    // The counter is read after the decrement without any lock, so two threads
-                    // finishing together can both see zero or neither see it.
-                    if (m_intCurrentThreadCount == 0)
-                    {
-                        if (OnAllUsersCompleted != null)
-                            OnAllUsersCompleted(m_intCurrentThreadCount);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    m_objLogFile.Error("ThreadPoolCallback:  : " +ex.Message + ex.StackTrace);
-                }
-
                 DataSourceCommon.ClsSourceCredentials objSourceCredentials = objGetFileParam.m_objSourceCredentials;
                 GoogleMailDownloaderDataSource.Events.OnUserCompletionEventArgs objDownCompleteEvent = new GoogleMailDownloaderDataSource.Events.OnUserCompletionEventArgs(objSourceCredentials.STR_USER_NAME, objSourceCredentials.STR_DESTPATH);
                 if (OnDownloadSuccess != null)
                 {
                     OnDownloadSuccess(this, objDownCompleteEvent);
+                }
+
+                try 
+                {
+                    // The done event is set once OnDownloadSuccess has been raised, before the
+                    // thread count is decremented.
+                    m_doneEvent.Set();
+                    
+                    // The count that Interlocked.Decrement returns is tested, so only the last
+                    // thread to finish sees zero.
+                    if (Interlocked.Decrement(ref m_intCurrentThreadCount) == 0)
+                    {
+                        if (OnAllUsersCompleted != null)
+                            OnAllUsersCompleted(0);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    m_objLogFile.Error("ThreadPoolCallback:  : " +ex.Message + ex.StackTrace);
                 }
             }
 

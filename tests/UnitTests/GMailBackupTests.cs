@@ -24,6 +24,7 @@ namespace UnitTests
         private readonly System.Windows.Forms.Timer m_Timer = new System.Windows.Forms.Timer { Interval = 100 };
         private Action<Form> m_Answer;
         private FrmMain m_Main;
+        private bool m_PopUpBeforeFinal;
 
         public GMailBackupTests()
         {
@@ -45,7 +46,11 @@ namespace UnitTests
                     if (m_Answer != null && (l_Form is SinleUserCredentials || l_Form is AdminCredentials))
                         m_Answer(l_Form);
                     else
+                    {
+                        // A pop-up during a run comes only once every row is final.
+                        m_PopUpBeforeFinal |= m_Main != null && Find<DataGridView>(m_Main.panelforUserControl).Any(g => g.Rows.Cast<DataGridViewRow>().Any(r => "In Progress".Equals(r.Cells[5].Value)));
                         Find<Button>(l_Form).FirstOrDefault(b => b.Text == "OK" || b.Text == "Yes")?.PerformClick();
+                    }
                 }
             };
             m_Timer.Start();
@@ -109,6 +114,7 @@ namespace UnitTests
                 Thread.Sleep(50);
             }
             Assert.False(l_OffThread, "the grid was changed from a worker thread");
+            Assert.False(m_PopUpBeforeFinal, "the pop-up came while a row was in progress");
             return l_Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)).Concat(new[] { Convert.ToString(r.Cells[5].Tag) }).ToArray()).ToList();
         }
 

@@ -1453,10 +1453,10 @@ namespace GMailBackup
         #region Private Methods
 
         /// <summary>
-        /// Opens a file with the shell. Mono 6.8 starts no opener for a file it cannot run itself,
-        /// so there the desktop opener xdg-open takes it (its backslashes made slashes).
+        /// Opens a file or folder with the shell. Mono 6.8 starts no opener for a file it cannot run
+        /// itself, so there the desktop opener xdg-open takes it (its backslashes made slashes).
         /// </summary>
-        private static void OpenWithShell(string p_strPath)
+        internal static void OpenWithShell(string p_strPath)
         {
             try { Process.Start(p_strPath); }
             catch (Win32Exception) when (Type.GetType("Mono.Runtime") != null) { Process.Start("xdg-open", "\"" + p_strPath.Replace('\\', '/') + "\""); }

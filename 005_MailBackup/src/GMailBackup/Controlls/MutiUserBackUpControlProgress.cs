@@ -613,9 +613,8 @@ namespace GMailBackup.Controlls
                     {
                         if (!value.Equals("Wrong Credentials"))
                         {
-                            // When given a folder path, Process.Start opens it in the shell's file
-                            // browser.
-                            Process.Start(value);
+                            // The shell opens the folder in its file browser.
+                            FrmMain.OpenWithShell(value);
                         }
                     }
                 } 
