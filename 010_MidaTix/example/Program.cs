@@ -37,10 +37,8 @@ namespace MidaTixExample
                     new ProductVersions(l_Version).Save();
                 Console.WriteLine("Version      " + l_Version.VersionID + " " + l_Version.VerStr);
 
-                LicenseTypeVO l_Licence = new LicenseTypeVO { LicTypeName = "Personal", LicTypeDesc = "One user", CodeValidDays = 365 };
-                l_Licence.LicTypeID = LicenseTypes.GetLicenseTypeID(l_Licence.LicTypeName);
-                if (l_Licence.LicTypeID == 0)
-                    new LicenseTypes(l_Licence).Save();
+                // The personal tier of the schema, id 1: the id that the personal links are saved under.
+                LicenseTypeVO l_Licence = new LicenseTypes(1UL).LicenseTypeVO;
                 Console.WriteLine("Licence type " + l_Licence.LicTypeID + " " + l_Licence.LicTypeName);
 
                 foreach (sbyte l_Bit in new sbyte[] { 32, 64 })
@@ -78,6 +76,7 @@ namespace MidaTixExample
                 string l_Error, l_DownloadLink;
                 bool l_Verified = DownloadCodes.VerifyDownloadCode(l_CodeID, l_Code, out l_Error, out l_DownloadLink);
                 Console.WriteLine("Download code " + l_Code + " verified: " + l_Verified + (l_Error == null ? "" : " (" + l_Error + ")"));
+                Console.WriteLine("Download link " + l_DownloadLink);
 
                 ActivationCodeVO l_ActivationCode = new ActivationCodeVO { ActivationCode = ActivationCodes.GetNewActivationCode(), OrderID = l_Order.OrderID };
                 new ActivationCodes(l_ActivationCode).Save();

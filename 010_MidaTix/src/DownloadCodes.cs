@@ -142,7 +142,7 @@ namespace MidaTix
         /// <param name="CodeID">id of the download code record</param>
         /// <param name="DownloadCode">download code that has been entered</param>
         /// <param name="ErrorMsg">receives the reason when the code is not accepted</param>
-        /// <param name="DownloadLink">always set to null</param>
+        /// <param name="DownloadLink">receives the download address of the order's version, licence type and bit when the code is accepted</param>
         public static bool VerifyDownloadCode(UInt64 CodeID, string DownloadCode, out string ErrorMsg, out string DownloadLink)
         {
             // The checks run in a fixed order: code not empty, then CodeID not zero, then the
@@ -151,7 +151,7 @@ namespace MidaTix
             // false.
             bool bRetValue = false;
             ErrorMsg = null;
-            // DownloadLink is never assigned after this point, so callers always receive null.
+            // DownloadLink stays null unless the code is accepted.
             DownloadLink = null;
             
             try
@@ -174,11 +174,13 @@ namespace MidaTix
                             {
                                 if (odownloadcode.DownloadCodeVO.OrderID != 0)
                                 {
-                                    // These lookups load the order and its customer. Their results
-                                    // are not used to decide the return value; only an exception
-                                    // thrown by them reaches the catch and yields false.
+                                    // These lookups load the order, its customer and its download
+                                    // link. Their results are not used to decide the return value;
+                                    // only an exception thrown by them reaches the catch and yields
+                                    // false. DownloadLink is null when the order has no link.
                                     Orders objorder = new Orders(odownloadcode.DownloadCodeVO.OrderID);
                                     Customers objcustomer = new Customers(objorder.OrderVO.CustID);
+                                    DownloadLink = new ProductVersionLinks(ProductVersionLinks.GetLinkID(objorder.OrderVO.VersionID, objorder.OrderVO.LicTypeID, objorder.OrderVO.Bit)).ProductVersionLinkVO.DownloadLink;
                                     bRetValue = true;
                                 }
                                 else

@@ -107,6 +107,12 @@ namespace UnitTests
         }
 
         [Fact]
+        public void TheLicenceTiers_HoldTheIdsThatTheLinksAreSavedUnder()
+        {
+            Assert.Equal(new[] { "Personal", "Business", "Enterprise" }, new ulong[] { 1, 2, 3 }.Select(LicenseTypes.GetLicenseTypeName));
+        }
+
+        [Fact]
         public void AnActivation_IsRecorded_AndListedForItsOrder()
         {
             OrderVO l_Order = NewOrder();
