@@ -81,7 +81,7 @@ namespace UnitTests
         [Fact]
         public void ThreeUsersAtOnceAsEmlWithTheirOtherKindsAsMboxAndAsPst()
         {
-            // Contact photos no longer pass through a test.jpg in the working folder.
+            // Contact photos do not pass through a test.jpg in the working folder.
             File.WriteAllText("test.jpg", "mine");
             DateTime l_From = new DateTime(2000, 1, 1), l_To = DateTime.Now.AddDays(1);
             Run l_Eml = Start("testuser@gmail.com", "Passw0rd1", OUTPUT_MAILSTORE_TYPE.EML, true, l_From, l_To);
