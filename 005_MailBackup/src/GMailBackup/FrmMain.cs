@@ -997,9 +997,10 @@ namespace GMailBackup
             catch (Exception ex)
             {
                 m_objLogManager.Error("FrmMain:LoadMultiUserProgressDetails--->" + ex.Message + "-" + ex.StackTrace + "\n");
-                // On any failure the completion handler is called with a count of 0. This is what
-                // turns Backup and its menu item back on, which would otherwise stay disabled.
-                this.m_objMultiUserBackUp_OnAllUsersCompleted(0);
+                // On any failure Backup and its menu item are turned back on here, as they would
+                // otherwise stay disabled.
+                toolStripBtn_Backup.Enabled = true;
+                backupToolStripMenuItem.Enabled = true;
             }
         }
 
@@ -1727,6 +1728,20 @@ namespace GMailBackup
                 handleparam.ExStyle |= 0x00080000;
                 return handleparam;
             }
+        }
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool SetLayeredWindowAttributes(IntPtr hwnd, uint crKey, byte bAlpha, uint dwFlags);
+
+        /// <summary>
+        /// Gives the layered window full opacity each time its handle is created, so Windows draws it.
+        /// Mono has no user32 and draws the form without it.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (Type.GetType("Mono.Runtime") == null)
+                SetLayeredWindowAttributes(this.Handle, 0, 255, 0x00000002);
         }
 
         /// <summary>
