@@ -132,6 +132,11 @@ namespace MailBackup.Common
                             if (element.Key == "Username")
                                 element.Value = value;
 
+                    if (keyName != "Username" && keyName != "AppLanguage")
+                        foreach (GmailBackup.Data.Configuration.ApplicationSettingElement element in appSettingSet.ConnectionManager)
+                            if (element.Key == keyName)
+                                element.Value = value;
+
                     // Throws if AppLanguage is missing from appSettings; the empty catch then
                     // swallows it after the cache has already been updated.
                     if (keyName == "AppLanguage")
