@@ -123,9 +123,9 @@ namespace MailBackup.Common
                 else
                     objTextWriter = new StreamWriter(DestinationPath, true);
 
-                // Values are joined without quoting, so a comma in any field shifts the columns;
+                // Values are quoted, so a comma in a field stays within its column;
                 // each row also has five fields against a three-column header.
-                objTextWriter.WriteLine(UserName + "," + DocumentName + "," + reason + "," + p_FolerName + "," + Uid);
+                objTextWriter.WriteLine(CsvField(UserName) + "," + CsvField(DocumentName) + "," + CsvField(reason) + "," + CsvField(p_FolerName) + "," + CsvField(Uid));
                 // If WriteLine throws, the writer is never closed and the file handle stays open.
                 objTextWriter.Close();
                 objTextWriter = null;
@@ -136,6 +136,11 @@ namespace MailBackup.Common
             }
         }
         #endregion 
+
+        internal static string CsvField(string value)
+        {
+            return "\"" + (value ?? "").Replace("\"", "\"\"") + "\"";
+        }
 
         #endregion
     }

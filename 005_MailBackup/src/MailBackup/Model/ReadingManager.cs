@@ -250,8 +250,8 @@ namespace MailBackup.Model
                     /// <summary>
                     /// Appends one row to DocumentsError.csv in the backup destination, writing the
                     /// header only when the file is new. The header names three columns, but each
-                    /// row has five: user, document, reason, folder and uid. Values are not quoted,
-                    /// so a comma inside a name shifts the columns. If writing throws, the writer
+                    /// row has five: user, document, reason, folder and uid. Values are quoted, so a
+                    /// comma inside a name stays within its column. If writing throws, the writer
                     /// is not closed.
                     /// </summary>
                     internal void writeToFile(string UserName, string DocumentName, string reason,string p_FolerName,string Uid)
@@ -269,7 +269,7 @@ namespace MailBackup.Model
                             }
                             else
                                 tw = new StreamWriter(resultsFile, true);
-                            tw.WriteLine(UserName + "," + DocumentName + "," + reason + "," + p_FolerName + "," + Uid);
+                            tw.WriteLine(UtilityFunctions.CsvField(UserName) + "," + UtilityFunctions.CsvField(DocumentName) + "," + UtilityFunctions.CsvField(reason) + "," + UtilityFunctions.CsvField(p_FolerName) + "," + UtilityFunctions.CsvField(Uid));
 
                             tw.Close(); tw = null;
                         }
