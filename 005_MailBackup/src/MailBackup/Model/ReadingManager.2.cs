@@ -262,7 +262,7 @@ namespace MailBackup.Model
         }
 
         /// <summary>
-        /// Opens the file of serialized document IDs when it exists.
+        /// Loads the serialized document IDs from their file when it exists.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void deserilization()
@@ -276,10 +276,16 @@ namespace MailBackup.Model
                 if (!System.IO.File.Exists(m_StrSerializePath)) return;
                 f_objBinaryFormatter = new BinaryFormatter();
                 objStrmInger = System.IO.File.Open(m_StrSerializePath, FileMode.Open);
+                m_DocumentIDList = (List<string>)f_objBinaryFormatter.Deserialize(objStrmInger);
             }
             catch (Exception)
             {
                 throw;
+            }
+            finally
+            {
+                if (objStrmInger != null)
+                    objStrmInger.Close();
             }
         }
         #endregion
@@ -408,6 +414,7 @@ namespace MailBackup.Model
                         {
                             MailBackup.Common.MessageConst.m_ExceptionLogger.LogError("ReadingManager", "readDriveDocuments() : While Loop ::  ", ex);
                             MailBackup.Common.MessageConst.m_ExceptionLogger.LogError(null, "Stack Trace : ", ex.StackTrace);
+                            break;
                         }
                     }
                     // Written once, after all pages, using counts gathered by the save calls.
