@@ -194,6 +194,7 @@ namespace MailBackup.Model
                 catch(SQLiteException e)
                 {
                     MessageConst.m_ExceptionLogger.LogError("SqlLiteDataBase", "ExecuteQuery", e);
+                    return false;
                 } 
                 Success = true;
             }
