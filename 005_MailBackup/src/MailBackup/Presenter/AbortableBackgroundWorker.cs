@@ -27,11 +27,15 @@ namespace MailBackup.Presenter
                 // and reports the run as cancelled.
                 Thread.ResetAbort();
             }
+            finally
+            {
+                this.workerThread = null;
+            }
         }
 
         public void Abort()
         {
-            // Returns without action when no work has started or the worker was already aborted.
+            // Returns without action when no work is running or the worker was already aborted.
             if (this.workerThread == null)
                 return;
             this.workerThread.Abort();
