@@ -117,6 +117,12 @@ namespace UnitTests
                 Click(l_View, "btnDelete");
                 Assert.Equal(new[] { "08:00:00-10:00:00 30" }, Slots(l_View, l_ViewDTO));
 
+                // Yes to a slot over two others replaces both, after one question.
+                Add(l_View, "10:00", "11:00", 25);
+                Add(l_View, "09:00", "10:30", 15, DialogResult.Yes);
+                Assert.Equal(4, m_Alerts.Count);
+                Assert.Equal(new[] { "09:00:00-10:30:00 15" }, Slots(l_View, l_ViewDTO));
+
                 ((NumericUpDown)l_View.Controls.Find("nudInternalBW", true)[0]).Value = 512;
                 Click(l_View, "btnOk");
                 Assert.Equal(DialogResult.OK, l_View.DialogResult);

@@ -114,11 +114,12 @@ namespace MailBackup.Presenter
             bool result = false;
             DateTime throttleStartDate = DateTime.MinValue;
             DateTime throttleEndDate = DateTime.MinValue;
+            bool replaceSlots = false;
             try
             {
                 // Column 0 is the start time and column 1 is the end time, so the table's column
-                // order must stay as AddTimeSlot writes it. The loop stops at the first slot that
-                // conflicts, so only one overlapping slot is handled per call.
+                // order must stay as AddTimeSlot writes it. Once the user chooses to replace, every
+                // further overlapping slot is removed in the same call.
                 for (int i = 0; i < m_DTSummary.Rows.Count; i++)
                 {
                     DataRow dr = m_DTSummary.Rows[i];
@@ -140,7 +141,7 @@ namespace MailBackup.Presenter
                     else
                     {
                         string message = Common.Common.m_ResourcesManager.GetString("THROTTLING_OCCUPIED_TIME_SLOT", AppSettings.AppLanguage);
-                        if (DialogResult.Yes.Equals(Messages.ShowAlert(AppSettings.ProductTitle, message, Messages.Choice.YESNO, Messages.IconType.QUESTION)))
+                        if (replaceSlots || DialogResult.Yes.Equals(Messages.ShowAlert(AppSettings.ProductTitle, message, Messages.Choice.YESNO, Messages.IconType.QUESTION)))
                         {
                             // The DataTable and the grid are indexed row for row, so both removals
                             // must use the same index. This keeps the overlapping old slot out so
@@ -148,6 +149,9 @@ namespace MailBackup.Presenter
                             m_DTSummary.Rows.RemoveAt(i);
                             m_ObjThrottleOptionView.dgvSummary.Rows.RemoveAt(i);
                             result = false;
+                            replaceSlots = true;
+                            i--;
+                            continue;
                         }
                         else
                         {
