@@ -30,10 +30,13 @@ namespace MailBackup.View
             try
             {
                 // The panel may be filled from a worker thread, so creating the button is
-                // marshalled to the UI thread. The boxed Point passed through Invoke is a copy.
+                // marshalled to the UI thread. The boxed Point passed through Invoke is a copy,
+                // so the updated value is read back from the argument array.
                 if (pnlFolder.InvokeRequired)
                 {
-                    pnlFolder.Invoke(new AddSelectAllFolder(AddSelectAllButton), new object[] { f_BtnPoint });
+                    object[] f_Args = new object[] { f_BtnPoint };
+                    pnlFolder.Invoke(new AddSelectAllFolder(AddSelectAllButton), f_Args);
+                    f_BtnPoint = (Point)f_Args[0];
                 }
                 else
                 {
@@ -427,11 +430,14 @@ namespace MailBackup.View
             #region Common Code
 
             // This block runs for every product after the branches above. The values set here are
-            // the final defaults: all categories and email selected, EML format, and the Desktop
-            // as destination.
-            m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisContactSelect = true;
-            m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisCalendarSelect = true;
-            m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisDocSelect = true;
+            // the final defaults: email selected, EML format, and the Desktop as destination. All
+            // categories are selected too, except for Yahoo and Hotmail, which keep their own above.
+            if (Constants.ProductName != MailBackup.Common.Product.YahooBackup && Constants.ProductName != MailBackup.Common.Product.HotMailBackup)
+            {
+                m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisContactSelect = true;
+                m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisCalendarSelect = true;
+                m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisDocSelect = true;
+            }
 
             txtDestinationPath.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 
