@@ -103,7 +103,7 @@ namespace MailBackup.View
                 // If only contacts are already selected, the user's choice is kept. Any other
                 // combination is reset to contacts only, because the VCF format saves nothing
                 // else.
-                if (m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisEmailSelect == false && m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisCalendarSelect == false && m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisContactSelect == true)
+                if (m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisEmailSelect == false && m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisCalendarSelect == false && m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisDocSelect == false && m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisContactSelect == true)
                 {
                     rbtnPdf.Checked = false;
                     rbtnPst.Checked = false;
@@ -151,9 +151,9 @@ namespace MailBackup.View
             }
             else if (cmbSelect_EmailFormat.SelectedIndex == 6)
             {
-                // Unlike the contacts branch, this check ignores the contact and document flags.
-                // Whatever they held, calendar is set to true again further down.
-                if (m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisEmailSelect == false && m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisCalendarSelect == true)
+                // If only the calendar is already selected, the user's choice is kept. Any other
+                // combination is reset, and calendar is set to true again further down.
+                if (m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisEmailSelect == false && m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisContactSelect == false && m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisDocSelect == false && m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_bisCalendarSelect == true)
                 {
                     rbtnPdf.Checked = false;
                     rbtnPst.Checked = false;
