@@ -509,7 +509,7 @@ namespace PrinoVex.Archiving.Engine
                             }
                         case "System.Double":
                             {
-                                strVal = Convert.ToDouble(vFieldValue).ToString();
+                                strVal = Convert.ToDouble(vFieldValue).ToString(System.Globalization.CultureInfo.InvariantCulture);
                                 break;
                             }
                         default:
@@ -681,7 +681,7 @@ namespace PrinoVex.Archiving.Engine
                                 strPart3 = Convert.ToInt32(fltr.Value).ToString();
                                 break;
                             case "System.Double":
-                                strPart3 = Convert.ToDouble(fltr.Value).ToString();
+                                strPart3 = Convert.ToDouble(fltr.Value).ToString(System.Globalization.CultureInfo.InvariantCulture);
                                 break;
                             default:
                                 strPart3 = "'" + strPart3.Replace("'", "''") + "'";
@@ -1117,7 +1117,8 @@ namespace PrinoVex.Archiving.Engine
                 //## Drop
                 strQuery = "DROP INDEX EmailIndex; ";
                 icommand = getCommand(strQuery.ToString(), conn);
-                icommand.ExecuteNonQuery();
+                try { icommand.ExecuteNonQuery(); }
+                catch (Exception exDrop) { m_objLogFile.Debug(" DataAccessLayer    ->  IndexQuery    ->  " + exDrop.Message); }
 
                 //## Index
                 strQuery = "CREATE INDEX [EmailIndex] ON [Email] ([EmailID],[ReceivedTime])";
