@@ -263,17 +263,19 @@ namespace GoogleMailDownloaderDataSource.Classes
                                         {
                                             if (!pattern.ToString().Contains("UNTIL"))
                                             {
-                                                // Takes the 15 characters after "UNTIL=", in the
+                                                // Takes up to 15 characters after "UNTIL=", in the
                                                 // form yyyyMMddTHHmmss, e.g. 20240131T235959 gives
-                                                // 2024-01-31 23:59:59.
-                                                string strDate = strRecurrenceValue.Substring((strRecurrenceValue.IndexOf("UNTIL=") + 6), 15);
+                                                // 2024-01-31 23:59:59; a date without time gives midnight.
+                                                int iUntilStart = strRecurrenceValue.IndexOf("UNTIL=") + 6;
+                                                string strDate = strRecurrenceValue.Substring(iUntilStart, Math.Min(15, strRecurrenceValue.Length - iUntilStart));
+                                                bool bHasTime = strDate.Length >= 15 && strDate[8] == 'T';
 
                                                 int iYear = Convert.ToInt32(strDate.Substring(0, 4));
                                                 int iMonth = Convert.ToInt32(strDate.Substring(4, 2));
                                                 int iDay = Convert.ToInt32(strDate.Substring(6, 2));
-                                                int iHours = Convert.ToInt32(strDate.Substring(9, 2));
-                                                int iMinute = Convert.ToInt32(strDate.Substring(11, 2));
-                                                int iSec = Convert.ToInt32(strDate.Substring(13, 2));
+                                                int iHours = bHasTime ? Convert.ToInt32(strDate.Substring(9, 2)) : 0;
+                                                int iMinute = bHasTime ? Convert.ToInt32(strDate.Substring(11, 2)) : 0;
+                                                int iSec = bHasTime ? Convert.ToInt32(strDate.Substring(13, 2)) : 0;
 
                                                 DateTime dt = new DateTime(iYear, iMonth, iDay, iHours, iMinute, iSec);
                                                 pattern.Until = dt;
@@ -518,13 +520,19 @@ namespace GoogleMailDownloaderDataSource.Classes
                         m_objLogFile.Error("Stack Strace :: " + ex.StackTrace);
                     }
                 }
-                catch (Exception)
+                catch (Exception exCal)
                 {
+                    m_objLogFile.Error("Calendar Class -> CreateICSFile for calendar :: " + exCal.Message);
+                    m_objLogFile.Error("Stack Strace :: " + exCal.StackTrace);
+                    writeToFile(sUsername, calendar.Title.Text, "", exCal.Message);
                 }
             }
         }
-        catch (Exception)
+        catch (Exception exSvc)
         {
+            m_objLogFile.Error("Calendar Class -> CreateICSFile() :: " + exSvc.Message);
+            m_objLogFile.Error("Stack Strace :: " + exSvc.StackTrace);
+            writeToFile(sUsername, "", "", exSvc.Message);
         }
     }
 
