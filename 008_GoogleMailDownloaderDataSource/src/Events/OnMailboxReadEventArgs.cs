@@ -10,6 +10,14 @@ namespace GoogleMailDownloaderDataSource.Events
     {
         private Mailboxes objMailboxes;
 
+        /// <summary>
+        /// The mailbox list reported after the read.
+        /// </summary>
+        public Mailboxes MailboxList
+        {
+            get { return this.objMailboxes; }
+        }
+
         public OnMailboxReadEventArgs(Mailboxes objMailboxes)
         {
             this.objMailboxes = null;
