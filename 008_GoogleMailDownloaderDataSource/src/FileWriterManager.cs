@@ -270,9 +270,9 @@ namespace GoogleMailDownloaderDataSource
                                 // A value that cannot be converted is logged and its line is left
                                 // out. The rest of the card is still written.
                                 DateTime dtTemp = Convert.ToDateTime(objEntry["Birthday"]);
-                                // The month is zero-padded but the day is not. For 5 March 2001
-                                // this writes "2001-03-5".
-                                strDataStoreEntry = strDataStoreEntry + Environment.NewLine + "BDAY:" + dtTemp.Year + '-' + (dtTemp.Month.ToString().Length == 2 ? "" + dtTemp.Month : "0" + dtTemp.Month) + '-' + dtTemp.Day;
+                                // The month and day are zero-padded. For 5 March 2001
+                                // this writes "2001-03-05".
+                                strDataStoreEntry = strDataStoreEntry + Environment.NewLine + "BDAY:" + dtTemp.Year + '-' + (dtTemp.Month.ToString().Length == 2 ? "" + dtTemp.Month : "0" + dtTemp.Month) + '-' + (dtTemp.Day.ToString().Length == 2 ? "" + dtTemp.Day : "0" + dtTemp.Day);
                             }
                             catch (Exception e)
                             {
@@ -285,7 +285,7 @@ namespace GoogleMailDownloaderDataSource
                             try
                             {
                                 DateTime dtTemp = Convert.ToDateTime(objEntry["Anniversary"]);
-                                strDataStoreEntry = strDataStoreEntry + Environment.NewLine + "X-MS-ANNIVERSARY:" + dtTemp.Year + '-' + (dtTemp.Month.ToString().Length == 2 ? "" + dtTemp.Month : "0" + dtTemp.Month) + '-' + dtTemp.Day;
+                                strDataStoreEntry = strDataStoreEntry + Environment.NewLine + "X-MS-ANNIVERSARY:" + dtTemp.Year + '-' + (dtTemp.Month.ToString().Length == 2 ? "" + dtTemp.Month : "0" + dtTemp.Month) + '-' + (dtTemp.Day.ToString().Length == 2 ? "" + dtTemp.Day : "0" + dtTemp.Day);
                             }
                             catch (Exception e)
                             {
@@ -719,6 +719,7 @@ namespace GoogleMailDownloaderDataSource
                         else
                         {
                             m_objLogManager.Error("Object Initialsise\n" + strDllToRetrive + "");
+                            bRetVal = true;
                             // This replaces the writer used by all later PST and MBOX calls on
                             // this instance.
                             m_objFileWriterMgr = objWriter;
@@ -743,6 +744,7 @@ namespace GoogleMailDownloaderDataSource
                             // For MBOX the field is assigned even when loading failed, so it can
                             // become null.
                             m_objFileWriterMgr = objWriter;
+                            bRetVal = objWriter != null;
                         break;
                 }
 
