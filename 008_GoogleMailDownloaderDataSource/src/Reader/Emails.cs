@@ -377,10 +377,10 @@ namespace GoogleMailDownloaderDataSource.Reader
             {
                 string f_strAppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Temp\\" + m_strUserName + "\\";
                 if(!Directory.Exists(f_strAppPath)) Directory.CreateDirectory(f_strAppPath);
-                // In the PST path, only names ending in ".com" are used as given. Any other name
-                // gets "@" plus the domain appended, even when it already contains "@". The MBOX
-                // and EML paths test for "@" instead.
-                if (m_strUserName.EndsWith(".com"))
+                // In the PST path, names ending in ".com" or containing "@" are used as given. Any
+                // other name gets "@" plus the domain appended. The MBOX and EML paths test only
+                // for "@".
+                if (m_strUserName.EndsWith(".com") || m_strUserName.Contains("@"))
                 {
                     f_objBackUpProgressMail = new BackupEmailProgress(m_strUserName, m_strUserPassword, f_strAppPath, sDownloadPath);
                 }
