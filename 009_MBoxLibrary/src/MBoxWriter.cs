@@ -93,6 +93,8 @@ namespace MBoxLibrary
                 // so the single CRLF added below ends the message body. A message shorter than two
                 // characters makes Substring throw, which is caught and reported.
                 sMail = sMail.Substring(0, sMail.Length - 2);
+                // Lines that begin with the separator word are quoted so readers do not split there.
+                sMail = sMail.Replace("\nFrom ", "\n>From ");
 
                 // A blank line after each message keeps the next "From " separator at the start of
                 // its own line.

@@ -64,6 +64,22 @@ namespace UnitTests
         }
 
         [Fact]
+        public void ABodyLineStartingWithFrom_StaysInItsEntry()
+        {
+            string l_Folder = NewFolder();
+            string l_Eml = WriteEml(l_Folder, "one.eml", "erin@example.com", "Thu, 06 Jun 2024 09:00:00 +0000", "Quote");
+            File.AppendAllText(l_Eml, "From now on, meetings start at nine.\r\n");
+            string l_MBox = Path.Combine(l_Folder, "out.mbox");
+
+            MBoxWriter l_Writer = new MBoxWriter(l_MBox, MBoxMode.Create);
+            Assert.Equal(string.Empty, l_Writer.AddMailFromPath(l_Eml));
+            l_Writer.SaveMBox();
+
+            Assert.Contains("\r\n>From now on, meetings start at nine.\r\n", Assert.Single(SplitMBox(l_MBox)));
+            Directory.Delete(l_Folder, true);
+        }
+
+        [Fact]
         public void MissingEml_ReportsError_AndNextMailIsStillWritten()
         {
             string l_Folder = NewFolder();
