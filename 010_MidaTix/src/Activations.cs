@@ -74,6 +74,7 @@ namespace MidaTix
             catch (Exception Ex)
             {
                 m_ExceptionLogger.LogError(CLASS_NAME, "Constructor for read", Ex);
+                throw;
             }
         }
         #endregion
@@ -396,6 +397,7 @@ namespace MidaTix
             catch (Exception Ex)
             {
                 m_ExceptionLogger.LogError(CLASS_NAME, "getRecordDetails", Ex);
+                throw;
             }
         }
 
