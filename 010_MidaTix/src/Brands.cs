@@ -192,9 +192,8 @@ namespace MidaTix
             return boolIsCreated;
         }
         /// <summary>
-        /// The existence check goes by BRAND_NAME (the unique key), but the update is filtered by
-        /// BRAND_ID (the primary key). The name in BrandVO must therefore match a stored row, and
-        /// the id selects which row is overwritten.
+        /// The existence check and the update are both filtered by BRAND_ID (the primary key). The
+        /// id in BrandVO must therefore match a stored row, and it selects which row is overwritten.
         /// </summary>
         public bool Update()
         {
@@ -202,7 +201,7 @@ namespace MidaTix
             bool boolIsUpdated = false;
             try
             {
-                boolRecordExists = RecordExists();
+                boolRecordExists = m_ObjDataAccessLayer.RecordExist("tbl_brands", m_ObjDataAccessLayer.prepareFilter(getPrimaryKeyFilter(), m_TableFieldTypes));
                 if (boolRecordExists == true)
                 {
                     // Every one of the 21 columns is written, so any property left null in BrandVO
