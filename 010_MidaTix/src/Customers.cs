@@ -255,10 +255,12 @@ namespace MidaTix
 
 			try
 			{
-				// Existence is checked by e-mail, not by CustID, so an update passes this check
-				// whenever the current e-mail is registered, and the UPDATE itself is keyed on
-				// CUSTOMER_ID.
-				exists = RecordExists();
+				// Existence is checked by CustID, the e-mail must not belong to another customer,
+				// and the UPDATE itself is keyed on CUSTOMER_ID.
+				exists = m_ObjDataAccessLayer.RecordExist("tbl_customers", m_ObjDataAccessLayer.prepareFilter(getPrimaryKeyFilter(), m_TableFieldTypes));
+				UInt64 emailOwner = GetCustomerID(m_CustomerVO.EmailID);
+				if (emailOwner != 0 && emailOwner != m_CustomerVO.CustID)
+					throw new Exception("Record already exists! Email:'" + m_CustomerVO.EmailID + "'");
 				if (exists == true)
 				{
 					arrFilter = prepareFieldValueList();
