@@ -220,17 +220,16 @@ namespace MidaTix
             bool l_ReturnValue = false;
             try
             {
-                // Update looks the record up by its new name, not by its ID. Renaming to a name
-                // that no row holds yet finds nothing and fails with "Cannot find record", while
-                // an ID that does not exist but a name that does passes the check.
-                bool l_RecordExists = RecordExists();
+                // Update looks the record up by its ID, so a gateway can be given a name that no
+                // row holds yet, and an ID that does not exist fails with "Cannot find record".
+                bool l_RecordExists = m_ObjDataAccessLayer.RecordExist("tbl_gateways", m_ObjDataAccessLayer.prepareFilter(getPrimaryKeyFilter(), m_TableFieldTypes));
                 if (l_RecordExists)
                 {
                     Filter[] l_FieldValueFilters = prepareFieldValueList();
                     Filter[] l_KeyFilters = getPrimaryKeyFilter();
                     string l_FilterStr = m_ObjDataAccessLayer.prepareFilter(l_KeyFilters, m_TableFieldTypes);
                     // The update itself is keyed on GATEWAY_ID, so only the row with this ID is
-                    // changed, whatever row matched the name check above.
+                    // changed.
                     l_ReturnValue = m_ObjDataAccessLayer.UpdateRecord("tbl_gateways", l_FieldValueFilters, m_TableFieldTypes, l_FilterStr);
                 }
                 else
