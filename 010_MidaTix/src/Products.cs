@@ -383,9 +383,9 @@ namespace MidaTix
             {
                 // A null result here means building the field list failed and was already logged.
                 filter = prepareFieldValueList();
-                // The duplicate check matches on both PROD_ID and BRAND_ID as they are set in
+                // The duplicate check matches on both PROD_TITLE and BRAND_ID as they are set in
                 // m_ProductVO before the insert.
-                ret = RecordExists(); // Check the record is already in there in the database
+                ret = GetProductID(m_ProductVO.BrandID, m_ProductVO.ProdTitle) != 0; // Check the record is already in there in the database
                 if (!ret)
                 {
                     // CreateRecord returns the new id through ProductID, and it is copied into
