@@ -268,9 +268,14 @@ namespace MidaTix
 
             try
             {
-                // Checks that the name exists, not the ID, so renaming to an unused name fails
-                // here and renaming to another role's name passes.
-                Success = RecordExists();
+                // Checks that the ID exists, and that no other role already uses the new name.
+                string IdFilterString = m_ObjDataAccessLayer.prepareFilter(getPrimaryKeyFilter(), m_TableFieldTypes);
+                Success = m_ObjDataAccessLayer.RecordExist("tbl_roles", IdFilterString);
+                UInt64 NameOwnerID = GetRoleID(m_UserRoleVO.RoleName);
+                if (Success && NameOwnerID != 0 && NameOwnerID != m_UserRoleVO.RoleID)
+                {
+                    throw new Exception("Record already exists! RoleName:'" + m_UserRoleVO.RoleName + "' ");
+                }
 
                 if (Success)
                 {
