@@ -463,7 +463,11 @@ namespace MidaTix
 
             try
             {
-                ret = RecordExists();
+                string pkFilterStr = m_ObjDataAccessLayer.prepareFilter(getPrimaryKeyFilter(), m_TableFieldTypes);
+                ret = m_ObjDataAccessLayer.RecordExist("tbl_users", pkFilterStr);
+                UInt64 nameOwnerID = GetUserID(m_UserVO.UserName);
+                if (ret == true && nameOwnerID != 0 && nameOwnerID != m_UserVO.UserID)
+                    throw (new Exception("Record already exists! UserName:'" + m_UserVO.UserName + "'"));
                 if (ret == true)
                 {
                     Filter[] fltrArray = prepareFieldValueList();
