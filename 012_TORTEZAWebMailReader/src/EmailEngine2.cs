@@ -206,7 +206,7 @@ internal partial class EmailEngine2
             checkInternet();
             CreateTCPForEmails();
 
-            if (!m_tcpClient.Connected)
+            if (m_tcpClient == null || !m_tcpClient.Connected)
             {
                 this.retryConnection(folderName, ref sslStream);
             }
@@ -228,7 +228,7 @@ internal partial class EmailEngine2
                 }
             }
 
-            if (!m_tcpClient.Connected)
+            if (m_tcpClient == null || !m_tcpClient.Connected)
             {
                 if (!this.retryConnection(folderName, ref sslStream) ||
                     !sslStream.CanRead || !m_tcpClient.Connected)
@@ -687,9 +687,9 @@ internal partial class EmailEngine2
                 {
                     try
                     {
-                        // This event is called without a null check. If no handler is set, the
-                        // exception is logged and the loop goes on sleeping.
-                        m_bPauseBackup = eve_CheckPauseStatus();
+                        // The pause state is read only when a handler is set.
+                        if (eve_CheckPauseStatus != null)
+                            m_bPauseBackup = eve_CheckPauseStatus();
 
                         if (eve_CheckLogout != null)
                             m_bLogOut = eve_CheckLogout();
@@ -781,7 +781,7 @@ internal partial class EmailEngine2
                     m_tcpClient = null;
 
                     CreateTCPForEmails();
-                    if (!m_tcpClient.Connected)
+                    if (m_tcpClient == null || !m_tcpClient.Connected)
                     {
                         this.retryConnection(p_folderName, ref p_sslStream);
                     }
@@ -947,7 +947,7 @@ internal partial class EmailEngine2
             objResponseDetail = null;
             objResponseDetail = new ReceiveResponseParams();
 
-            objResponseDetail.command = "$ UID FETCH " + uid + " (FLAGS body[header])\r\n";
+            objResponseDetail.command = "$ UID FETCH " + uid + " (FLAGS body.peek[header])\r\n";
             objResponseDetail.ssl = sslStream;
             objResponseDetail.bAppendDataTofile = false;
 
@@ -1211,7 +1211,7 @@ internal partial class EmailEngine2
 
                 if (receivedBytes > 0)
                 {
-                    response = Encoding.ASCII.GetString(Response, 0, receivedBytes);
+                    response = Encoding.GetEncoding(28591).GetString(Response, 0, receivedBytes);
 
                     sbForEmlString.Append(response);
 
@@ -1313,7 +1313,7 @@ internal partial class EmailEngine2
                 // The writer opens in append mode, so the caller must delete any old file first or
                 // the new message is added after the old one. iterateMailIDList does this before
                 // each fetch.
-                objStreamWriter = new StreamWriter(p_param.fileName, true);
+                objStreamWriter = new StreamWriter(p_param.fileName, true, Encoding.GetEncoding(28591));
                 objStreamWriter.Write(sbForEmlString.ToString());
 
                 objStreamWriter.Flush();

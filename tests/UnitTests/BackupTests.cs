@@ -148,6 +148,21 @@ namespace UnitTests
         }
 
         [Fact]
+        public void Backup_WithTheFiltersDateRange_LeavesTheUnreadMailOutsideItUnread()
+        {
+            string l_User = Backup(o =>
+            {
+                o.m_bIsApplyFilter = o.m_bIsTimeIntervals = true;
+                o.m_DtFromDate = new DateTime(2024, 1, 1);
+            }, "INBOX");
+            Assert.Single(Directory.GetFiles(Path.Combine(l_User, "INBOX")));
+            Chilkat.Imap l_Imap = new Chilkat.Imap { Port = 993, Ssl = true };
+            Assert.True(l_Imap.Connect("localhost") && l_Imap.Login("testuser@gmail.com", "Passw0rd1") && l_Imap.SelectMailbox("INBOX"));
+            Assert.Equal(1, l_Imap.Search("UNSEEN SUBJECT \"Lunch on Friday\"", true).Count);
+            l_Imap.Disconnect();
+        }
+
+        [Fact]
         public void Backup_InDemoMode_SavesOnlyTheFirst100Mails()
         {
             string l_User = Backup(null, "Archive");
