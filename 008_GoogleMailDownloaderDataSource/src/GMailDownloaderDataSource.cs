@@ -1795,8 +1795,8 @@ namespace GoogleMailDownloaderDataSource
 
         private void GetAllDocuments(DataSourceCommon.ClsSourceCredentials p_objSourceCredentials, DataSourceCommon.ClsGMailDownLoadOptions p_objGMailDownLoadOption)
         {
-            bool riv = p_objGMailDownLoadOption.ISRIVISIONS;
-            GoogleMailDownloaderDataSource.Classes.Documents objDocument = new GoogleMailDownloaderDataSource.Classes.Documents(p_objSourceCredentials, riv);
+            bool bRevisions = p_objGMailDownLoadOption.ISRIVISIONS;
+            GoogleMailDownloaderDataSource.Classes.Documents objDocument = new GoogleMailDownloaderDataSource.Classes.Documents(p_objSourceCredentials, bRevisions);
             objDocument.OnDocEvent += new GoogleMailDownloaderDataSource.Classes.Documents.OnDocEventCreated(m_objDocument_OnDocEvent);
             objDocument.DownloadDocs();
         }

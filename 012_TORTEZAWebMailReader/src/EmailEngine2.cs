@@ -216,12 +216,12 @@ internal partial class EmailEngine2
                 sslStream.ReadTimeout = 60*1000*10;
                 AuthenticateAndLoginforEmail(ref sslStream);
             }
-            bool ipop;
+            bool bInterrupted;
 
             if (eve_CheckLogout != null)
             {
-                m_bLogOut = ipop = eve_CheckLogout();
-                if (ipop)
+                m_bLogOut = bInterrupted = eve_CheckLogout();
+                if (bInterrupted)
                 {
                     LastErrorCode = ICloudReader.ErrorCode_Messages.CONNECTION_STATE_ERROR;
                     return;
@@ -246,8 +246,8 @@ internal partial class EmailEngine2
 
                 if (eve_CheckPauseStatus != null)
                 {
-                    m_bPauseBackup = ipop = eve_CheckPauseStatus();
-                    if (ipop)
+                    m_bPauseBackup = bInterrupted = eve_CheckPauseStatus();
+                    if (bInterrupted)
                         this.checkPauseFlag(folderName, ref sslStream);
                 }
 
@@ -286,15 +286,15 @@ internal partial class EmailEngine2
 
                         if (eve_CheckPauseStatus != null)
                         {
-                            m_bPauseBackup = ipop = eve_CheckPauseStatus();
-                            if (ipop)
+                            m_bPauseBackup = bInterrupted = eve_CheckPauseStatus();
+                            if (bInterrupted)
                                 this.checkPauseFlag(folderName, ref sslStream);
                         }
 
                         if (eve_CheckLogout != null)
                         {
-                            m_bLogOut = ipop = eve_CheckLogout();
-                            if (ipop)
+                            m_bLogOut = bInterrupted = eve_CheckLogout();
+                            if (bInterrupted)
                             {
                                 LastErrorCode = ICloudReader.ErrorCode_Messages.CONNECTION_STATE_ERROR;
                                 return;

@@ -333,10 +333,10 @@ namespace MailBackup.Model
                                 if (!string.IsNullOrEmpty(strMethod) && strMethod.ToLower() == "popup") objAlarm.Action = AlarmAction.Display;
                                 if (!string.IsNullOrEmpty(strMethod) && strMethod.ToLower() == "email") objAlarm.Action = AlarmAction.Email;
 
-                                int? nAlarmHour = iObjEventReminder.Minutes;
-                                if (nAlarmHour != null)
+                                int? nAlarmMinutes = iObjEventReminder.Minutes;
+                                if (nAlarmMinutes != null)
                                 {
-                                    int nWhenMinute = Convert.ToInt32(nAlarmHour);
+                                    int nWhenMinute = Convert.ToInt32(nAlarmMinutes);
 
                                     // A reminder comes the override's minutes before the start,
                                     // for example 10 minutes gives -00:10:00.

@@ -75,20 +75,20 @@ namespace MailBackup.Model
                             PeopleServiceService service = new PeopleServiceService();
                             // The request lists the connections of the signed-in user and
                             // authenticates with the raw access token from the credential.
-                            var connequest = service.People.Connections.List("people/me");
-                            connequest.AccessToken = m_UserCredentials.Token.AccessToken;
+                            var connectionsRequest = service.People.Connections.List("people/me");
+                            connectionsRequest.AccessToken = m_UserCredentials.Token.AccessToken;
 
                             // PersonFields decides which fields come back. A field left out of
                             // this list stays null on every Person and its section below is
                             // skipped.
-                            connequest.PersonFields = "Addresses,AgeRanges,Biographies,BraggingRights,CalendarUrls,Events,ExternalIds,ImClients,Locales,Locations,Memberships,Metadata,MiscKeywords,Birthdays,Genders,Occupations,Organizations,Relations,Photos,Residences,Urls,names,Nicknames,emailAddresses,PhoneNumbers,RelationshipStatuses,RelationshipInterests";
+                            connectionsRequest.PersonFields = "Addresses,AgeRanges,Biographies,BraggingRights,CalendarUrls,Events,ExternalIds,ImClients,Locales,Locations,Memberships,Metadata,MiscKeywords,Birthdays,Genders,Occupations,Organizations,Relations,Photos,Residences,Urls,names,Nicknames,emailAddresses,PhoneNumbers,RelationshipStatuses,RelationshipInterests";
                             // One page of up to 1000 connections is fetched. No next-page token is
                             // read, so a larger address book is cut to this first page.
-                            connequest.PageSize = 1000;
+                            connectionsRequest.PageSize = 1000;
 
-                            var connresponses = connequest.Execute();
+                            var connectionsResponse = connectionsRequest.Execute();
 
-                            IList<Person> connections = connresponses.Connections;
+                            IList<Person> connections = connectionsResponse.Connections;
 
                             List<string> mailList = null;
 
@@ -101,7 +101,7 @@ namespace MailBackup.Model
                                 // The total is set from the fetched page before the loop, so
                                 // progress can be shown against it.
                                 m_TotalContacts = total;
-                                foreach (var conness in connections)
+                                foreach (var objPerson in connections)
                                 {
                                     DataRow Insert_Contact_Dr = Insert_Contact_Dt.NewRow();
                                     try
@@ -114,7 +114,7 @@ namespace MailBackup.Model
                                         // Metadata or no Sources, the exception is swallowed by
                                         // the outer catch and that contact is dropped without a
                                         // report entry.
-                                        if (!m_ArrContactEntry.Contains(conness.Metadata.Sources[0].Id))
+                                        if (!m_ArrContactEntry.Contains(objPerson.Metadata.Sources[0].Id))
                                             {
                                                 // Pause is checked before any work on the contact.
                                                 // WaitOne blocks this thread until PauseManResetEve
@@ -156,40 +156,40 @@ namespace MailBackup.Model
                                                     // it is added to is shared across the loop.
                                                     objContactItem = new ContactItem();
 
-                                                    if (conness.Names != null)
+                                                    if (objPerson.Names != null)
                                                     {
                                                         // Each name part is written only when it is
                                                         // non-empty, so empty parts leave the row's cell at
                                                         // its default value.
-                                                        if (!string.IsNullOrEmpty(conness.Names[0].DisplayName))
+                                                        if (!string.IsNullOrEmpty(objPerson.Names[0].DisplayName))
                                                         {
-                                                            Insert_Contact_Dr["Name"] = conness.Names[0].DisplayName;
-                                                            objContactItem.FullName = conness.Names[0].DisplayName;
+                                                            Insert_Contact_Dr["Name"] = objPerson.Names[0].DisplayName;
+                                                            objContactItem.FullName = objPerson.Names[0].DisplayName;
                                                         }
-                                                        if (!string.IsNullOrEmpty(conness.Names[0].GivenName))
+                                                        if (!string.IsNullOrEmpty(objPerson.Names[0].GivenName))
                                                         {
-                                                            Insert_Contact_Dr["First Name"] = conness.Names[0].GivenName;
-                                                            objContactItem.FirstName = conness.Names[0].GivenName;
+                                                            Insert_Contact_Dr["First Name"] = objPerson.Names[0].GivenName;
+                                                            objContactItem.FirstName = objPerson.Names[0].GivenName;
                                                         }
-                                                        if (!string.IsNullOrEmpty(conness.Names[0].MiddleName))
+                                                        if (!string.IsNullOrEmpty(objPerson.Names[0].MiddleName))
                                                         {
-                                                            Insert_Contact_Dr["Middle Name"] = conness.Names[0].MiddleName;
-                                                            objContactItem.MiddleName = conness.Names[0].MiddleName;
+                                                            Insert_Contact_Dr["Middle Name"] = objPerson.Names[0].MiddleName;
+                                                            objContactItem.MiddleName = objPerson.Names[0].MiddleName;
                                                         }
-                                                        if (!string.IsNullOrEmpty(conness.Names[0].FamilyName))
+                                                        if (!string.IsNullOrEmpty(objPerson.Names[0].FamilyName))
                                                         {
-                                                            Insert_Contact_Dr["Last Name"] = conness.Names[0].FamilyName;
-                                                            objContactItem.LastName = conness.Names[0].FamilyName;
+                                                            Insert_Contact_Dr["Last Name"] = objPerson.Names[0].FamilyName;
+                                                            objContactItem.LastName = objPerson.Names[0].FamilyName;
                                                         }
 
-                                                        if (!string.IsNullOrEmpty(conness.Names[0].HonorificPrefix))
+                                                        if (!string.IsNullOrEmpty(objPerson.Names[0].HonorificPrefix))
                                                         {
                                                             // Only the first entry in Names is read. Other name
                                                             // entries from other sources are ignored.
-                                                            Insert_Contact_Dr["Title"] = conness.Names[0].HonorificPrefix; objContactItem.Title = conness.Names[0].HonorificPrefix;
+                                                            Insert_Contact_Dr["Title"] = objPerson.Names[0].HonorificPrefix; objContactItem.Title = objPerson.Names[0].HonorificPrefix;
                                                         }
 
-                                                        if (!string.IsNullOrEmpty(conness.Names[0].HonorificSuffix))
+                                                        if (!string.IsNullOrEmpty(objPerson.Names[0].HonorificSuffix))
                                                         {
                                                             // The suffix is appended to the prefix with ";" when
                                                             // a prefix was stored first. Reading the untyped
@@ -198,11 +198,11 @@ namespace MailBackup.Model
                                                             // suffix "PhD" give "Dr;PhD".
                                                             if (string.IsNullOrEmpty(Insert_Contact_Dr["Title"].ToString()))
                                                             {
-                                                                Insert_Contact_Dr["Title"] = conness.Names[0].HonorificSuffix; objContactItem.Title = conness.Names[0].HonorificSuffix;
+                                                                Insert_Contact_Dr["Title"] = objPerson.Names[0].HonorificSuffix; objContactItem.Title = objPerson.Names[0].HonorificSuffix;
                                                             }
                                                             else
                                                             {
-                                                                Insert_Contact_Dr["Title"] = Insert_Contact_Dr["Title"] + ";" + conness.Names[0].HonorificSuffix; objContactItem.Title = objContactItem.Title + ";" + conness.Names[0].HonorificSuffix;
+                                                                Insert_Contact_Dr["Title"] = Insert_Contact_Dr["Title"] + ";" + objPerson.Names[0].HonorificSuffix; objContactItem.Title = objContactItem.Title + ";" + objPerson.Names[0].HonorificSuffix;
                                                             }
                                                         }
                                                     }
@@ -210,41 +210,41 @@ namespace MailBackup.Model
                                                     // Only the first organization is used. Department
                                                     // goes to the ContactItem only and has no row
                                                     // column.
-                                                    if (conness.Organizations != null)
+                                                    if (objPerson.Organizations != null)
                                                     {
-                                                        Insert_Contact_Dr["Company"] = conness.Organizations[0].Name;
-                                                        Insert_Contact_Dr["Job Title"] = conness.Organizations[0].Title; objContactItem.CompanyName = conness.Organizations[0].Name; objContactItem.JobTitle = conness.Organizations[0].Title; objContactItem.Department = conness.Organizations[0].Department;
+                                                        Insert_Contact_Dr["Company"] = objPerson.Organizations[0].Name;
+                                                        Insert_Contact_Dr["Job Title"] = objPerson.Organizations[0].Title; objContactItem.CompanyName = objPerson.Organizations[0].Name; objContactItem.JobTitle = objPerson.Organizations[0].Title; objContactItem.Department = objPerson.Organizations[0].Department;
                                                     }
                                                     try
                                                     {
 
                                                         string ss = "";
-                                                        if (conness.EmailAddresses != null)
+                                                        if (objPerson.EmailAddresses != null)
                                                         {
                                                             // "E-mail Address" (the vCard's EMAIL;PREF) takes the
                                                             // first address, the one People lists first as the primary.
-                                                            if (conness.EmailAddresses.Count > 0) Insert_Contact_Dr["E-mail Address"] = conness.EmailAddresses[0].Value;
-                                                            for (int i = 0; i < conness.EmailAddresses.Count; i++)
+                                                            if (objPerson.EmailAddresses.Count > 0) Insert_Contact_Dr["E-mail Address"] = objPerson.EmailAddresses[0].Value;
+                                                            for (int i = 0; i < objPerson.EmailAddresses.Count; i++)
                                                             {
                                                                 // Each address is compared with the row's "E-mail
                                                                 // Address" column, so the primary address is left
                                                                 // out, and the rest are joined with ";". For example,
                                                                 // a@x (primary), b@y and c@z give "b@y;c@z".
-                                                                if (conness.EmailAddresses[i].Value != Insert_Contact_Dr["E-mail Address"].ToString())
+                                                                if (objPerson.EmailAddresses[i].Value != Insert_Contact_Dr["E-mail Address"].ToString())
                                                                 {
                                                                     if (ss == "")
-                                                                        ss = conness.EmailAddresses[i].Value;
+                                                                        ss = objPerson.EmailAddresses[i].Value;
                                                                     else
-                                                                        ss = ss + ";" + conness.EmailAddresses[i].Value;
+                                                                        ss = ss + ";" + objPerson.EmailAddresses[i].Value;
                                                                 }
                                                             }
                                                         }
                                                         Insert_Contact_Dr["Alternate Emails"] = ss;
 
 
-                                                        if (conness.ImClients != null)
+                                                        if (objPerson.ImClients != null)
                                                         {
-                                                            foreach (var imtype in conness.ImClients)
+                                                            foreach (var imtype in objPerson.ImClients)
                                                             {
                                                                 // The first IM account's user name fills "IM Address",
                                                                 // the IM column that the vCard writer reads
@@ -285,9 +285,9 @@ namespace MailBackup.Model
                                                                 }
                                                             }
                                                         }
-                                                        if (conness.PhoneNumbers != null)
+                                                        if (objPerson.PhoneNumbers != null)
                                                         {
-                                                            foreach (var phones in conness.PhoneNumbers)
+                                                            foreach (var phones in objPerson.PhoneNumbers)
                                                             {
                                                                 try
                                                                 {
@@ -413,22 +413,22 @@ namespace MailBackup.Model
                                                             // step throws, the steps after it in this block are
                                                             // skipped silently, though what was already set is
                                                             // kept.
-                                                            if (conness.Nicknames != null)
+                                                            if (objPerson.Nicknames != null)
                                                             {
-                                                                Insert_Contact_Dr["Nickname"] = conness.Nicknames[0].Value; objContactItem.NickName = conness.Nicknames[0].Value;
+                                                                Insert_Contact_Dr["Nickname"] = objPerson.Nicknames[0].Value; objContactItem.NickName = objPerson.Nicknames[0].Value;
                                                             }
-                                                            if (conness.Biographies != null)
+                                                            if (objPerson.Biographies != null)
                                                             {
-                                                                Insert_Contact_Dr["Notes"] = conness.Biographies[0].Value; objContactItem.Notes = conness.Biographies[0].Value;
+                                                                Insert_Contact_Dr["Notes"] = objPerson.Biographies[0].Value; objContactItem.Notes = objPerson.Biographies[0].Value;
                                                             }
-                                                            if (conness.Birthdays != null)
+                                                            if (objPerson.Birthdays != null)
                                                             {
-                                                                Insert_Contact_Dr["Birthday"] = conness.Birthdays[0].Text;
+                                                                Insert_Contact_Dr["Birthday"] = objPerson.Birthdays[0].Text;
                                                                 // Convert.ToDateTime parses the birthday text with
                                                                 // the current culture. Text it cannot parse throws,
                                                                 // and the birthday is then left unset on the
                                                                 // ContactItem while the row keeps the raw text.
-                                                                objContactItem.Birthday = Convert.ToDateTime(conness.Birthdays[0].Text);
+                                                                objContactItem.Birthday = Convert.ToDateTime(objPerson.Birthdays[0].Text);
                                                             }
                                                         }
                                                         catch (Exception ex)
@@ -436,9 +436,9 @@ namespace MailBackup.Model
 
                                                         try
                                                         {
-                                                            if (conness.Events != null)
+                                                            if (objPerson.Events != null)
                                                             {
-                                                                foreach (var ev in conness.Events)
+                                                                foreach (var ev in objPerson.Events)
                                                                 {
                                                                     // Events with no type, or of type anniversary or
                                                                     // other, are all stored as the anniversary. When
@@ -452,9 +452,9 @@ namespace MailBackup.Model
                                                                         // date that has no year, such as a recurring date,
                                                                         // throws at this point. The catch then logs the
                                                                         // error and the remaining events are skipped.
-                                                                        DateTime didi = new DateTime(ev.Date.Year.Value, ev.Date.Month.Value, ev.Date.Day.Value);
+                                                                        DateTime dtAnniversary = new DateTime(ev.Date.Year.Value, ev.Date.Month.Value, ev.Date.Day.Value);
 
-                                                                        objContactItem.Anniversary = didi;
+                                                                        objContactItem.Anniversary = dtAnniversary;
                                                                     }
                                                                 }
                                                             }
@@ -465,9 +465,9 @@ namespace MailBackup.Model
                                                             MessageConst.m_ExceptionLogger.LogError("ReadingManager", methodName, "Contacts : " + ex.StackTrace);
                                                         }
 
-                                                        if (conness.Urls != null)
+                                                        if (objPerson.Urls != null)
                                                         {
-                                                            foreach (var url in conness.Urls)
+                                                            foreach (var url in objPerson.Urls)
                                                             {
                                                                 try
                                                                 {
@@ -496,9 +496,9 @@ namespace MailBackup.Model
                                                                 }
                                                             }
                                                         }
-                                                        if (conness.Addresses != null)
+                                                        if (objPerson.Addresses != null)
                                                         {
-                                                            foreach (var add in conness.Addresses)
+                                                            foreach (var add in objPerson.Addresses)
                                                             {
                                                                 try
                                                                 {
@@ -575,13 +575,13 @@ namespace MailBackup.Model
                                                             // file contimg.jpg in the working directory in 16 KB
                                                             // chunks, then read back and stored in the row as
                                                             // Base64.
-                                                            if (conness.Photos != null)
+                                                            if (objPerson.Photos != null)
                                                             {
                                                                 Stream photoStream = null;
-                                                                if (conness.Photos[0].Url != null)
+                                                                if (objPerson.Photos[0].Url != null)
                                                                 {
                                                                     WebClient wc = new WebClient();
-                                                                    byte[] bytes = wc.DownloadData(conness.Photos[0].Url);
+                                                                    byte[] bytes = wc.DownloadData(objPerson.Photos[0].Url);
                                                                     photoStream = new MemoryStream(bytes);
                                                                 }
                                                                 // The temporary name is fixed, so each contact
@@ -609,13 +609,13 @@ namespace MailBackup.Model
                                                         {
                                                             MessageConst.m_ExceptionLogger.LogError("ReadingManager", methodName, ex);
                                                         }
-                                                        if (conness.Relations != null)
+                                                        if (objPerson.Relations != null)
                                                         {
                                                             // This table is created but not used for the
                                                             // relations below.
                                                             Hashtable h = new Hashtable();
 
-                                                            foreach (var rel in conness.Relations)
+                                                            foreach (var rel in objPerson.Relations)
                                                             {
                                                                 try
                                                                 {
@@ -710,7 +710,7 @@ namespace MailBackup.Model
                                                             ContactCounter = ContactCounter + 1;
                                                             DocumentEntryFound(ContactCounter, DOWNLOAD_TYPE.CONTACT);
                                                             Insert_Contact_Dt.Rows.Clear();
-                                                            m_ArrContactEntry.Add(conness.Metadata.Sources[0].Id);
+                                                            m_ArrContactEntry.Add(objPerson.Metadata.Sources[0].Id);
                                                             // This is written through the error logger even
                                                             // though it records a success. It is only a trace
                                                             // line for each exported contact.

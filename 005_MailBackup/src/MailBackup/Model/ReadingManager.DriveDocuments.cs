@@ -225,24 +225,24 @@ namespace MailBackup.Model
         private void serilization()
         {
             MailBackup.Common.MessageConst.m_ExceptionLogger.LogError("ReadingManager", " Serialization() :: ", "IN Serialize Method.");
-            Stream f_objStrmInger = null;
-            BinaryFormatter f_ObjBFinger = null;
+            Stream f_objStream = null;
+            BinaryFormatter f_objFormatter = null;
 
             try
             {
-                f_ObjBFinger = new BinaryFormatter();
+                f_objFormatter = new BinaryFormatter();
                 // Nothing is written when the path is null or empty, or when there is no ID list.
                 if (m_StrSerializePath != null && m_StrSerializePath != "")
                 {
                     // A missing file is created. An existing one is opened and written from its
                     // start.
                     if (!System.IO.File.Exists(m_StrSerializePath))
-                        f_objStrmInger = System.IO.File.Open(m_StrSerializePath, FileMode.Create);
+                        f_objStream = System.IO.File.Open(m_StrSerializePath, FileMode.Create);
                     else
-                        f_objStrmInger = System.IO.File.Open(m_StrSerializePath, FileMode.Open);
+                        f_objStream = System.IO.File.Open(m_StrSerializePath, FileMode.Open);
 
                     if (m_DocumentIDList != null)
-                        f_ObjBFinger.Serialize(f_objStrmInger, m_DocumentIDList);
+                        f_objFormatter.Serialize(f_objStream, m_DocumentIDList);
                 }
             }
             catch (System.Exception ex)
@@ -253,10 +253,10 @@ namespace MailBackup.Model
             {
                 // The stream is closed in finally, so the file handle is released even when
                 // serializing throws.
-                if (f_objStrmInger != null)
-                    f_objStrmInger.Close();
+                if (f_objStream != null)
+                    f_objStream.Close();
 
-                f_ObjBFinger = null;
+                f_objFormatter = null;
                 MailBackup.Common.MessageConst.m_ExceptionLogger.LogError("ReadingManager", " Serialization() :: ", "Out Serialize Method.");
             }
         }
@@ -267,7 +267,7 @@ namespace MailBackup.Model
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void deserilization()
         {
-            FileStream objStrmInger = null;
+            FileStream objStream = null;
             BinaryFormatter f_objBinaryFormatter = null;
             try
             {
@@ -275,8 +275,8 @@ namespace MailBackup.Model
                 // anything.
                 if (!System.IO.File.Exists(m_StrSerializePath)) return;
                 f_objBinaryFormatter = new BinaryFormatter();
-                objStrmInger = System.IO.File.Open(m_StrSerializePath, FileMode.Open);
-                m_DocumentIDList = (List<string>)f_objBinaryFormatter.Deserialize(objStrmInger);
+                objStream = System.IO.File.Open(m_StrSerializePath, FileMode.Open);
+                m_DocumentIDList = (List<string>)f_objBinaryFormatter.Deserialize(objStream);
             }
             catch (Exception)
             {
@@ -284,8 +284,8 @@ namespace MailBackup.Model
             }
             finally
             {
-                if (objStrmInger != null)
-                    objStrmInger.Close();
+                if (objStream != null)
+                    objStream.Close();
             }
         }
         #endregion

@@ -338,11 +338,11 @@ namespace MailBackup.Presenter
                 // Whole seconds only, so during the first second the divisor is zero; decimal
                 // division then throws DivideByZeroException, the catch logs it and the method
                 // returns "0".
-                decimal dcsncds = (decimal)Math.Floor((System.DateTime.Now - p_StartTime).TotalSeconds);
+                decimal dElapsedSeconds = (decimal)Math.Floor((System.DateTime.Now - p_StartTime).TotalSeconds);
                 // Rate in items per minute, counting only items exported since this window opened:
                 // the count carried in from before is subtracted first. Example: 150 total, 30
                 // old, 120 seconds elapsed gives (150 - 30) * 60 / 120 = 60.00.
-                dRate = (((decimal)p_TotalExportExportedItem - (decimal)this.m_OldExoirtedItemCount) * 60) / dcsncds;
+                dRate = (((decimal)p_TotalExportExportedItem - (decimal)this.m_OldExoirtedItemCount) * 60) / dElapsedSeconds;
                 dRate = Math.Round(dRate, 2);
             }
             catch (Exception exp)
