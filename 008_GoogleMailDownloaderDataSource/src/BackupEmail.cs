@@ -1392,7 +1392,6 @@ namespace  GoogleMailDownloaderDataSource
         public bool ConnectToImapServer(ref Imap imapClient, string Username, string Password)
         {
             bool _needsToReturn = false;
-            bool tempban = false;
            
             imapClient.Ssl = true;
             // Must run before Connect, otherwise the Chilkat component refuses to work.

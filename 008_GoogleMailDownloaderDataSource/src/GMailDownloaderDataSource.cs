@@ -722,7 +722,6 @@ namespace GoogleMailDownloaderDataSource
                     // messages with a group of 100 gives 2. The remainder is handled on the next
                     // pass of the while loop by the branch above.
                     int parts = remainingMessages / downloadGroupCount;
-                    int lnsd = ms.Count;
 
                     int i1 = 0;
                     int i2 = downloadGroupCount;

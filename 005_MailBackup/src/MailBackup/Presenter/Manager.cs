@@ -1189,7 +1189,6 @@ namespace MailBackup.Presenter
             string p_strUserName = string.Empty;
             string p_strDestPathUser = string.Empty;
             ExportType enmExportType = GetWriterType();
-            bool p_enmExportType = false;
             m_ObjViewDTO.m_ObjCurrentRecord.ExportType = (int)enmExportType;
             string l_strDestinationPath = string.Empty;
             try

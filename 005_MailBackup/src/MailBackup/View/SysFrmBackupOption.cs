@@ -430,9 +430,6 @@ namespace MailBackup.View
                 {
                     pnlFolder.SuspendLayout();
 
-                    Point xyz = new Point(0, 0);
-                    Point abc = new Point(100, 400);
-
                     advTreeView.Dock = DockStyle.Fill;
                     advTreeView.Visible = true;
                     advTreeView.CheckBoxImageChecked = ImgList.Images[3];
