@@ -19,9 +19,9 @@ namespace DataSourceCommon
         private bool m_boolISCalender;
         private bool m_boolRevisions;
         /// <summary>
-        /// Despite the prefix this holds an enum, with NONE meaning no output format selected.
+        /// The output format; NONE means that no output format is selected.
         /// </summary>
-        private OUTPUT_MAILSTORE_TYPE m_strEMLFormat;
+        private OUTPUT_MAILSTORE_TYPE m_enmOutputFormat;
         private string m_strDestinationFolderPathWithUser;
         private bool m_bDeleteAfterDownLoad;
         private DateTime m_dtStartDateTime;
@@ -63,8 +63,8 @@ namespace DataSourceCommon
 
         public OUTPUT_MAILSTORE_TYPE EMLFORMAT
         {
-            get { return m_strEMLFormat; }
-            set { m_strEMLFormat = value; }
+            get { return m_enmOutputFormat; }
+            set { m_enmOutputFormat = value; }
         }
 
 
@@ -125,7 +125,7 @@ namespace DataSourceCommon
             m_boolISDocument = false;
             m_boolISCalender = false;
             m_boolRevisions = false;
-            m_strEMLFormat = OUTPUT_MAILSTORE_TYPE.NONE;
+            m_enmOutputFormat = OUTPUT_MAILSTORE_TYPE.NONE;
             m_strDestinationFolderPathWithUser = string.Empty;
             m_bDeleteAfterDownLoad = false;
             m_dtStartDateTime = DateTime.Now;
@@ -137,7 +137,7 @@ namespace DataSourceCommon
             m_boolISDocument = p_boolISDocument;
             m_boolISCalender = p_boolISCalender;
             m_boolRevisions = p_boolISRivision;
-            m_strEMLFormat = p_strEMLFormat;
+            m_enmOutputFormat = p_strEMLFormat;
             // A null argument is stored as null, not as the empty string set above.
             m_strDestinationFolderPathWithUser = p_strDestinationFolderPathWithUser;
             // Start and end are stored unchecked, so nothing here ensures the start is not after

@@ -38,7 +38,7 @@ namespace GoogleMailDownloaderDataSource.Classes
 
         public static log4net.ILog m_objLogFile = log4net.LogManager.GetLogger("ErrorWarnings");
         public static ILog m_objAppLogFile = log4net.LogManager.GetLogger("AppLog");
-        private DataSourceCommon.OUTPUT_MAILSTORE_TYPE m_strOutputFormat = new OUTPUT_MAILSTORE_TYPE();
+        private DataSourceCommon.OUTPUT_MAILSTORE_TYPE m_enmOutputFormat = new OUTPUT_MAILSTORE_TYPE();
 
         string m_strMessage = String.Empty;
         string m_strUserName = String.Empty;
@@ -127,7 +127,7 @@ namespace GoogleMailDownloaderDataSource.Classes
         /// </summary>
         public BackupEmailProgress()
         {
-            m_strOutputFormat = new OUTPUT_MAILSTORE_TYPE();
+            m_enmOutputFormat = new OUTPUT_MAILSTORE_TYPE();
 
             m_strMessage = String.Empty;
             m_strUserName = String.Empty;
@@ -193,7 +193,7 @@ namespace GoogleMailDownloaderDataSource.Classes
         /// <param name="p_strPassword">String.Password</param>
         public BackupEmailProgress(String p_strUserName, String p_strPassword, int p_iport, bool SSL, bool HAB)
         {
-            m_strOutputFormat = new OUTPUT_MAILSTORE_TYPE();
+            m_enmOutputFormat = new OUTPUT_MAILSTORE_TYPE();
 
             m_strMessage = String.Empty;
             m_strUserName = String.Empty;
@@ -338,7 +338,7 @@ namespace GoogleMailDownloaderDataSource.Classes
 
             m_strErrorMessage = null;
             Imap _objClient = null;
-            m_strOutputFormat = sOutputFormat;
+            m_enmOutputFormat = sOutputFormat;
 
             // Cached for generateEMLPath, which replaces these characters in each folder segment.
             m_InvalidCharSet = System.IO.Path.GetInvalidFileNameChars();
@@ -1645,7 +1645,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                                             }
 
                                             objInputParams = new Events.WriterEvents.OnWriteEmailEntry(objChilkatEmail, outputEmailFileName,
-                                        m_strOutputFormat);
+                                        m_enmOutputFormat);
 
                                             objInputParams.EML_WRITE_DESTINATION_PATH = outputEmailFileName;
                                             objInputParams.OBJ_CHILKUT_MAIL = objChilkatEmail;
@@ -1656,7 +1656,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                                             // only the read event is raised. For other formats,
                                             // the read event follows only when the writer handler
                                             // returns true.
-                                            if (m_strOutputFormat == OUTPUT_MAILSTORE_TYPE.EML)
+                                            if (m_enmOutputFormat == OUTPUT_MAILSTORE_TYPE.EML)
                                             {
                                                 OnMailReadEvent(this, new OnMailReadEventArgs(p_strUserName, "imap.gmail.com", p_FolderNameToProces, outputEmailFileName,
                                                     objChilkatEmail, m_iPercentageWhole, Convert.ToString(m_dRate)));
@@ -1923,7 +1923,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                 
                 // Only EML output keeps the folder tree under the active directory. Other formats
                 // put every EML file directly in the active directory.
-                if (((OUTPUT_MAILSTORE_TYPE)m_strOutputFormat).Equals(OUTPUT_MAILSTORE_TYPE.EML))
+                if (m_enmOutputFormat.Equals(OUTPUT_MAILSTORE_TYPE.EML))
                 {
                     Year = email.EmailDate.Year;
                     m_strNewFileName = folderName;

@@ -24,7 +24,7 @@ namespace GMailBackup.Controlls
         bool m_boolISDocument;
         bool m_boolISCalender;
         bool m_boolISRevision;
-        OUTPUT_MAILSTORE_TYPE m_strEMLFormat;
+        OUTPUT_MAILSTORE_TYPE m_enmOutputFormat;
 
         ListDictionary m_objListDictionary;
         string m_objUserNameStrings;
@@ -72,8 +72,8 @@ namespace GMailBackup.Controlls
 
         public OUTPUT_MAILSTORE_TYPE EMLFORMAT
         {
-            get { return m_strEMLFormat; }
-            set { m_strEMLFormat = value; }
+            get { return m_enmOutputFormat; }
+            set { m_enmOutputFormat = value; }
         }
 
         public string DESTINATION_FOLDER_PATH
@@ -113,7 +113,7 @@ namespace GMailBackup.Controlls
             m_boolISDocument = false;
             m_boolISCalender = false;
             m_boolISRevision = false;
-            m_strEMLFormat = OUTPUT_MAILSTORE_TYPE.EML;
+            m_enmOutputFormat = OUTPUT_MAILSTORE_TYPE.EML;
 
             m_objListDictionary = null;
             m_objUserNameStrings = null;
@@ -145,7 +145,7 @@ namespace GMailBackup.Controlls
             m_boolISDocument = false;
             m_boolISCalender = false;
             m_boolISRevision = false;
-            m_strEMLFormat = OUTPUT_MAILSTORE_TYPE.EML;
+            m_enmOutputFormat = OUTPUT_MAILSTORE_TYPE.EML;
 
             m_objListDictionary = null;
             m_objUserNameStrings = null;

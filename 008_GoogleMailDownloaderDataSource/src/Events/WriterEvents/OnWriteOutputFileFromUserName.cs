@@ -10,7 +10,7 @@ namespace GoogleMailDownloaderDataSource.Events.WriterEvents
     {
         private string m_strFileName;
         private string m_strDestinationPath;
-        private OUTPUT_MAILSTORE_TYPE m_strOutPutFileType;
+        private OUTPUT_MAILSTORE_TYPE m_enmOutPutFileType;
 
         /// <summary>
         /// The defaults set first are always replaced by the arguments, so null values passed in
@@ -20,10 +20,10 @@ namespace GoogleMailDownloaderDataSource.Events.WriterEvents
         {
             m_strFileName = string.Empty;
             m_strDestinationPath = string.Empty;
-            m_strOutPutFileType = OUTPUT_MAILSTORE_TYPE.SUPPORT_FORMATS;
+            m_enmOutPutFileType = OUTPUT_MAILSTORE_TYPE.SUPPORT_FORMATS;
             m_strFileName = p_strFileName;
             m_strDestinationPath = p_strDestinationPath;
-            m_strOutPutFileType = p_strOutPutFileType;
+            m_enmOutPutFileType = p_strOutPutFileType;
         }
 
         public string FILE_NAME
@@ -40,8 +40,8 @@ namespace GoogleMailDownloaderDataSource.Events.WriterEvents
 
         public OUTPUT_MAILSTORE_TYPE OUTPUT_FILE_TYPE
         {
-            get { return m_strOutPutFileType; }
-            set { m_strOutPutFileType = value; }
+            get { return m_enmOutPutFileType; }
+            set { m_enmOutPutFileType = value; }
         }
     }
 }
