@@ -168,7 +168,7 @@ namespace GoogleMailDownloaderDataSource.Classes
         /// <param name="p_strDestinationPSTFolder">Strint. Path of destination of PST File</param>
         public BackupEmailProgress(String p_strUserName, String p_strPassword, 
             String p_strDestinationEMLFolder, String p_strDestinationPSTFolder) : 
-            this(p_strUserName, p_strPassword, 993, true, true)
+            this(p_strUserName, p_strPassword, GmailBackupEngineConstants.IMAP_SERVER_PORT, true, true)
         {
             try
             {
@@ -260,7 +260,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                 // backup leaves the read state on the server unchanged.
                 p_objClient = new Imap();
                 // The port and SSL are fixed here no matter what the constructor received.
-                p_objClient.Port = 993;
+                p_objClient.Port = GmailBackupEngineConstants.IMAP_SERVER_PORT;
                 p_objClient.Ssl = true;
                 boolDoneProcess = true;
                 p_objClient.PeekMode = true;

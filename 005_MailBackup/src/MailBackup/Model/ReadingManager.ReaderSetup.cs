@@ -290,10 +290,10 @@ namespace MailBackup.Model
             string errMsg = string.Empty;
             try
             {
-                // Code 5 stops the scan; unless the user stopped it on purpose it becomes a pause,
+                // UserAbort stops the scan; unless the user stopped it on purpose it becomes a pause,
                 // except in the demo version once 100 mails are counted, where IsPause is set to
                 // false.
-                if (m_iErrorCode == 5)
+                if (m_iErrorCode == (int)Constants.ErrorCode.UserAbort)
                 {
                     MessageConst.m_ExceptionLogger.LogError("ReadingManager", "ProcessAccErrorCode", "stopexplicitly", null);
                     if (!m_bStopExplicitly)
@@ -305,13 +305,14 @@ namespace MailBackup.Model
                     }
                 }
 
-                // Codes 0, 1 and 3 go down the reconnect path; only code 1 raises the disconnect
+                // NO_ERROR, NETWORK_NOT_AVAILABLE and CONNECTION_STATE_ERROR go down the reconnect path;
+                // only NETWORK_NOT_AVAILABLE raises the disconnect
                 // event and the network log entry.
-                if (m_iErrorCode == 1 || m_iErrorCode == 3 || m_iErrorCode == 0)
+                if (m_iErrorCode == (int)ErrorCode_Messages.NETWORK_NOT_AVAILABLE || m_iErrorCode == (int)ErrorCode_Messages.CONNECTION_STATE_ERROR || m_iErrorCode == (int)ErrorCode_Messages.NO_ERROR)
                 {
                     try
                     {
-                        if (OnStatus != null && m_iErrorCode == 1)
+                        if (OnStatus != null && m_iErrorCode == (int)ErrorCode_Messages.NETWORK_NOT_AVAILABLE)
                             OnStatus(Common.Common.DOWNLOAD_DISCONNECT);
                     }
                     catch (Exception ex)
@@ -319,12 +320,12 @@ namespace MailBackup.Model
                         MessageConst.m_ExceptionLogger.LogError("ReadingManager", "ProcessAccErrorCode", ex);
                     }
 
-                    if (m_iErrorCode == 1)
+                    if (m_iErrorCode == (int)ErrorCode_Messages.NETWORK_NOT_AVAILABLE)
                     {
                         MessageConst.m_ExceptionLogger.LogError("ReadingManager", "ProcessAccErrorCode", "NetworkNorAvaliable", null);
                     }
 
-                    if (m_iErrorCode == 5)
+                    if (m_iErrorCode == (int)Constants.ErrorCode.UserAbort)
                     {
                         Constants.IsPause = true;
                     }
@@ -349,9 +350,9 @@ namespace MailBackup.Model
                     }
                 }
 
-                // Code 4 is passed to OnLoginFailed with the user name; the check uses m_iErrorCode after any
+                // LOGIN_FAILED is passed to OnLoginFailed with the user name; the check uses m_iErrorCode after any
                 // update from the reconnect path above.
-                if (m_iErrorCode == 4)
+                if (m_iErrorCode == (int)ErrorCode_Messages.LOGIN_FAILED)
                 {
                     OnLoginFailed(p_strUserName);
                 }
@@ -397,8 +398,8 @@ namespace MailBackup.Model
                     }
                     else
                     {
-                        // Code 5 marks a stop, so waiting threads are not released in that case.
-                        if (m_iErrorCode != 5)
+                        // UserAbort marks a stop, so waiting threads are not released in that case.
+                        if (m_iErrorCode != (int)Constants.ErrorCode.UserAbort)
                         {
                             if (PauseManResetEve != null && !Constants.IsPause)
                             {
@@ -461,7 +462,7 @@ namespace MailBackup.Model
                     }
                     else
                     {
-                        if (m_iErrorCode != 5)
+                        if (m_iErrorCode != (int)Constants.ErrorCode.UserAbort)
                             OnStatus(Common.Common.DOWNLOAD_STARTED);
 
                         objCloudReader = GetReaderObject(p_UserName);
@@ -484,11 +485,11 @@ namespace MailBackup.Model
                         else
                             break;
 
-                        if (m_iErrorCode == 2)
+                        if (m_iErrorCode == (int)Constants.ErrorCode.TaskCompleted)
                         {
                             break;
                         }
-                        else if (OnStatus != null && m_iErrorCode == 1)
+                        else if (OnStatus != null && m_iErrorCode == (int)ErrorCode_Messages.NETWORK_NOT_AVAILABLE)
                         {
                             OnStatus(Common.Common.DOWNLOAD_DISCONNECT);
 
@@ -496,7 +497,7 @@ namespace MailBackup.Model
                         // Both conditions hold here only on an explicit stop, so the inner check
                         // on m_bStopExplicitly is always false and no event is raised before
                         // leaving the loop.
-                        if (m_bStopExplicitly && m_iErrorCode == 5)
+                        if (m_bStopExplicitly && m_iErrorCode == (int)Constants.ErrorCode.UserAbort)
                         {
                             if (OnStatus != null && !m_bStopExplicitly)
                                 OnStatus(Common.Common.DOWNLOAD_DISCONNECT);
@@ -613,7 +614,8 @@ namespace MailBackup.Model
         }
 
         /// <summary>
-        /// Codes 1 and 3 show as disconnected in the UI; every other code shows as started.
+        /// NETWORK_NOT_AVAILABLE and CONNECTION_STATE_ERROR show as disconnected in the UI; every other
+        /// code shows as started.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void f_Reader2Obj_eveSetLastErrorCode(int p_ErrorCode)
@@ -622,7 +624,7 @@ namespace MailBackup.Model
             {
                 if (OnStatus != null)
                 {
-                    if (p_ErrorCode == 1 || p_ErrorCode == 3)
+                    if (p_ErrorCode == (int)ErrorCode_Messages.NETWORK_NOT_AVAILABLE || p_ErrorCode == (int)ErrorCode_Messages.CONNECTION_STATE_ERROR)
                         OnStatus(Common.Common.DOWNLOAD_DISCONNECT);
                     else
                         OnStatus(Common.Common.DOWNLOAD_STARTED);

@@ -458,7 +458,7 @@ namespace MailBackup.Model
         internal string m_LastCalendarId = string.Empty;
         internal string m_LastContactId = string.Empty;
         internal string m_LastDocumentId = string.Empty;
-        internal int m_ExportType = 1;
+        internal int m_ExportType = (int)ExportType.EML;
         internal bool IsIncremental = false;
         internal bool m_bIsDeleteAfterDownload = false;
     }

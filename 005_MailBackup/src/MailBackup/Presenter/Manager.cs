@@ -11,6 +11,7 @@ using TORTEZA.Writer;
 using MailBackup.Common;
 using DataSourceCommon;
 using MailBackup.Model;
+using TORTEZA.Reader.Reader2.ICloudReader;
 
 namespace MailBackup.Presenter
 {
@@ -1068,7 +1069,7 @@ namespace MailBackup.Presenter
                                 if (Constants.IsDemoVersion && !(Constants.m_MailCount < 100))
                                 {
                                     if (OnDownloadFolder != null && !Constants.IsPause &&
-                                        !(iErrorCode == 1 || iErrorCode == 4))
+                                        !(iErrorCode == (int)ErrorCode_Messages.NETWORK_NOT_AVAILABLE || iErrorCode == (int)ErrorCode_Messages.LOGIN_FAILED))
                                         OnDownloadFolder();
                                     continue;
                                 }
@@ -1085,10 +1086,10 @@ namespace MailBackup.Presenter
                                         break;
                                 }
                                 iErrorCode = m_ObjReaderMang.GetLastErrorCode();
-                                // Error codes 1 and 4 are not counted as a finished folder; they
-                                // are only logged.
+                                // NETWORK_NOT_AVAILABLE and LOGIN_FAILED are not counted as a finished folder;
+                                // they are only logged.
                                 if (OnDownloadFolder != null && !Constants.IsPause &&
-                                    !(iErrorCode == 1 || iErrorCode == 4))
+                                    !(iErrorCode == (int)ErrorCode_Messages.NETWORK_NOT_AVAILABLE || iErrorCode == (int)ErrorCode_Messages.LOGIN_FAILED))
                                     OnDownloadFolder();
                                 else
                                     MessageConst.m_ExceptionLogger.LogError("Manager", "FolderwiseDownload::" + p_ObjItem.m_strFolderName + ":: ErroCode :: ", iErrorCode.ToString());
