@@ -994,7 +994,7 @@ namespace GoogleMailDownloaderDataSource
                 classInstance = ci.Invoke(null);
                 #endregion
 
-                result = (object)m.Invoke(classInstance, p_ParameterForMethod);
+                result = m.Invoke(classInstance, p_ParameterForMethod);
 
             }
             catch (Exception e)

@@ -513,7 +513,7 @@ namespace MidaTix
 	                    if (dt.Rows[0][curCol].GetType() == typeof(UInt64))
 	                        m_ActivationVO.OrderID = (UInt64)dt.Rows[0][curCol];
 	                    else
-	                        m_ActivationVO.OrderID = (UInt64)UInt64.Parse(dt.Rows[0][curCol].ToString());
+	                        m_ActivationVO.OrderID = UInt64.Parse(dt.Rows[0][curCol].ToString());
 	                }
             	}
             	catch (Exception Ex1)
@@ -529,7 +529,7 @@ namespace MidaTix
 	                    if (dt.Rows[0][curCol].GetType() == typeof(UInt64))
 	                        m_ActivationVO.ActivationCodeID = (UInt64)dt.Rows[0][curCol];
 	                    else
-	                        m_ActivationVO.ActivationCodeID = (UInt64)UInt64.Parse(dt.Rows[0][curCol].ToString());
+	                        m_ActivationVO.ActivationCodeID = UInt64.Parse(dt.Rows[0][curCol].ToString());
 	                }
             	}
             	catch (Exception Ex1)

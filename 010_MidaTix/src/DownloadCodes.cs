@@ -275,7 +275,7 @@ namespace MidaTix
             oDataSet = oDataAccessLayer.ReadRecord("tbl_order_download_code", fields, filter, null, DataAccessLayer.Order.None, sFooter);
             // Unlike the instance methods, this static method has no catch, so errors from the
             // data layer propagate to the caller.
-            oDataTable = (DataTable)oDataSet.Tables[0];
+            oDataTable = oDataSet.Tables[0];
             return oDataTable;
         } // end : GetDownloadCodes
 
@@ -678,7 +678,7 @@ namespace MidaTix
                 string filter = m_ObjDataAccessLayer.prepareFilter(fltrKeyFields, m_TableFieldTypes);
 
                 oDataSet = m_ObjDataAccessLayer.ReadRecord("tbl_order_download_code", fields, filter, null, DataAccessLayer.Order.None);
-                DataTable dt = (DataTable)oDataSet.Tables[0];
+                DataTable dt = oDataSet.Tables[0];
                 assignValuesToProperties(dt);
             }
             catch (Exception e)

@@ -544,7 +544,7 @@ namespace MidaTix
                         }
                         else
                         {
-                            m_DownloadVO.OrderID = (ulong)ulong.Parse(dt.Rows[0][column].ToString());
+                            m_DownloadVO.OrderID = ulong.Parse(dt.Rows[0][column].ToString());
                         }
                     }
                 }
@@ -566,7 +566,7 @@ namespace MidaTix
                         }
                         else
                         {
-                            m_DownloadVO.DownloadCodeID = (ulong)ulong.Parse(dt.Rows[0][column].ToString());
+                            m_DownloadVO.DownloadCodeID = ulong.Parse(dt.Rows[0][column].ToString());
                         }
                     }
                 }

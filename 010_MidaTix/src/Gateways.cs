@@ -98,7 +98,7 @@ namespace MidaTix
                         {
                             if (l_DataRow["GATEWAY_ID"] != DBNull.Value)
                             {
-                                ulong l_ID = (ulong)0;
+                                ulong l_ID = 0;
                                 // The column may come back as UInt64 or as another numeric type
                                 // depending on the database provider, so other types are parsed
                                 // from their text form. A negative or non-numeric value throws

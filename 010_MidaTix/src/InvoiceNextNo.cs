@@ -344,7 +344,7 @@ namespace MidaTix
                 // rows. An empty result makes Rows[0] throw in assignValuesToProperties, where the
                 // exception is logged.
                 oDataSet = m_ObjDataAccessLayer.ReadRecord("tbl_next_invoice_number", fields, filter, null, DataAccessLayer.Order.None);
-                DataTable dt = (DataTable)oDataSet.Tables[0];
+                DataTable dt = oDataSet.Tables[0];
                 assignValuesToProperties(dt);
             }
             catch (Exception e)

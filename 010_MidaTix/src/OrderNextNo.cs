@@ -79,7 +79,7 @@ namespace MidaTix
 
                 if (!Success)
                 {
-                    RecordCreated = m_ObjDataAccessLayer.CreateRecord("tbl_next_order_number", keyValuePair, (System.Collections.Specialized.ListDictionary)m_TableFieldTypes);
+                    RecordCreated = m_ObjDataAccessLayer.CreateRecord("tbl_next_order_number", keyValuePair, m_TableFieldTypes);
                 }
                 else
                 {

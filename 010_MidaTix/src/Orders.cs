@@ -142,7 +142,7 @@ namespace MidaTix
                 filters = new Filter[] { filter };
                 fields = new String[] { "ORDER_ID" };
 
-                dtOrders = (DataTable)GetOrders(filters, fields);
+                dtOrders = GetOrders(filters, fields);
 
                 if (dtOrders != null)
                 {

@@ -276,7 +276,7 @@ namespace MidaTix
                                 }
                                 else
                                 {
-                                    Id = (ulong)Convert.ToUInt64(dr["VERSION_ID"].ToString());
+                                    Id = Convert.ToUInt64(dr["VERSION_ID"].ToString());
                                 }
                                 Ids.Add(Id);
                             }
@@ -336,7 +336,7 @@ namespace MidaTix
                             }
                             else
                             {
-                                ID = (ulong)Convert.ToUInt64(dr["VERSION_ID"].ToString());
+                                ID = Convert.ToUInt64(dr["VERSION_ID"].ToString());
                             }
                         }
                     }
@@ -394,7 +394,7 @@ namespace MidaTix
                             }
                             else
                             {
-                                ID = (ulong)Convert.ToUInt64(dr["VERSION_ID"].ToString());
+                                ID = Convert.ToUInt64(dr["VERSION_ID"].ToString());
                             }
                         }
                     }
@@ -714,7 +714,7 @@ namespace MidaTix
                         }
                         else
                         {
-                            m_ProductVersionVO.ProdID = (ulong)Convert.ToUInt64(dt.Rows[0][ColumnName].ToString());
+                            m_ProductVersionVO.ProdID = Convert.ToUInt64(dt.Rows[0][ColumnName].ToString());
                         }
                     }
                 }

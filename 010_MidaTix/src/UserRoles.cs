@@ -238,7 +238,7 @@ namespace MidaTix
                 if (!Success)
                 {
                     UInt64 nextID = 0;
-                    RecordCreated = m_ObjDataAccessLayer.CreateRecord("tbl_roles", keyValuePair, (System.Collections.Specialized.ListDictionary)m_TableFieldTypes, ref nextID);
+                    RecordCreated = m_ObjDataAccessLayer.CreateRecord("tbl_roles", keyValuePair, m_TableFieldTypes, ref nextID);
                     // Set even when the insert fails, so RoleID can become 0.
                     m_UserRoleVO.RoleID = nextID;
                 }

@@ -324,7 +324,7 @@ namespace MidaTix
                 Filter objFilter2 = new Filter();
                 objFilter2.FieldName = "USER_ACTIVE";
                 objFilter2.Operator = Operator.Equal;
-                objFilter2.Value = (int)1;
+                objFilter2.Value = 1;
 
                 Filter[] objFilterArray = null;
                 objFilterArray = new Filter[] { objFilter, objFilter1, objFilter2 };
@@ -530,7 +530,7 @@ namespace MidaTix
                 Filter f6 = new Filter();
                 f6.FieldName = "USER_ROLE_ID";
                 f6.Operator = Operator.Equal;
-                f6.Value = (UInt64)m_UserVO.UserRoleID;
+                f6.Value = m_UserVO.UserRoleID;
 
                 Filter[] fltrArray = { f1, f2, f3, f4, f5, f6 };
 

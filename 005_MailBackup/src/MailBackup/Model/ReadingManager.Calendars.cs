@@ -52,7 +52,7 @@ namespace MailBackup.Model
                 if (cal_EventEntry.Creator != null)
                 {
                     // Only Creator is checked for null; the email is used as given.
-                    iCalEvent.Organizer = (IOrganizer)new Organizer("MailTo:" + cal_EventEntry.Creator.Email);
+                    iCalEvent.Organizer = new Organizer("MailTo:" + cal_EventEntry.Creator.Email);
                     objAppointmentItem.Organizer = cal_EventEntry.Creator.Email.ToString();
                 }
 

@@ -396,8 +396,7 @@ namespace MailBackup.Model
             {
                 String l_ObjUserName = m_ObjViewDTO.m_ObjCurrentRecord.UserName;
                 ICloudReader.ICloudReaderExtended l_ObjInfra = GetReaderObject(l_ObjUserName);
-                int l_iErrorCode = l_ObjInfra.GetLastErrorCode(out p_strErrorMessage);
-                return l_iErrorCode;
+                return l_ObjInfra.GetLastErrorCode(out p_strErrorMessage);
             }
             catch (Exception e)
             {

@@ -1301,7 +1301,7 @@ namespace MailBackup.Presenter
                         lock (m_HTUserIdNQue)
                         {
                             if (f_ObjQue.Count > 0)
-                                f_ItemObj = (object)f_ObjQue.Peek();
+                                f_ItemObj = f_ObjQue.Peek();
                         }
                         // On logout the queue is still written out, as the reader's saved state
                         // counts those mails as done.
