@@ -1117,8 +1117,15 @@ namespace PrinoVex.Archiving.Engine
                 //## Drop
                 strQuery = "DROP INDEX EmailIndex; ";
                 icommand = getCommand(strQuery.ToString(), conn);
-                try { icommand.ExecuteNonQuery(); }
-                catch (Exception exDrop) { m_objLogFile.Debug(" DataAccessLayer    ->  IndexQuery    ->  " + exDrop.Message); }
+                // A missing index (a new database) only skips the drop.
+                try
+                {
+                    icommand.ExecuteNonQuery();
+                }
+                catch (Exception exDrop)
+                {
+                    m_objLogFile.Debug(" DataAccessLayer    ->  IndexQuery    ->  " + exDrop.Message);
+                }
 
                 //## Index
                 strQuery = "CREATE INDEX [EmailIndex] ON [Email] ([EmailID],[ReceivedTime])";
