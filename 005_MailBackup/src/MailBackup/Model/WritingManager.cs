@@ -77,7 +77,6 @@ namespace MailBackup.Model
             string strPath = string.Empty;
             string strWriterDllPath = string.Empty;
             Constants.IsAspose = false;
-            IWriter m_objWriter = null;
             try
             {
                 this.m_ExportType = p_ExportType;
