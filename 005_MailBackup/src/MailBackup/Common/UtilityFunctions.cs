@@ -137,7 +137,7 @@ namespace MailBackup.Common
         }
         #endregion 
 
-        internal static string CsvField(string value)
+        private static string CsvField(string value)
         {
             return "\"" + (value ?? "").Replace("\"", "\"\"") + "\"";
         }

@@ -248,35 +248,12 @@ namespace MailBackup.Model
 
                 #region CheckInternetConnection
                     /// <summary>
-                    /// Appends one row to DocumentsError.csv in the backup destination, writing the
-                    /// header only when the file is new. The header names three columns, but each
-                    /// row has five: user, document, reason, folder and uid. Values are quoted, so a
-                    /// comma inside a name stays within its column. If writing throws, the writer
-                    /// is not closed.
+                    /// Appends one row to DocumentsError.csv in the backup destination, through
+                    /// UtilityFunctions.writeToFile.
                     /// </summary>
                     internal void writeToFile(string UserName, string DocumentName, string reason,string p_FolerName,string Uid)
                     {
-                        TextWriter tw = null;
-                        string resultsFile = null;
-                        try
-                        {
-                            resultsFile = m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_strDestPath;
-                            resultsFile += "\\DocumentsError.csv";
-                            if (!File.Exists(resultsFile))
-                            {
-                                tw = new StreamWriter(resultsFile);
-                                tw.WriteLine("UserName,Document Name,Reason");
-                            }
-                            else
-                                tw = new StreamWriter(resultsFile, true);
-                            tw.WriteLine(UtilityFunctions.CsvField(UserName) + "," + UtilityFunctions.CsvField(DocumentName) + "," + UtilityFunctions.CsvField(reason) + "," + UtilityFunctions.CsvField(p_FolerName) + "," + UtilityFunctions.CsvField(Uid));
-
-                            tw.Close(); tw = null;
-                        }
-                        catch (Exception ex)
-                        {
-                            MessageConst.m_ExceptionLogger.LogError("ReadingManager", "writeToFile", ex);
-                        }
+                        UtilityFunctions.writeToFile(UserName, DocumentName, reason, p_FolerName, Uid, m_ObjViewDTO.m_ObjSysFrmBackupOptionDTO.m_strDestPath);
                     }
 
                     /// <summary>
