@@ -126,13 +126,8 @@ namespace MailBackup.Common
                     else
                         m_keyValueCollection[keyName].Value = value;
 
-                    //AppSetting Username Section
-                    if (keyName == "Username" && config.AppSettings.Settings["Username"] == null)
-                        foreach (GmailBackup.Data.Configuration.ApplicationSettingElement element in appSettingSet.ConnectionManager)
-                            if (element.Key == "Username")
-                                element.Value = value;
-
-                    if (keyName != "Username" && keyName != "AppLanguage")
+                    //AppSetting Username Section (when appSettings has no Username), and every key but AppLanguage
+                    if ((keyName == "Username" && config.AppSettings.Settings["Username"] == null) || (keyName != "Username" && keyName != "AppLanguage"))
                         foreach (GmailBackup.Data.Configuration.ApplicationSettingElement element in appSettingSet.ConnectionManager)
                             if (element.Key == keyName)
                                 element.Value = value;
