@@ -54,10 +54,11 @@ namespace UnitTests
             l_Options.m_bisEmailSelect = l_Options.m_bisCalendarSelect = l_Options.m_bisContactSelect = l_Options.m_bisDocSelect = true;
             SysFrmBackupOption l_View = new SysFrmBackupOption(m_Navigator, m_ViewDTO, m_Manager);
             ((ComboBox)typeof(SysFrmBackupOption).GetField("cmbSelect_EmailFormat", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(l_View)).SelectedIndex = p_Format;
-            p_Options?.Invoke(l_Options);
             l_Options.m_strDestPath = m_Dest;
+            p_Options?.Invoke(l_Options);
+            string l_Dest = l_Options.m_strDestPath;
             l_Options.m_DtToDate = l_Options.m_DtStartDownloadTime = DateTime.Now;
-            Directory.CreateDirectory(m_Dest);
+            Directory.CreateDirectory(l_Dest);
             new SysFrmBackupOptionPresenter(null, null, m_ViewDTO, m_Manager).InsertFolderIdInDataBase();
             Constants.IsDemoVersion = true;
             Constants.IsComplete = Constants.IsLogOut = false;
@@ -67,7 +68,7 @@ namespace UnitTests
             Task l_Start = Task.Run(() => m_Manager.ScanFolderList(l_Options.m_LstSelectedFolders, m_ViewDTO));
             Assert.True(l_Done.WaitOne(240000), "backup did not complete");
             Assert.True(l_Start.Wait(30000));
-            return Path.Combine(m_Dest, "testuser@gmail.com");
+            return Path.Combine(l_Dest, "testuser@gmail.com");
         }
 
         /// <summary>A file the stand-in makes at run time: byte i is i mod 251.</summary>
@@ -115,6 +116,14 @@ namespace UnitTests
             foreach (string l_Line in new[] { "ORGANIZER:MailTo:testuser@gmail.com", "ATTENDEE:mailto:alice@example.com", "ATTENDEE:mailto:bob@example.org", "LOCATION:Room 1" })
                 Assert.Contains(l_Line, l_Ics);
             Assert.Contains("SUMMARY:Project review", File.ReadAllText(Path.Combine(l_User, "Calendars", "Work.ics")));
+        }
+
+        [Fact]
+        public void IcsFormat_UnderADestinationTooLongForTheTitles_SavesEachCalendarUnderANumberedFixedName()
+        {
+            string l_User = Backup(6, o => o.m_strDestPath = Path.Combine(m_Dest, new string('d', 200)));
+            string[] l_Files = Directory.GetFiles(Path.Combine(l_User, "Calendars"), "*.ics").Select(Path.GetFileName).OrderBy(n => n).ToArray();
+            Assert.Equal(new[] { "cal_Big_path.ics", "cal_Big_path_1.ics" }, l_Files);
         }
 
         [Fact]

@@ -90,6 +90,7 @@ namespace MailBackup.Model
 
                 objAppointmentItem.NetShowURL = new Uri(cal_EventEntry.HtmlLink).ToString();
 
+                objAppointmentItem.RequiredAttendees = null;
                 if (cal_EventEntry.Attendees != null && cal_EventEntry.Attendees.Count > 0)
                 {
                     AttendeeList = cal_EventEntry.Attendees;
@@ -433,6 +434,14 @@ namespace MailBackup.Model
                                                 {
                                                     var query = calService.Events.List(cal.Id);
                                                     var request = query.Execute();
+                                                    // The events of later result pages are added to the first page's.
+                                                    for (var page = request; page.NextPageToken != null; )
+                                                    {
+                                                        query.PageToken = page.NextPageToken;
+                                                        page = query.Execute();
+                                                        foreach (var pageEvent in page.Items)
+                                                            request.Items.Add(pageEvent);
+                                                    }
                                                     // One iCalendar per Google calendar, so each
                                                     // calendar becomes one file.
                                                     iCalendar iCal = new iCalendar();
@@ -751,7 +760,8 @@ namespace MailBackup.Model
                 }
 
                 // Suffixes pile up on each clash: "Work" becomes "Work_0", then "Work_0_1", and so
-                // on until the path is free.
+                // on until the path is free. The fixed name takes the counter as well, so
+                // "cal_Big_path.ics" becomes "cal_Big_path_1.ics", then "cal_Big_path_2.ics".
                 while (System.IO.File.Exists(strDestPath))
                 {
                     strFileName += "_" + nCalenderFileNameCounter++.ToString();
@@ -765,12 +775,12 @@ namespace MailBackup.Model
                     }
                     else
                     {
-                        strDestPath = strPath + "\\" + "cal_Big_path.ics";
+                        strDestPath = strPath + "\\" + "cal_Big_path_" + nCalenderFileNameCounter.ToString() + ".ics";
                     }
 
                     if (strDestPath.Length > 244)
                     {
-                        strDestPath = strPath + "\\" + "cal_Big_path.ics";
+                        strDestPath = strPath + "\\" + "cal_Big_path_" + nCalenderFileNameCounter.ToString() + ".ics";
                     }
                 }
 

@@ -35,13 +35,17 @@ namespace Google.Apis.Calendar.v3
                 m_CalendarId = p_CalendarId;
             }
 
+            public string PageToken { get; set; }
+
+            /// <summary>One page of 250 events, the API's default page size; the token is the next page's first index.</summary>
             public Events Execute()
             {
                 string strPath = m_Service.CalendarFile(m_CalendarId);
                 List<GEvent> lstEvents = new List<GEvent>();
                 foreach (iCalendar objCalendar in iCalendar.LoadFromFile(strPath))
                     lstEvents.AddRange(objCalendar.Events.Select(e => ToGoogle(e, strPath)));
-                return new Events { Summary = m_CalendarId, Items = lstEvents };
+                int iStart = string.IsNullOrEmpty(PageToken) ? 0 : int.Parse(PageToken), iEnd = iStart + 250;
+                return new Events { Summary = m_CalendarId, Items = lstEvents.Skip(iStart).Take(250).ToList(), NextPageToken = iEnd < lstEvents.Count ? iEnd.ToString() : null };
             }
         }
 

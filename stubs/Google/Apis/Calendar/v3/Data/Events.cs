@@ -7,5 +7,6 @@ namespace Google.Apis.Calendar.v3.Data
     {
         public string Summary { get; set; }
         public IList<Event> Items { get; set; }
+        public string NextPageToken { get; set; }
     }
 }
