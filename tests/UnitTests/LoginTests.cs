@@ -61,6 +61,13 @@ namespace UnitTests
         }
 
         [Fact]
+        public void MalformedAddress_SendsNoLogin_AndShowsTheConnectionError()
+        {
+            Assert.False(Login("test..user@gmail.com", "Passw0rd1", false));
+            Assert.Equal(Common.MESSAGE_UNABLE_TO_CONNECT, Error);
+        }
+
+        [Fact]
         public void EmptyFieldOrOtherDomain_IsRefusedBeforeConnecting()
         {
             Assert.False(Login("testuser@gmail.com", "", false));

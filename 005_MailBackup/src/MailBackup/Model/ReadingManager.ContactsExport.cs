@@ -82,13 +82,20 @@ namespace MailBackup.Model
                             // this list stays null on every Person and its section below is
                             // skipped.
                             connectionsRequest.PersonFields = "Addresses,AgeRanges,Biographies,BraggingRights,CalendarUrls,Events,ExternalIds,ImClients,Locales,Locations,Memberships,Metadata,MiscKeywords,Birthdays,Genders,Occupations,Organizations,Relations,Photos,Residences,Urls,names,Nicknames,emailAddresses,PhoneNumbers,RelationshipStatuses,RelationshipInterests";
-                            // One page of up to 1000 connections is fetched. No next-page token is
-                            // read, so a larger address book is cut to this first page.
+                            // Pages of up to 1000 connections are fetched until no next-page token
+                            // is left; later pages are added to the first page's connections.
                             connectionsRequest.PageSize = 1000;
 
                             var connectionsResponse = connectionsRequest.Execute();
 
                             IList<Person> connections = connectionsResponse.Connections;
+                            while (connectionsResponse.NextPageToken != null)
+                            {
+                                connectionsRequest.PageToken = connectionsResponse.NextPageToken;
+                                connectionsResponse = connectionsRequest.Execute();
+                                foreach (Person nextPerson in connectionsResponse.Connections)
+                                    connections.Add(nextPerson);
+                            }
 
                             List<string> mailList = null;
 
@@ -98,7 +105,7 @@ namespace MailBackup.Model
                             {
                                 DataTable Insert_Contact_Dt = CreateDataTable();
                                 var total = connections.Count();
-                                // The total is set from the fetched page before the loop, so
+                                // The total is set from the fetched pages before the loop, so
                                 // progress can be shown against it.
                                 m_TotalContacts = total;
                                 foreach (var objPerson in connections)

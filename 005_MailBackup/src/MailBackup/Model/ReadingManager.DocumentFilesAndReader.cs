@@ -597,10 +597,9 @@ namespace MailBackup.Model
                                 // then written and the loop exits.
                                 if (fileLength <= largeFilesLimit)
                                 {
-                                    // The cast to int limits this clamp to files whose size fits
-                                    // in an int. fileLength is nullable, so the comparison above
-                                    // is false when the size is unknown.
-                                    largeFilesLimit = (int)fileLength.Value;
+                                    // fileLength is nullable, so the comparison above is false
+                                    // when the size is unknown.
+                                    largeFilesLimit = fileLength.Value;
                                     isL = false;
                                 }
                             }

@@ -1266,7 +1266,7 @@ namespace MailBackup.Model
                             {
                                 attachmentSubPath = objMail.Subject;
                             }
-                            attachmentSubPath = attachmentSubPath.Replace(":", "_").Replace('\\', '_');
+                            attachmentSubPath = GetAttachmentFileName(attachmentSubPath.Replace(":", "_").Replace('\\', '_'));
                             attachmentDestinationPath = attachmentPath + "\\" + attachmentSubPath;
                             string attachmentPathLocation = "";
                             if (objMail.Attachments != null)

@@ -849,7 +849,7 @@ namespace MailBackup.Presenter
             try
             {
                 Constants.UserName = Username;
-                string Responce = null;
+                string Responce = string.Empty;
                 Int32 port = Convert.ToInt32(AppSettings.PortNumber);
                 TcpClientObj = new TcpClient(AppSettings.ImapServerName, port);
                 TcpClientObj.ReceiveTimeout = 120000;

@@ -42,13 +42,15 @@ namespace Google.Apis.PeopleService.v1
                 public string AccessToken { get; set; }
                 public string PersonFields { get; set; }
                 public int? PageSize { get; set; }
+                public string PageToken { get; set; }
 
-                /// <summary>The first page of the contacts (all fields the stand-in knows, whatever PersonFields asks).</summary>
+                /// <summary>One page of the contacts (all fields the stand-in knows, whatever PersonFields asks); the token is the next page's first index.</summary>
                 public ListConnectionsResponse Execute()
                 {
                     string strFolder = m_Service.AccountFolder(AccessToken);
                     List<Person> lstPeople = VCards.Read(strFolder).Select(c => ToPerson(strFolder, c.Key, c.Value)).ToList();
-                    return new ListConnectionsResponse { Connections = lstPeople.Take(PageSize ?? 100).ToList() };
+                    int iStart = string.IsNullOrEmpty(PageToken) ? 0 : int.Parse(PageToken), iEnd = iStart + (PageSize ?? 100);
+                    return new ListConnectionsResponse { Connections = lstPeople.Skip(iStart).Take(PageSize ?? 100).ToList(), NextPageToken = iEnd < lstPeople.Count ? iEnd.ToString() : null };
                 }
             }
         }

@@ -6,6 +6,7 @@ namespace Google.Apis.PeopleService.v1.Data
     public class ListConnectionsResponse
     {
         public IList<Person> Connections { get; set; }
+        public string NextPageToken { get; set; }
     }
 
     public class ContactGroup
