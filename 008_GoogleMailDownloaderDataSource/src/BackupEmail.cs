@@ -975,19 +975,24 @@ namespace  GoogleMailDownloaderDataSource
             {
                 while (remainingMessages > 0)
                 {
-                    // Counts groups of 50 but each group below takes 101 ids, indices 0 to 100.
-                    // With 120 ids: 2 parts, totalParts 3, PercentageFolder 33.
-                    int No0fparts = remainingMessages / 50;
+                    // Counts whole groups of 100 ids. With 120 ids: 1 part, totalParts 2,
+                    // PercentageFolder 50.
+                    int No0fparts = remainingMessages / 100;
                     totalParts = No0fparts + 1;
                     PercentageFolder = (100 / totalParts);
                     m_strMessage = "Downloading.";
 
                     int perfolder = 0;
-                    // Fewer than 50 remain, so the whole set is fetched at once and
-                    // remainingMessages becomes 0.
+                    // Fewer than 100 remain, so they are fetched at once and remainingMessages
+                    // becomes 0. With 120 ids these are the ids 100 to 119.
                     if (No0fparts == 0)
                     {
-                        emailBundle = impClient.FetchHeaders(ms);
+                        MessageSet msRest = new MessageSet();
+                        for (int i = TotalMessagesCount - remainingMessages; i < TotalMessagesCount; i++)
+                        {
+                            msRest.InsertId(ms.GetId(i));
+                        }
+                        emailBundle = impClient.FetchHeaders(msRest);
 
                         if (emailBundle == null)
                         {
@@ -1000,6 +1005,10 @@ namespace  GoogleMailDownloaderDataSource
                             {
                                 perfolder = (100 * (i + 1) / emailBundle.MessageCount);
                                 Email mail = emailBundle.GetEmail(i);
+                                if (this.OnMailReadEvent != null)
+                                {
+                                    this.OnMailReadEvent(this, new OnMailReadEventArgs(UName, "imap.gmail.com", fName, m_strNewPath, mail, perfolder, null));
+                                }
                             }
                             catch (Exception ex)
                             {
@@ -1014,15 +1023,14 @@ namespace  GoogleMailDownloaderDataSource
                     else
                     {
                         int OverAllCounter = 0;
+                        // Each part reads the next 100 ids: 0 to 99, then 100 to 199, and so on.
+                        int startIndex = 0;
+                        int endIndex = 100;
                         for (int PartNo = 1; PartNo <= No0fparts; PartNo++)
                         {
-                            // startIndex and endIndex reset each part, so every part reads the
-                            // same ids 0 to 100. A set smaller than 101 ids makes GetId fail.
-                            int startIndex = 0;
-                            int endIndex = 100;
                             MessageSet ms100 = new MessageSet();
 
-                            for (int i = startIndex; i <= endIndex; i++)
+                            for (int i = startIndex; i < endIndex; i++)
                             {
                                 int count = ms.GetId(i);
                                 ms100.InsertId(count);
@@ -1044,6 +1052,7 @@ namespace  GoogleMailDownloaderDataSource
                                 if (this.OnMailReadEvent != null)
                                 {
                                     OverAllCounter += 1;
+                                    this.OnMailReadEvent(this, new OnMailReadEventArgs(UName, "imap.gmail.com", fName, m_strNewPath, mail, perfolder, null));
                                 }
                             }
 

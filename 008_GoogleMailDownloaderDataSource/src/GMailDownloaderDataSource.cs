@@ -304,7 +304,7 @@ namespace GoogleMailDownloaderDataSource
                             if ((messageSet.Count != 0) && (messageSet != null))
                             {
                                 // When headerandbody is false only headers are fetched, and
-                                // nothing is written to disk.
+                                // each is handed on through OnMailReadEvent.
                                 if (!headerandbody)
                                 {
                                     retrieveHeaders(messageSet, imapClientTemp, FolderName);
@@ -951,13 +951,12 @@ namespace GoogleMailDownloaderDataSource
                 while (remainingMessages > 0)
                 {
 
-                    // The group size of 50 here does not match the stride of 100 used further
-                    // down.
-                    int parts = remainingMessages / 50;
+                    // Whole groups of 100 messages.
+                    int parts = remainingMessages / 100;
                     //totalParts is the total number of sets that is generated for messages retrieved.
                     totalParts = parts + 1;
                     // totalParts is at least 1, so this division is safe. For example, 120
-                    // messages give parts 2, totalParts 3, and a folder percentage of 33.
+                    // messages give parts 1, totalParts 2, and a folder percentage of 50.
                     PercentageFolder = (100 / totalParts);
                     Message = "Downloading.";
 
@@ -967,9 +966,15 @@ namespace GoogleMailDownloaderDataSource
                     int p = 0;
 
 
+                    // The messages left after the whole groups, e.g. positions 100 to 119 of 120.
                     if (parts == 0)
                     {
-                        emailHeader = impClient.FetchHeaders(ms);
+                        Chilkat.MessageSet messageSet = new Chilkat.MessageSet();
+                        for (int i = fetchIndex - remainingMessages; i < fetchIndex; i++)
+                        {
+                            messageSet.InsertId(ms.GetId(i));
+                        }
+                        emailHeader = impClient.FetchHeaders(messageSet);
 
                         if (emailHeader == null)
                         {
@@ -983,6 +988,10 @@ namespace GoogleMailDownloaderDataSource
                             {
                                 p = (100 * (m + 1)) / emailHeader.MessageCount;
                                 Email email = emailHeader.GetEmail(m);
+                                if (OnMailReadEvent != null)
+                                {
+                                    OnMailReadEvent(this, new OnMailReadEventArgs(UName, "imap.gmail.com", fName, newPath, email, p, null));
+                                }
                             }
                             catch (Exception ex)
                             {
@@ -1001,17 +1010,14 @@ namespace GoogleMailDownloaderDataSource
                     else
                     {
                         int divider = 0;
-                        
+                        // Each group reads the next 100 positions: 0 to 99, then 100 to 199.
+                        int start_i = 0;
+                        int end_i = 100;
                         for (int j = 1; j <= parts; j++)
                         {
-                            // start_i and end_i are reset on every pass, so each group re-reads
-                            // positions 0 to 100, which is 101 IDs, and throws when ms holds fewer
-                            // than 101 messages.
-                            int start_i = 0;
-                            int end_i = 100;
                             Chilkat.MessageSet messageSet = new Chilkat.MessageSet();
 
-                            for (int i = start_i; i <= end_i; i++)
+                            for (int i = start_i; i < end_i; i++)
                             {
                                 int msgID = ms.GetId(i);
                                 messageSet.InsertId(msgID);
@@ -1030,6 +1036,7 @@ namespace GoogleMailDownloaderDataSource
                                 if (OnMailReadEvent != null)
                                 {
                                     divider = divider + 1;
+                                    OnMailReadEvent(this, new OnMailReadEventArgs(UName, "imap.gmail.com", fName, newPath, email, p, null));
                                 }
 
                             }
@@ -1048,7 +1055,7 @@ namespace GoogleMailDownloaderDataSource
 
                     }
 
-                    // lns is set as if whole groups of 100 had been consumed. For example, 250
+                    // lns counts the messages the whole groups of 100 took. For example, 250
                     // messages give 250 - 200 = 50 left for the next pass.
                     remainingMessages = fetchIndex - lns;
                     lns = remainingMessages;

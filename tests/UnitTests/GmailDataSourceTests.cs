@@ -164,6 +164,22 @@ namespace UnitTests
         }
 
         [Fact]
+        public void HeaderOnlyBackupHandsOnEveryHeaderOnce()
+        {
+            // Archive's 120 mails: one group of 100, then the 20 left.
+            List<string> l_Email = new List<string>(), l_Source = new List<string>();
+            BackupEmail l_Engine = new BackupEmail("user1@example-apps.com", "Passw0rd1", 993, true, false, m_Dest);
+            l_Engine.OnMailReadEvent += (s, e) => { if (e.FolderName == "Archive") l_Email.Add(e.EmailCLS.Subject); };
+            Assert.True(l_Engine.Start(new DateTime(2000, 1, 1), DateTime.Now, false, "", 50, "ALL"));
+            GMailDownloaderDataSource l_DataSource = new GMailDownloaderDataSource(new ClsSourceCredentials("", "user1@example-apps.com", "Passw0rd1", 993, true, true, m_Dest, null));
+            l_DataSource.OnMailReadEvent += (s, e) => { if (e.FolderName == "Archive") l_Source.Add(e.EmailCLS.Subject); };
+            Assert.True(l_DataSource.Start(new DateTime(2000, 1, 1), DateTime.Now, false, "", 50, "ALL"));
+            string[] l_Archive = Enumerable.Range(1, 120).Select(i => "Archived message " + i.ToString("000")).ToArray();
+            Assert.Equal(l_Archive, l_Email.OrderBy(s => s));
+            Assert.Equal(l_Archive, l_Source.OrderBy(s => s));
+        }
+
+        [Fact]
         public void ConnectionFailureSaysWhatItIs()
         {
             GMailDownloaderDataSource l_Source = new GMailDownloaderDataSource(new ClsSourceCredentials("", "user1@example-apps.com", "Passw0rd1", 993, true, true, m_Dest, null));

@@ -1200,17 +1200,23 @@ namespace GoogleMailDownloaderDataSource.Classes
                 m_objAppLogFile.Error("BackupEmailProgress -->IterateHeaders() Method started.");
                 while (intRemainingCount > 0)
                 {
-                    // In header mode a chunk is 50 messages.
-                    int limit = intRemainingCount / 50;
+                    // In header mode a chunk is 100 messages.
+                    int limit = intRemainingCount / 100;
                     m_intTotalParts = limit + 1;
                     m_iPercentageFolder = 100 / m_intTotalParts;
                     m_strMessage = "Downloading.";
                     int counter;
                     int prevCounter = 0;
                     bool boolIsMailSaved;
+                    // The messages left after the whole chunks, e.g. positions 100 to 119 of 120.
                     if (limit == 0)
                     {
-                        bundles = impClient.FetchHeaders(ms);
+                        Chilkat.MessageSet tempMsgSet = new Chilkat.MessageSet();
+                        for (int i1 = intTotalCount - intRemainingCount; i1 < intTotalCount; i1++)
+                        {
+                            tempMsgSet.InsertId(ms.GetId(i1));
+                        }
+                        bundles = impClient.FetchHeaders(tempMsgSet);
                         if (bundles == null)
                         {
                             return boolNetworkIssue;
@@ -1218,7 +1224,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                         boolIsMailSaved = SaveEmlFromMSet(impClient, bundles, fName, UName, PassWord, ms);
                         if (boolIsMailSaved)
                         {
-                            CopyMailsToTrash(ms, impClient);
+                            CopyMailsToTrash(tempMsgSet, impClient);
                         }
                         if (!Util.IsFullVersion())
                         {
@@ -1239,12 +1245,11 @@ namespace GoogleMailDownloaderDataSource.Classes
                         int prev = 0;
                         int prqt = 100;
 
+                        // Each chunk takes the next 100 positions: 0 to 99, then 100 to 199.
                         for (i = 1; i <= limit; i++)
                         {
-                            prev = 0;
-                            prqt = 100;
                             Chilkat.MessageSet tempMsgSet = new Chilkat.MessageSet();
-                            for (int i1 = prev; i1 <= prqt; i1++)
+                            for (int i1 = prev; i1 < prqt; i1++)
                             {
                                 int junk = ms.GetId(i1);
                                 tempMsgSet.InsertId(junk);
@@ -1257,7 +1262,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                             boolIsMailSaved = SaveEmlFromMSet(impClient, bundles, fName, UName, PassWord, ms);
                             if (boolIsMailSaved)
                             {
-                                CopyMailsToTrash(ms, impClient);
+                                CopyMailsToTrash(tempMsgSet, impClient);
                             }
                             if (!Util.IsFullVersion())
                             {
