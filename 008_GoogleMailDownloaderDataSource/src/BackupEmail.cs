@@ -583,9 +583,9 @@ namespace  GoogleMailDownloaderDataSource
                             loopsthrough++;  // Added as we had download interruptions
 
 
-                            // An empty full-message bundle is treated as a dropped connection. The
-                            // pause is 20 seconds before each retry.
-                            if (bundlealt.MessageCount == 0)
+                            // A failed (null) or empty full-message bundle is treated as a dropped
+                            // connection. The pause is 20 seconds before each retry.
+                            if (bundlealt == null || bundlealt.MessageCount == 0)
                             {
 
                                 Thread.Sleep(20000);
@@ -822,10 +822,10 @@ namespace  GoogleMailDownloaderDataSource
                         bundlealt = impClient.FetchBundle(ms50);
 
                         int retryCounter = 0;
-                        // Here the retry watches the header bundle rather than the message bundle.
-                        // On the third empty fetch the global stop flag is set and true is
-                        // returned.
-                        while (bundle.MessageCount == 0)
+                        // Here the retry watches the header bundle, and either bundle failing
+                        // (null). On the third failed fetch the global stop flag is set and true
+                        // is returned.
+                        while (bundle == null || bundlealt == null || bundle.MessageCount == 0)
                         {
                             retryCounter++;
                             if (retryCounter >= 3)

@@ -590,10 +590,11 @@ namespace GoogleMailDownloaderDataSource
                         emailBundle = impClient.FetchBundle(messageSet);
 
                         int fetchRetries = 0;
-                        // An empty header fetch is treated as a dropped connection. The code waits
-                        // 20 s, reconnects and fetches again. After 3 attempts it sets the shared
-                        // stop flag and returns true, which halts every other download as well.
-                        while (emailHeader.MessageCount == 0)
+                        // A failed (null) or empty header fetch, or a failed message fetch, is
+                        // treated as a dropped connection. The code waits 20 s, reconnects and
+                        // fetches again. After 3 attempts it sets the shared stop flag and returns
+                        // true, which halts every other download as well.
+                        while (emailHeader == null || emailBundle == null || emailHeader.MessageCount == 0)
                         {
                             fetchRetries++;
                             if (fetchRetries >= 3)
@@ -769,9 +770,10 @@ namespace GoogleMailDownloaderDataSource
                             i2 = i2 + downloadGroupCount;
                             ss = ss + 1;
 
-                            // On an empty bundle the first two retries step the window back,
-                            // repeat the same batch with j reduced by one, and reconnect.
-                            if (emailBundle.MessageCount == 0)
+                            // On a failed (null) or empty bundle the first two retries step the
+                            // window back, repeat the same batch with j reduced by one, and
+                            // reconnect.
+                            if (emailBundle == null || emailBundle.MessageCount == 0)
                             {
                                 Thread.Sleep(20000);
                                 ms1 = ms1 + 1;

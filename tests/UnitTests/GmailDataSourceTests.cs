@@ -180,6 +180,21 @@ namespace UnitTests
         }
 
         [Fact]
+        public void FailedFetchEndsInNetworkInterrupt()
+        {
+            // A client with no folder selected: every fetch fails (null), as on a dropped connection.
+            BackupEmailProgress l_Progress = new BackupEmailProgress("user1@example-apps.com", "Passw0rd1", m_Dest, m_Dest);
+            List<string> l_Paths = new List<string>();
+            l_Progress.OnMailReadEvent += (s, e) => l_Paths.Add(e.FolderPath);
+            Chilkat.MessageSet l_Set = new Chilkat.MessageSet();
+            l_Set.InsertId(1);
+            Thread l_Run = new Thread(() => l_Progress.IterateMails(l_Set, "INBOX", new Chilkat.Imap { Port = 993, Ssl = true }, "user1@example-apps.com", "Passw0rd1")) { IsBackground = true };
+            l_Run.Start();
+            Assert.True(l_Run.Join(60000));
+            Assert.Contains("NetworkInterrupt", l_Paths);
+        }
+
+        [Fact]
         public void ConnectionFailureSaysWhatItIs()
         {
             GMailDownloaderDataSource l_Source = new GMailDownloaderDataSource(new ClsSourceCredentials("", "user1@example-apps.com", "Passw0rd1", 993, true, true, m_Dest, null));

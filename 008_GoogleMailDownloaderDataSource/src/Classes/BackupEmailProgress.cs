@@ -945,8 +945,8 @@ namespace GoogleMailDownloaderDataSource.Classes
                                 headerBundle = p_ImpClient.FetchHeaders(tempMsgSet);
                                 emailBundle = p_ImpClient.FetchBundle(tempMsgSet);
 
-                                //ASSERT EmailBundle for Process
-                                if (emailBundle.MessageCount != 0 && emailBundle.MessageCount >= headerBundle.MessageCount)
+                                //ASSERT EmailBundle for Process; a failed fetch (null) reconnects below
+                                if (emailBundle != null && headerBundle != null && emailBundle.MessageCount != 0 && emailBundle.MessageCount >= headerBundle.MessageCount)
                                 {
                                     break;
                                 }
@@ -1070,8 +1070,8 @@ namespace GoogleMailDownloaderDataSource.Classes
                                 {
                                     headerBundle = p_ImpClient.FetchHeaders(tempMsgSet);
                                     emailBundle = p_ImpClient.FetchBundle(tempMsgSet);                                    
-                                    //ASSERT EmailBundle for Process
-                                    if (emailBundle.MessageCount == 0 || emailBundle.MessageCount < headerBundle.MessageCount)
+                                    //ASSERT EmailBundle for Process; a failed fetch (null) is retried too
+                                    if (emailBundle == null || headerBundle == null || emailBundle.MessageCount == 0 || emailBundle.MessageCount < headerBundle.MessageCount)
                                     {
                                         if (counter1 < 10)
                                         {
