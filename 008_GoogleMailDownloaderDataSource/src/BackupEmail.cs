@@ -621,8 +621,7 @@ namespace  GoogleMailDownloaderDataSource
                                 {
                                     if (fetchBundleRetries < 5)
                                     {
-                                        startIndex = startIndex + downloadGroupCount;  
-                                        endIndex = endIndex + downloadGroupCount;    // Move on to the next set
+                                        // The window, advanced after the fetch, is already on the next set.
                                         if (this.OnMailReadEvent != null)
                                         {
                                             try

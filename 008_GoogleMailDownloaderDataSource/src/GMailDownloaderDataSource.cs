@@ -764,8 +764,8 @@ namespace GoogleMailDownloaderDataSource
                             emailHeader = impClient.FetchHeaders(messageSet);
                             emailBundle = impClient.FetchBundle(messageSet);
 
-                            // The window is advanced before the fetch result is checked; the retry
-                            // paths below step it back or skip it on purpose.
+                            // The window is advanced before the fetch result is checked; the first
+                            // retries below step it back, a batch given up leaves it there.
                             i1 = i1 + downloadGroupCount;
                             i2 = i2 + downloadGroupCount;
                             ss = ss + 1;
@@ -793,13 +793,12 @@ namespace GoogleMailDownloaderDataSource
                                     continue;
                                 }
 
-                                // On the 3rd and 4th failures the batch is given up. The window is
-                                // advanced again, one "NetworkInterrupt" event is raised for each
-                                // lost slot, and the slots are subtracted from remainingMessages.
+                                // On the 3rd and 4th failures the batch is given up. The window,
+                                // already on the next batch, stays; one "NetworkInterrupt" event is
+                                // raised for each lost slot, and the slots are subtracted from
+                                // remainingMessages.
                                 if (ms1 < 5)
                                 {
-                                    i1 = i1 + downloadGroupCount;
-                                    i2 = i2 + downloadGroupCount;
                                     if (OnMailReadEvent != null)
                                     {
                                         try
