@@ -1231,9 +1231,14 @@ namespace  GoogleMailDownloaderDataSource
             Path = System.IO.Path.Combine(Path, m_strNewFileName);
             System.IO.Directory.CreateDirectory(Path);
             // Subject must not be null, since ToString is called on it. The folder name is used
-            // unsanitised, so a "/" in it nests directories.
-            m_strNewFileName = ToFileName(email.Subject.ToString()) + ".eml";
-            Path = System.IO.Path.Combine(Path, m_strNewFileName);
+            // unsanitised, so a "/" in it nests directories. A name already taken gets "_1", "_2"
+            // and so on, e.g. "Hello.eml", then "Hello_1.eml".
+            m_strNewFileName = ToFileName(email.Subject.ToString());
+            Path = System.IO.Path.Combine(Path, m_strNewFileName + ".eml");
+            for (int k1 = 1; File.Exists(Path); k1++)
+            {
+                Path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Path), m_strNewFileName + "_" + k1 + ".eml");
+            }
             StreamWriter sw = new StreamWriter(Path, true);
             // The MIME text is written through a StreamWriter with its default UTF-8 encoding plus
             // a trailing newline.
