@@ -45,7 +45,7 @@ namespace UnitTests
         }
 
         /// <summary>As MutiUserBackUpControlProgress: the user's folder, factory, events, ThreadPoolCallback on the pool.</summary>
-        private Run Start(string p_User, string p_Password, OUTPUT_MAILSTORE_TYPE p_Format, bool p_Others, DateTime p_From, DateTime p_To, bool p_Delete = false)
+        private Run Start(string p_User, string p_Password, OUTPUT_MAILSTORE_TYPE p_Format, bool p_Others, DateTime p_From, DateTime p_To, bool p_Delete = false, bool p_Revisions = false)
         {
             Run l_Run = new Run();
             l_Run.Folder = m_Dest + "\\" + p_User + "_" + DateTime.Now.Hour + "H_" + DateTime.Now.Minute + "M_" + DateTime.Now.Second + "S";
@@ -58,7 +58,7 @@ namespace UnitTests
             ClsGetFileParam l_Param = new ClsGetFileParam
             {
                 m_objSourceCredentials = l_Credentials,
-                m_objGMailDownLoadOptions = new ClsGMailDownLoadOptions(true, p_Others, p_Others, p_Others, false, p_Format, l_Run.Folder, p_From, p_To, p_Delete, ""),
+                m_objGMailDownLoadOptions = new ClsGMailDownLoadOptions(true, p_Others, p_Others, p_Others, p_Revisions, p_Format, l_Run.Folder, p_From, p_To, p_Delete, ""),
                 m_getOnlyFirstLevel = true
             };
             l_Source.m_doneEvent = l_Done;
@@ -147,6 +147,16 @@ namespace UnitTests
             Assert.Equal(1, l_Imap.Search("SUBJECT \"Spring newsletter\"", true).Count);
             Assert.Equal(0, l_Imap.Search("KEYWORD $BackupDeleted", true).Count);
             l_Imap.Disconnect();
+        }
+
+        [Fact]
+        public void KeptRevisionsAreDownloaded()
+        {
+            Run l_Run = Start("admin@example-apps.com", "Passw0rd1", OUTPUT_MAILSTORE_TYPE.EML, true, new DateTime(2000, 1, 1), DateTime.Now, false, true);
+            Assert.True(l_Run.Finished.WaitOne(300000));
+            string[] l_Documents = Files(l_Run, "Documents");
+            Assert.NotEmpty(l_Documents);
+            Assert.Equal(l_Documents.Length, Count(l_Run, DOWNLOAD_TYPE.DOCUMENT));
         }
 
         [Fact]

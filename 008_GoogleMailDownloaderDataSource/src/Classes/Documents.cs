@@ -679,10 +679,6 @@ namespace GoogleMailDownloaderDataSource.Classes
                             catch (Exception exx)
                             {
                             }
-                            // Replaces the shared service field, so later queries, including
-                            // parent-folder lookups for the following entries, use this new
-                            // object.
-                            m_objDocService = new DocumentsService("exampleCo-exampleApp-1");
                             DocumentsFeed oRevisionFeed = m_objDocService.Query(oRevQuery);
                             if (oRevisionFeed != null)
                             {
