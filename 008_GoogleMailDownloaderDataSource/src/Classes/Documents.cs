@@ -617,7 +617,14 @@ namespace GoogleMailDownloaderDataSource.Classes
                                     }
                                 }
                                 catch (Exception exp)
-                                { }
+                                {
+                                    // A failed read keeps no partial file and is not counted; the
+                                    // entry-level catch writes it to the CSV.
+                                    stream.Close();
+                                    reader.Close();
+                                    File.Delete(sPath);
+                                    throw;
+                                }
                                 stream.Close();
                                 reader.Close();
 
