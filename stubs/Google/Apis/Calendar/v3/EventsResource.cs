@@ -44,8 +44,9 @@ namespace Google.Apis.Calendar.v3
                 List<GEvent> lstEvents = new List<GEvent>();
                 foreach (iCalendar objCalendar in iCalendar.LoadFromFile(strPath))
                     lstEvents.AddRange(objCalendar.Events.Select(e => ToGoogle(e, strPath)));
-                int iStart = string.IsNullOrEmpty(PageToken) ? 0 : int.Parse(PageToken), iEnd = iStart + 250;
-                return new Events { Summary = m_CalendarId, Items = lstEvents.Skip(iStart).Take(250).ToList(), NextPageToken = iEnd < lstEvents.Count ? iEnd.ToString() : null };
+                string strNext;
+                List<GEvent> lstPage = Paging.Page(lstEvents, PageToken, 250, out strNext);
+                return new Events { Summary = m_CalendarId, Items = lstPage, NextPageToken = strNext };
             }
         }
 

@@ -56,13 +56,9 @@ namespace Google.Apis.Drive.v2
                     lstPaths.AddRange(Directory.GetFileSystemEntries(strRoot, "*", SearchOption.AllDirectories).Where(p => !IsExport(p) &&
                         !(Directory.Exists(p) && Path.GetFileName(p).StartsWith("."))));
                 lstPaths.Sort(StringComparer.Ordinal);
-                int iStart = string.IsNullOrEmpty(PageToken) ? 0 : int.Parse(PageToken);
-                int iCount = MaxResults ?? 100;
-                return new FileList
-                {
-                    Items = lstPaths.Skip(iStart).Take(iCount).Select(p => Describe(strRoot, p)).ToList(),
-                    NextPageToken = iStart + iCount < lstPaths.Count ? (iStart + iCount).ToString() : null
-                };
+                string strNext;
+                List<string> lstPage = Paging.Page(lstPaths, PageToken, MaxResults ?? 100, out strNext);
+                return new FileList { Items = lstPage.Select(p => Describe(strRoot, p)).ToList(), NextPageToken = strNext };
             }
         }
 

@@ -49,8 +49,9 @@ namespace Google.Apis.PeopleService.v1
                 {
                     string strFolder = m_Service.AccountFolder(AccessToken);
                     List<Person> lstPeople = VCards.Read(strFolder).Select(c => ToPerson(strFolder, c.Key, c.Value)).ToList();
-                    int iStart = string.IsNullOrEmpty(PageToken) ? 0 : int.Parse(PageToken), iEnd = iStart + (PageSize ?? 100);
-                    return new ListConnectionsResponse { Connections = lstPeople.Skip(iStart).Take(PageSize ?? 100).ToList(), NextPageToken = iEnd < lstPeople.Count ? iEnd.ToString() : null };
+                    string strNext;
+                    List<Person> lstPage = Paging.Page(lstPeople, PageToken, PageSize ?? 100, out strNext);
+                    return new ListConnectionsResponse { Connections = lstPage, NextPageToken = strNext };
                 }
             }
         }
