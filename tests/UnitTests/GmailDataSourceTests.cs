@@ -178,6 +178,8 @@ namespace UnitTests
         {
             // Archive's 120 mails: one group of 100, then the 20 left.
             List<string> l_Email = new List<string>(), l_Source = new List<string>();
+            // As GMailBackup's BackupProgress does before a run: a stop of an earlier run is shared.
+            BackupEmail.stopDownloading(false);
             BackupEmail l_Engine = new BackupEmail("user1@example-apps.com", "Passw0rd1", 993, true, false, m_Dest);
             l_Engine.OnMailReadEvent += (s, e) => { if (e.FolderName == "Archive") l_Email.Add(e.EmailCLS.Subject); };
             Assert.True(l_Engine.Start(new DateTime(2000, 1, 1), DateTime.Now, false, "", 50, "ALL"));
