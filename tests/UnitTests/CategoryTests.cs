@@ -110,6 +110,8 @@ namespace UnitTests
             Assert.Equal(new[] { "Calendars" }, Directory.GetDirectories(l_User).Select(Path.GetFileName));
             string l_Ics = File.ReadAllText(Path.Combine(l_User, "Calendars", "Personal.ics"));
             Assert.Contains("RRULE:FREQ=WEEKLY;UNTIL=20240212T090000Z", l_Ics);
+            // The event's own zone and its clock time, whatever the machine's zone.
+            Assert.Contains("DTSTART;TZID=Europe/Berlin:20240115T100000", l_Ics);
             Assert.Contains("DTSTART;VALUE=DATE:20240301", l_Ics);
             // The code writes each reminder's minutes as a trigger before the start.
             Assert.Contains("BEGIN:VALARM\r\nACTION:DISPLAY\r\nTRIGGER:-PT15M\r\nEND:VALARM\r\nBEGIN:VALARM\r\nACTION:EMAIL\r\nTRIGGER:-PT1H\r\nEND:VALARM", l_Ics);

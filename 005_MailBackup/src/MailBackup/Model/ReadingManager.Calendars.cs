@@ -15,6 +15,7 @@ using Google.Apis.Calendar.v3;
 using Google.Apis.Calendar.v3.Data;
 using DDay.iCal;
 using TORTEZA.SysMessagingItems;
+using TimeZoneConverter;
 
 namespace MailBackup.Model
 {
@@ -141,9 +142,12 @@ namespace MailBackup.Model
                         int nMinute = cal_EventEntry.Start.DateTime.Value.Minute;
                         int nSecond = cal_EventEntry.Start.DateTime.Value.Second;
 
-                        // Rebuilt from its parts, so milliseconds and the DateTimeKind of the
-                        // source value are dropped. Only the separate TZID carries the zone.
-                        iCalEvent.Start = new iCalDateTime(nYear, nMonth, nDate, nHour, nMinute, nSecond);
+                        // The API gives the time in local time. The calendar gets the clock time
+                        // of the event's own zone, which its TZID names, rebuilt from its parts,
+                        // so milliseconds are dropped.
+                        if (cal_EventEntry.Start.TimeZone != null)
+                            sttime = TimeZoneInfo.ConvertTime(sttime, TZConvert.GetTimeZoneInfo(cal_EventEntry.Start.TimeZone));
+                        iCalEvent.Start = new iCalDateTime(sttime.Year, sttime.Month, sttime.Day, sttime.Hour, sttime.Minute, sttime.Second);
                         iCalEvent.Start.TZID = cal_EventEntry.Start.TimeZone;
                         objAppointmentItem.Start = new DateTime(nYear, nMonth, nDate, nHour, nMinute, nSecond);
                         objAppointmentItem.StartTimeZone = cal_EventEntry.Start.TimeZone;
@@ -184,9 +188,10 @@ namespace MailBackup.Model
                         nMinute = cal_EventEntry.End.DateTime.Value.Minute;
                         nSecond = cal_EventEntry.End.DateTime.Value.Second;
 
-                        // Same rebuild as the start: seconds precision, with the zone kept only in
-                        // TZID.
-                        iCalEvent.End = new iCalDateTime(nYear, nMonth, nDate, nHour, nMinute, nSecond);
+                        // Same as the start: the clock time of the event's zone, to the second.
+                        if (cal_EventEntry.End.TimeZone != null)
+                            etime = TimeZoneInfo.ConvertTime(etime, TZConvert.GetTimeZoneInfo(cal_EventEntry.End.TimeZone));
+                        iCalEvent.End = new iCalDateTime(etime.Year, etime.Month, etime.Day, etime.Hour, etime.Minute, etime.Second);
                         iCalEvent.End.TZID = cal_EventEntry.End.TimeZone;
                         objAppointmentItem.End = new DateTime(nYear, nMonth, nDate, nHour, nMinute, nSecond);
                         objAppointmentItem.EndTimeZone = cal_EventEntry.End.TimeZone;

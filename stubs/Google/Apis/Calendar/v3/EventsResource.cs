@@ -83,7 +83,7 @@ namespace Google.Apis.Calendar.v3
             return objEvent;
         }
 
-        /// <summary>A UTC time is given in local time, a TZID time as written with its zone, a date as "yyyy-MM-dd".</summary>
+        /// <summary>A UTC or TZID time is given in local time, as the API's DateTime is, with its zone; a date as "yyyy-MM-dd".</summary>
         private static EventDateTime ToGoogle(iCalDateTime p_Date)
         {
             if (p_Date == null)
@@ -92,7 +92,8 @@ namespace Google.Apis.Calendar.v3
                 return new EventDateTime { Date = p_Date.Value.ToString("yyyy-MM-dd"), TimeZone = p_Date.TZID };
             return new EventDateTime
             {
-                DateTime = p_Date.Value.Kind == DateTimeKind.Utc ? p_Date.Value.ToLocalTime() : p_Date.Value,
+                DateTime = p_Date.Value.Kind == DateTimeKind.Utc ? p_Date.Value.ToLocalTime()
+                    : p_Date.TZID != null ? TimeZoneInfo.ConvertTime(p_Date.Value, TimeZoneInfo.FindSystemTimeZoneById(p_Date.TZID), TimeZoneInfo.Local) : p_Date.Value,
                 TimeZone = p_Date.TZID
             };
         }
