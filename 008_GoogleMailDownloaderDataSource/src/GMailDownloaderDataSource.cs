@@ -22,12 +22,11 @@ namespace GoogleMailDownloaderDataSource
     {
         #region Private Variables
         /// <summary>
-        /// Shared by every instance and thread: stopDownloading() set on one instance halts the
-        /// folder loops and the mail fetch loops of all instances. IterateMails also sets it to
-        /// true after failed retries, so one stalled account stops every other download until a
-        /// caller resets it.
+        /// Kept by each instance: stopDownloading() halts this instance's folder loops and mail
+        /// fetch loops. IterateMails also sets it to true after failed retries, which stops this
+        /// account's download and leaves the downloads of other instances running.
         /// </summary>
-        static bool m_stopDownLoading = false;
+        bool m_stopDownLoading = false;
         public delegate void dOnLoginFailure(string p_strUserName, string p_strPassWord);
         public delegate void dAllUsersCompleted(int p_intThreadCount);
         private const string CLASS_NAME = "GMailDownloaderDataSource";
@@ -592,8 +591,8 @@ namespace GoogleMailDownloaderDataSource
                         int fetchRetries = 0;
                         // A failed (null) or empty header fetch, or a failed message fetch, is
                         // treated as a dropped connection. The code waits 20 s, reconnects and
-                        // fetches again. After 3 attempts it sets the shared stop flag and returns
-                        // true, which halts every other download as well.
+                        // fetches again. After 3 attempts it sets this instance's stop flag and
+                        // returns true, which ends this account's download.
                         while (emailHeader == null || emailBundle == null || emailHeader.MessageCount == 0)
                         {
                             fetchRetries++;
@@ -824,8 +823,8 @@ namespace GoogleMailDownloaderDataSource
                                     continue;
                                 }
 
-                                // On the 5th consecutive failure the code sets the shared stop
-                                // flag and returns false.
+                                // On the 5th consecutive failure the code sets this instance's
+                                // stop flag and returns false.
                                 if (OnMailReadEvent != null)
                                 {
                                     m_objLogFile.Debug("IN -> bundle.MessageCount == 0");
@@ -1414,10 +1413,10 @@ namespace GoogleMailDownloaderDataSource
         }//End of function getDateString
 
         /// <summary>
-        /// Sets the shared stop flag for all instances. Pass false before starting a new run, or
-        /// any earlier stop will still be in effect.
+        /// Sets this instance's stop flag. Pass false before starting a new run, or any earlier
+        /// stop will still be in effect.
         /// </summary>
-        public static bool stopDownloading(bool f_stopDownloading)
+        public bool stopDownloading(bool f_stopDownloading)
         {
             m_stopDownLoading = f_stopDownloading;
             return m_stopDownLoading;
@@ -1583,7 +1582,7 @@ namespace GoogleMailDownloaderDataSource
 
         /// <summary>
         /// Runs each download kind that is enabled: mail, calendar, documents and contacts, in that
-        /// order. Any exception ends the remaining kinds silently. The return value is always 0.
+        /// order. Any exception is logged and ends the remaining kinds. The return value is always 0.
         /// </summary>
         public uint GetItems(DataSourceCommon.ClsGetFileParam p_objFileParam)
         {
@@ -1629,8 +1628,9 @@ namespace GoogleMailDownloaderDataSource
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                m_objLogFile.Error("GetItems:  : " + ex.Message + ex.StackTrace);
             }
 
             return 0;

@@ -45,10 +45,10 @@ namespace UnitTests
         }
 
         /// <summary>As MutiUserBackUpControlProgress: the user's folder, factory, events, ThreadPoolCallback on the pool.</summary>
-        private Run Start(string p_User, string p_Password, OUTPUT_MAILSTORE_TYPE p_Format, bool p_Others, DateTime p_From, DateTime p_To, bool p_Delete = false, bool p_Revisions = false)
+        private Run Start(string p_User, string p_Password, OUTPUT_MAILSTORE_TYPE p_Format, bool p_Others, DateTime p_From, DateTime p_To, bool p_Delete = false, bool p_Revisions = false, string p_Under = null)
         {
             Run l_Run = new Run();
-            l_Run.Folder = m_Dest + "\\" + p_User + "_" + DateTime.Now.Hour + "H_" + DateTime.Now.Minute + "M_" + DateTime.Now.Second + "S";
+            l_Run.Folder = (p_Under ?? m_Dest) + "\\" + p_User + "_" + DateTime.Now.Hour + "H_" + DateTime.Now.Minute + "M_" + DateTime.Now.Second + "S";
             ManualResetEvent l_Done = new ManualResetEvent(false);
             ClsSourceCredentials l_Credentials = new ClsSourceCredentials(m_Dest, p_User, p_Password, 0, true, true, l_Run.Folder, l_Done);
             GMailDownloaderDataSource l_Source = (GMailDownloaderDataSource)((DataSource.IDataSourceFactory)new GMailDownloaderDataSourceFactory()).CreateInstance("", l_Credentials);
@@ -147,6 +147,58 @@ namespace UnitTests
             Assert.Equal(1, l_Imap.Search("SUBJECT \"Spring newsletter\"", true).Count);
             Assert.Equal(0, l_Imap.Search("KEYWORD $BackupDeleted", true).Count);
             l_Imap.Disconnect();
+        }
+
+        [Fact]
+        public void DocumentsOfAnAddressNotEndingInComAreSavedUnderALongDestination()
+        {
+            // testuser's account under an address of another suffix, in an account root of the test's own.
+            string l_Root = Path.Combine(m_Dest, "accounts"), l_Old = Environment.GetEnvironmentVariable("GOOGLE_ACCOUNT_ROOT");
+            string l_Account = Path.Combine(l_Old, "testuser@gmail.com");
+            foreach (string l_File in Directory.GetFiles(l_Account, "*", SearchOption.AllDirectories))
+            {
+                string l_Copy = Path.Combine(l_Root, "testuser@example.org") + l_File.Substring(l_Account.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(l_Copy));
+                File.Copy(l_File, l_Copy);
+            }
+            Environment.SetEnvironmentVariable("GOOGLE_ACCOUNT_ROOT", l_Root);
+            try
+            {
+                // Past 240 characters with the folder and the title: short titles keep their names.
+                Run l_Run = Start("testuser@example.org", "Passw0rd1", OUTPUT_MAILSTORE_TYPE.EML, true, new DateTime(2000, 1, 1), DateTime.Now, p_Under: Path.Combine(m_Dest, new string('d', 200)));
+                Assert.True(l_Run.Finished.WaitOne(300000));
+                string[] l_Documents = Files(l_Run, "Documents");
+                Assert.Equal(new[] { 9, 9 }, new[] { l_Documents.Length, Count(l_Run, DOWNLOAD_TYPE.DOCUMENT) });
+                Assert.Contains(l_Documents, f => f.EndsWith(Path.Combine("Docs", "Meeting notes.docx")));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GOOGLE_ACCOUNT_ROOT", l_Old);
+            }
+        }
+
+        [Fact]
+        public void ARangeWithinOneDaySavesThatDaysMail()
+        {
+            // "Lunch on Friday?" is dated 8 May 2023, 12:30 +0100.
+            Run l_Run = Start("user1@example-apps.com", "Passw0rd1", OUTPUT_MAILSTORE_TYPE.EML, false, new DateTime(2023, 5, 8, 8, 0, 0), new DateTime(2023, 5, 8, 18, 0, 0));
+            Assert.True(l_Run.Finished.WaitOne(300000));
+            Assert.Single(Files(l_Run, Path.Combine("Emails", "INBOX")));
+        }
+
+        [Fact]
+        public void OneAccountGivingUpLeavesTheOtherDownloadsRunning()
+        {
+            // A client with no folder selected: every fetch fails, and after its retries the batch is given up.
+            GMailDownloaderDataSource l_Stalled = new GMailDownloaderDataSource(new ClsSourceCredentials("", "user1@example-apps.com", "Passw0rd1", 993, true, true, m_Dest, null));
+            Chilkat.MessageSet l_Set = new Chilkat.MessageSet();
+            l_Set.InsertId(1);
+            Assert.True(l_Stalled.IterateMails(l_Set, "INBOX", new Chilkat.Imap { Port = 993, Ssl = true }, "user1@example-apps.com", "Passw0rd1", 50));
+            List<string> l_Read = new List<string>();
+            GMailDownloaderDataSource l_Other = new GMailDownloaderDataSource(new ClsSourceCredentials("", "admin@example-apps.com", "Passw0rd1", 993, true, true, m_Dest, null));
+            l_Other.OnMailReadEvent += (s, e) => l_Read.Add(e.FolderName);
+            Assert.True(l_Other.Start(new DateTime(2000, 1, 1), DateTime.Now, false, "", 50, "ALL"));
+            Assert.Contains("INBOX", l_Read);
         }
 
         [Fact]

@@ -280,7 +280,8 @@ namespace GoogleMailDownloaderDataSource.Classes
 
         
         /// <summary>
-        /// Builds the IMAP search key for a date range. Equal dates give "SENTON d-MON-yyyy".
+        /// Builds the IMAP search key for a date range. Two values on the same day give
+        /// "SENTON d-MON-yyyy", whatever their times of day.
         /// Otherwise it gives "SINCE from BEFORE to", and because BEFORE excludes its own day, mail
         /// sent on the to-date is not matched.
         /// </summary>
@@ -290,9 +291,7 @@ namespace GoogleMailDownloaderDataSource.Classes
             try
             {
                 m_objAppLogFile.Error("BackupEmailProgress -->getFilterString Method Started.");
-                // CompareTo also compares the time of day, so two values on the same day with
-                // different times take the SINCE/BEFORE branch.
-                if (dtFromDate.CompareTo(dtToDate) == 0)
+                if (dtFromDate.Date.CompareTo(dtToDate.Date) == 0)
                     strIMAPSearchCriteria = "SENTON " + dtFromDate.Date.Day + "-" + getMonthByName(dtFromDate.Date.Month) + "-" + dtFromDate.Date.Year.ToString();
                 else
                     strIMAPSearchCriteria = "SINCE " + dtFromDate.Date.Day + "-" + getMonthByName(dtFromDate.Date.Month) + "-" + dtFromDate.Date.Year.ToString() + " BEFORE " + dtToDate.Date.Day + "-" + getMonthByName(dtToDate.Date.Month) + "-" + dtToDate.Date.Year.ToString();

@@ -193,10 +193,10 @@ namespace GoogleMailDownloaderDataSource.Classes
                     {
                         writeToFile(m_strUsername, "", "DocumentsService object could not be retrieved");
                     }
-                    // A user name ending in ".com" is taken as a full address. Otherwise the
-                    // domain is appended. The second constructor sets an empty domain, which gives
-                    // "name@".
-                    if (m_strUsername.EndsWith(".com"))
+                    // A user name ending in ".com" or holding "@" is taken as a full address.
+                    // Otherwise the domain is appended. The second constructor sets an empty
+                    // domain, which gives "name@".
+                    if (m_strUsername.EndsWith(".com") || m_strUsername.Contains("@"))
                     {
                         m_objDocService.setUserCredentials(m_strUsername, m_strPassword);
                     }
@@ -211,7 +211,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                     {
                         writeToFile(m_strUsername, "", "SpreadsheetsService object could not be retrieved");
                     }
-                    if (m_strUsername.EndsWith(".com"))
+                    if (m_strUsername.EndsWith(".com") || m_strUsername.Contains("@"))
                     {
                         m_objSpredSheetService.setUserCredentials(m_strUsername, m_strPassword);
                     }
@@ -550,13 +550,12 @@ namespace GoogleMailDownloaderDataSource.Classes
                                             Directory.CreateDirectory(m_strDownloadFolder + "\\LongFolderPath");
                                         }
                                         sPath = m_strDownloadFolder + "\\LongFolderPath\\" + filename1 + "." + dnldFileType;
-                                        if (sPath.ToString().Length > 240)
+                                        if (sPath.ToString().Length > 240 && filename1.Length > 50)
                                         {
                                             // Keeps the first 50 characters and marks the name.
                                             // For example, a 200-character title becomes its first
-                                            // 50 characters followed by "_LongFileName". Substring
-                                            // throws if the name is shorter than 50 characters,
-                                            // and the outer catch then logs the entry.
+                                            // 50 characters followed by "_LongFileName". A name of
+                                            // 50 characters or fewer is kept as it is.
                                             filename1 = filename1.Substring(0, 50) + "_LongFileName";
                                             sPath = m_strDownloadFolder + "\\LongFolderPath\\" + filename1 + "." + dnldFileType;
                                         }
@@ -576,7 +575,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                                             Directory.CreateDirectory(m_strDownloadFolder + "\\LongFolderPath");
                                         }
                                         sPath = m_strDownloadFolder + "\\LongFolderPath\\" + filename1 + "." + dnldFileType;
-                                        if (sPath.Length > 240)
+                                        if (sPath.Length > 240 && filename1.Length > 50)
                                         {
                                             filename1 = filename1.Substring(0, 50) + "_LongFileName";
                                             sPath = m_strDownloadFolder + "\\LongFolderPath\\" + filename1 + "." + dnldFileType;
@@ -591,7 +590,7 @@ namespace GoogleMailDownloaderDataSource.Classes
                                         // No separator is added here because sFolderPath already
                                         // ends in a backslash.
                                         sPath = m_strDownloadFolder + "\\" + sFolderPath + filename1 + "." + dnldFileType;
-                                        if (sPath.Length > 240)
+                                        if (sPath.Length > 240 && filename1.Length > 50)
                                         {
                                             filename1 = filename1.Substring(0, 50) + "_LongFileName";
                                             sPath = m_strDownloadFolder + "\\" + sFolderPath + filename1 + "." + dnldFileType;
