@@ -1061,8 +1061,9 @@ namespace GoogleMailDownloaderDataSource
                 // Paths longer than 230 characters keep the folder and shorten the file name to
                 // its first 10 characters plus "SysTrimmedFile" and the original extension. For
                 // example, "...\\abcdefghijklmnop.eml" becomes
-                // "...\\abcdefghijSysTrimmedFile.eml".
-                if (ee.EML_WRITE_DESTINATION_PATH.Length > 230)
+                // "...\\abcdefghijSysTrimmedFile.eml". A file name of 10 characters or fewer is
+                // kept as it is.
+                if (ee.EML_WRITE_DESTINATION_PATH.Length > 230 && ee.EML_WRITE_DESTINATION_PATH.Substring(ee.EML_WRITE_DESTINATION_PATH.LastIndexOf(@"\") + 1).Length > 10)
                 {
                     string strTrimmedPath = ee.EML_WRITE_DESTINATION_PATH.Substring(0, ee.EML_WRITE_DESTINATION_PATH.LastIndexOf(@"\"));
                     string strTrimmedFileName = ee.EML_WRITE_DESTINATION_PATH.Substring(ee.EML_WRITE_DESTINATION_PATH.LastIndexOf(@"\") + 1);

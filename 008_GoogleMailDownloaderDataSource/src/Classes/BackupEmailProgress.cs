@@ -1982,8 +1982,9 @@ namespace GoogleMailDownloaderDataSource.Classes
                 String actPath = Path;
                 Path = System.IO.Path.Combine(Path, m_strNewFileName + ".eml");
                 // A full path longer than 230 characters keeps the first 10 characters of the file
-                // name, followed by "SysTrimmedFile" and the extension.
-                if (Path.Length > 230)
+                // name, followed by "SysTrimmedFile" and the extension. A file name of 10
+                // characters or fewer is kept as it is.
+                if (Path.Length > 230 && Path.Substring(Path.LastIndexOf("\\") + 1).Length > 10)
                 {
                     string tempSecondPartItsPath = Path.Substring(0, Path.LastIndexOf("\\"));
                     string tempSecondPartItsfName = Path.Substring(Path.LastIndexOf("\\") + 1);
