@@ -232,6 +232,7 @@ namespace UnitTests
             // Paused as Pause does, on the backup thread as the folder is reported done.
             m_Manager.OnDownloadFolder += () => m_Manager.PauseDownlodProcess(true);
             Task l_Backup = Start(l_Folders, n => { }, "INBOX");
+            Assert.True(SpinWait.SpinUntil(() => Constants.IsPause, 60000));
             Assert.False(l_Done.WaitOne(3000));
             Assert.True(Constants.IsPause);
             m_Manager.PauseDownlodProcess(false);
